@@ -1,0 +1,76 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using UC.Common;
+
+using UC.Audio;
+
+namespace UC.Electron
+{
+    /// <summary>
+    /// Bridge for the desktop shell: takes a loosely typed request and returns plain anonymous
+    /// objects, so the caller sees only strings and booleans, never UC.Audio types.
+    /// </summary>
+    public class AudioApi
+    {   
+         public async Task<object> GetSupportedAudioListAsync(dynamic input)
+         {
+            var trace = TraceToken.Newest;
+            try
+            {
+                // A null input or missing type defaults to capture; any unrecognised string falls
+                // through to eAll.
+                string type = input?.type ?? "capture";
+                Logging.Logger.Info($"[{trace}]AudioApi.GetSupportedAudioListAsync, type: {type}");
+                UDataFlow managerType;
+                switch (type?.ToLower())
+                {
+                    case "capture":
+                        managerType = UDataFlow.eCapture;
+                        break;
+                    case "render":
+                        managerType = UDataFlow.eRender;
+                        break;
+                    default:
+                        managerType = UDataFlow.eAll;
+                        break;
+                }
+                // Mapping happens before the log below, so the logged count equals the number of
+                // items returned.
+                var managerList = (await UC.Audio.AudioApi.GetSupportedAudioListAsync(managerType))
+                    .Select(manager => new
+                {
+                    EndpointId = manager.EndpointId,
+                    DeviceId = manager.DeviceId,
+                    Name = manager.Name,
+                    DataFlow = ConvertDataFlowToType(manager.DataFlow),
+                    IsBuiltIn = manager.IsBuiltInAudioDevice,
+                    IsDefault = manager.IsDefaultAudioDevice
+                }).ToList();
+                Logging.Logger.Info($"[{trace}]AudioApi.GetSupportedAudioListAsync success, count: {managerList.Count}");
+                return await Task.FromResult(managerList);
+            }
+            catch (Exception ex)
+            {
+                Logging.Logger.Error($"[{trace}]AudioApi.GetSupportedAudioListAsync error: {ex}");
+                // Rethrow keeps the original stack; the caller still receives the failure after it
+                // is logged.
+                throw;
+            }
+         }
+
+        private static string ConvertDataFlowToType(UDataFlow dataFlow)
+        {
+            switch (dataFlow)
+            {
+                case UDataFlow.eRender:
+                    return "render";
+                case UDataFlow.eCapture:
+                    return "capture";
+                // Flows other than render or capture, including eAll, are reported as "unknown".
+                default:
+                    return "unknown";
+            }
+        }
+    }
+}
