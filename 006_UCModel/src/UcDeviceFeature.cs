@@ -61,6 +61,26 @@ namespace UC.Model
         /// <summary>
         /// XRoom 套件功能
         /// </summary>
-        XRoomSuite = 1 << 8
+        XRoomSuite = 1 << 8,
+
+        /// <summary>
+        /// 固件升级功能
+        /// </summary>
+        Firmware = 1 << 9,
+
+        /// <summary>
+        /// 处于升级模式
+        /// </summary>
+        UpgradeMode = 1 << 10,
+
+        /// <summary>
+        /// 设备日志导出功能
+        /// </summary>
+        DeviceLog = 1 << 11,
+
+        /// <summary>
+        /// 工厂功能
+        /// </summary>
+        Factory = 1 << 12
     }
 }

@@ -154,5 +154,10 @@ namespace UC.Model
         /// MC33C 摄像头控制器。
         /// </summary>
         MC33C = 29,
+
+        /// <summary>
+        /// XBoardV7 会议平板的摄像头（恢复模式）。
+        /// </summary>
+        XBoardV7Camera = 30,
     }
 }

@@ -39,5 +39,10 @@ namespace UC.Model
         /// 交互式平板。
         /// </summary>
         Ifp = 6,
+
+        /// <summary>
+        /// 音频扩展配件（扩展麦克风）。
+        /// </summary>
+        AudioAcc = 7,
     }
 }

@@ -91,6 +91,11 @@ namespace UC.Model
         HdmiBridge = 16,
 
         /// <summary>
+        /// 会议操作台 RV1126 主控固件。
+        /// </summary>
+        Rv1126 = 17,
+
+        /// <summary>
         /// SmartTool套装。
         /// </summary>
         XRoomSuite = 100,

@@ -55,5 +55,15 @@ namespace UC.Model
         /// QSC。
         /// </summary>
         QSC = 9,
+
+        /// <summary>
+        /// SyvoMex。
+        /// </summary>
+        SyvoMex = 10,
+
+        /// <summary>
+        /// Shenzhen South Wisdom Technology Co., Ltd.
+        /// </summary>
+        Shenzhen_South_Wisdom_Technology_Co_Ltd = 11,
     }
 }
