@@ -104,5 +104,15 @@ namespace UC.Model
         /// SollevoSuite 套件程序。
         /// </summary>
         MHSuite = 101,
+
+        /// <summary>
+        /// SC 整机固件。
+        /// </summary>
+        Product_SC = 102,
+
+        /// <summary>
+        /// SC Pro 整机固件。
+        /// </summary>
+        Product_SCPro = 103,
     }
 }
