@@ -44,7 +44,7 @@ namespace Align.Service
             Log.Init(new LogInitInfo { LogFolder = LogDir, IsUseConsoleLog = true });
             Log.Info("============================================================");
             Log.Info("MainApp start");
-            // Forwards UC.Common log events into this log; Verbose is written at Debug level, and
+            // Forwards UC.Common log events into this log; Trace is written at Debug level, and
             // unlisted levels go to Info.
             Logger.Logging += Logger_Logging;
             AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
@@ -54,17 +54,17 @@ namespace Align.Service
         {
             switch (e.Level)
             {
-                case Logger.Level.Debug:
-                case Logger.Level.Verbose:
+                case LogLevel.Debug:
+                case LogLevel.Trace:
                     Log.Debug(e.Message);
                     break;
-                case Logger.Level.Warn:
+                case LogLevel.Warn:
                     Log.Warn(e.Message);
                     break;
-                case Logger.Level.Error:
+                case LogLevel.Error:
                     Log.Error(e.Message);
                     break;
-                case Logger.Level.Fatal:
+                case LogLevel.Fatal:
                     Log.Fatal(e.Message);
                     break;
                 default:

@@ -1,4 +1,4 @@
-namespace IXRIRIX.InfoCollection;
+namespace UC.InfoCollection;
 
 /// <summary>
 /// Names a device and flags which of the PC, board and touch console parts it includes.

@@ -1,4 +1,4 @@
-namespace IXRIRIX.InfoCollection;
+namespace UC.InfoCollection;
 
 public class NameCounter
 {

@@ -1,6 +1,6 @@
 using System.Collections.Immutable;
 
-namespace IXRIRIX.InfoCollection;
+namespace UC.InfoCollection;
 
 /// <summary>
 /// Combines the weighted progress of several sub-tasks into one fraction in [0, 1] and reports it

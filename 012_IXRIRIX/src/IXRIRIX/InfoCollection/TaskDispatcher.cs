@@ -1,7 +1,7 @@
 using System.Collections.Concurrent;
 using System.Reactive;
 
-namespace IXRIRIX.InfoCollection;
+namespace UC.InfoCollection;
 
 /// <summary>
 /// Runs queued delegates one at a time in enqueue order; each caller gets a task that finishes with
@@ -141,6 +141,13 @@ internal sealed class TaskDispatcher : IDisposable, IAsyncDisposable
         {
             IsProcessing = false;
             _semaphore.Release();
+        }
+
+        // An item queued after the loop found the queue empty, but before the release above, saw
+        // the loop still running and returned; it is picked up here.
+        if (!_taskQueue.IsEmpty && !_cancellationTokenSource.IsCancellationRequested)
+        {
+            await ProcessQueueAsync().ConfigureAwait(false);
         }
     }
 }

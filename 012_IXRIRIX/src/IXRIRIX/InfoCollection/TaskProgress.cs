@@ -1,4 +1,4 @@
-namespace IXRIRIX.InfoCollection;
+namespace UC.InfoCollection;
 
 /// <summary>
 /// Progress is kept in thousandths so it can be compared exactly; disposing always forces it to

@@ -1,7 +1,7 @@
 using System.Diagnostics;
 using Timer = System.Timers.Timer;
 
-namespace IXRIRIX.InfoCollection;
+namespace UC.InfoCollection;
 
 /// <summary>
 /// Shares one 16 ms timer across all instances; progress follows 1 - e^(-t/expected) while running,

@@ -1,7 +1,7 @@
 using System.IO.Compression;
-using IXRIRIX.Common.Logging;
+using UC.Common.Logging;
 
-namespace IXRIRIX.InfoCollection;
+namespace UC.InfoCollection;
 
 /// <summary>
 /// Zips every file under a folder, including subfolders; files that cannot be read are logged and

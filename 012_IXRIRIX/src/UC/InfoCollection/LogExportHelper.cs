@@ -1,5 +1,4 @@
 using System.Runtime.Versioning;
-using ClosedXML.Excel;
 using UC.Common.Logging;
 using UC.InfoCollection.Models;
 

@@ -1,7 +1,7 @@
-using IXRIRIX.Common.Logging;
-using IXRIRIX.InfoCollection.Models;
+using UC.Common.Logging;
+using UC.InfoCollection.Models;
 
-namespace IXRIRIX.InfoCollection.InfoCollectionTools;
+namespace UC.InfoCollection.InfoCollectionTools;
 
 /// <summary>
 /// 电源计划帮助类。

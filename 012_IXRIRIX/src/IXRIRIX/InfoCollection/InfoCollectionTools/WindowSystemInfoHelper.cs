@@ -3,32 +3,33 @@ using System.Management;
 using Microsoft.Win32;
 using System.Collections;
 using System.Collections.Generic;
-using IXRIRIX.Common;
-using IXRIRIX.Common.Logging;
-using IXRIRIX.InfoCollection.Models;
+using UC.Common.Logging;
+using UC.InfoCollection.Models;
 using Windows.Win32;
 using Windows.Win32.System.SystemInformation;
 
 
-namespace IXRIRIX.InfoCollection.InfoCollectionTools
+namespace UC.InfoCollection.InfoCollectionTools
 {
     internal static class WindowSystemInfoHelper
     {
         public static async Task<WindowSystemInfo> GetWindowSystemInfo()
         {
-            var windowSystemInfo = new WindowSystemInfo();
             var productType = GetOsProductType();
-            windowSystemInfo.SystemVersion = Environment.OSVersion.VersionString;
-            windowSystemInfo.ProductType = GetProductName(productType);
-            windowSystemInfo.StartupTime = GetStartupTime();
-            windowSystemInfo.InstalledUpdates = await GetInstalledUpdates();
-            windowSystemInfo.CountryName = GetCurrentCountry();
-            windowSystemInfo.Languages = GetCurrentLanguages();
-            windowSystemInfo.TimeZone = GetCurrentTimeZone();
-            windowSystemInfo.DateTimeFormat = GetCurrentDateTimeFormat();
-            windowSystemInfo.EnvironmentVariables = GetEnvironmentVariables(EnvironmentVariableTarget.Process);
-            windowSystemInfo.UserEnvironmentVariables = GetEnvironmentVariables(EnvironmentVariableTarget.User);
-            windowSystemInfo.MachineEnvironmentVariables = GetEnvironmentVariables(EnvironmentVariableTarget.Machine);
+            var windowSystemInfo = new WindowSystemInfo
+            {
+                SystemVersion = Environment.OSVersion.VersionString,
+                ProductType = GetProductName(productType),
+                StartupTime = GetStartupTime(),
+                InstalledUpdates = await GetInstalledUpdates(),
+                CountryName = GetCurrentCountry(),
+                Languages = GetCurrentLanguages(),
+                TimeZone = GetCurrentTimeZone(),
+                DateTimeFormat = GetCurrentDateTimeFormat(),
+                EnvironmentVariables = GetEnvironmentVariables(EnvironmentVariableTarget.Process),
+                UserEnvironmentVariables = GetEnvironmentVariables(EnvironmentVariableTarget.User),
+                MachineEnvironmentVariables = GetEnvironmentVariables(EnvironmentVariableTarget.Machine),
+            };
             
             return windowSystemInfo;
         }
@@ -129,11 +130,13 @@ namespace IXRIRIX.InfoCollection.InfoCollectionTools
             var gpuPerformanceInfosTask = GetGpuPerformanceInfos();
             var memoryPerformanceInfoTask = GetMemoryPerformanceInfo();
             var diskPerformanceInfosTask = GetDiskPerformanceInfos();
-            var systemPerformanceInfo = new SystemPerformanceInfo();
-            systemPerformanceInfo.CpuPerformanceInfos = await cpuPerformanceInfosTask;
-            systemPerformanceInfo.GpuPerformanceInfos = await gpuPerformanceInfosTask;
-            systemPerformanceInfo.MemoryPerformanceInfo = await memoryPerformanceInfoTask;
-            systemPerformanceInfo.DiskPerformanceInfos = await diskPerformanceInfosTask;
+            var systemPerformanceInfo = new SystemPerformanceInfo
+            {
+                CpuPerformanceInfos = await cpuPerformanceInfosTask,
+                GpuPerformanceInfos = await gpuPerformanceInfosTask,
+                MemoryPerformanceInfo = await memoryPerformanceInfoTask,
+                DiskPerformanceInfos = await diskPerformanceInfosTask,
+            };
             return systemPerformanceInfo;
         }
 

@@ -1,6 +1,6 @@
 using System.Management;
 
-namespace IXRIRIX.InfoCollection.InfoCollectionTools
+namespace UC.InfoCollection.InfoCollectionTools
 {
     internal class WmiObject(ManagementBaseObject managementObject)
     {

@@ -3,7 +3,7 @@ using System.Management;
 using System.Threading;
 using System.Threading.Channels;
 
-namespace IXRIRIX.InfoCollection.InfoCollectionTools
+namespace UC.InfoCollection.InfoCollectionTools
 {
     /// <summary>
     /// Each enumeration starts a new asynchronous query on the same searcher. The searcher lives

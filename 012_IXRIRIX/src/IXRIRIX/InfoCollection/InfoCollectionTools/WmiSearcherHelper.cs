@@ -3,7 +3,7 @@ using System.Management;
 using System.Threading;
 using System.Threading.Channels;
 
-namespace IXRIRIX.InfoCollection.InfoCollectionTools
+namespace UC.InfoCollection.InfoCollectionTools
 {
     /// <summary>
     /// WMI 搜索器帮助类

@@ -1,7 +1,7 @@
 using System.Management;
 using System.Text.RegularExpressions;
 
-namespace IXRIRIX.InfoCollection.InfoCollectionTools
+namespace UC.InfoCollection.InfoCollectionTools
 {
     /// <summary>
     /// Try methods return null when the value is null or has another CLR type; Get methods throw

@@ -1,4 +1,4 @@
-namespace IXRIRIX.InfoCollection.Models;
+namespace UC.InfoCollection.Models;
 
 /// <summary>
 /// Every field is nullable because any value may be unavailable.

@@ -1,10 +1,4 @@
-using System.Text.Json;
-using IXRIRIX.Common;
-using IXRIRIX.Common.Logging;
-using IXRIRIX.Core.Agent.Discs;
-using IXRIRIX.Model;
-
-namespace IXRIRIX.InfoCollection.Models;
+namespace UC.InfoCollection.Models;
 
 /// <summary>
 /// Fields stay null where the board did not report that value, so a partial read still yields a

@@ -1,4 +1,4 @@
-namespace IXRIRIX.InfoCollection.Models;
+namespace UC.InfoCollection.Models;
 /// <summary>
 /// Value-equal record; the name must be set at construction because it is required.
 /// </summary>

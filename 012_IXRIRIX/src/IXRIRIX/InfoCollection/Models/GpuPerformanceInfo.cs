@@ -1,6 +1,6 @@
 using System;
 
-namespace IXRIRIX.InfoCollection.Models;
+namespace UC.InfoCollection.Models;
 public record class GpuPerformanceInfo
 {
     /// <summary>

@@ -1,4 +1,4 @@
-namespace IXRIRIX.InfoCollection.Models;
+namespace UC.InfoCollection.Models;
 
 public record IpAddressInfo
 {

@@ -1,4 +1,4 @@
-namespace IXRIRIX.InfoCollection.Models;
+namespace UC.InfoCollection.Models;
 
 /// <summary>
 /// Positional record: all three values are required at construction and compared by value.

@@ -1,4 +1,4 @@
-namespace IXRIRIX.InfoCollection.Models;
+namespace UC.InfoCollection.Models;
 
 /// <summary>
 /// Value-equal record; every figure defaults to zero when left unset, so zero may mean unreported.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Net.NetworkInformation;
 using System.Text.Json.Serialization;
 
-namespace IXRIRIX.InfoCollection.Models;
+namespace UC.InfoCollection.Models;
 
 /// <summary>
 /// 網路介面資訊

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace IXRIRIX.InfoCollection.Models;
+namespace UC.InfoCollection.Models;
 
 /// <summary>
 /// 系統電源選項

@@ -1,6 +1,6 @@
 using System.Text.Json.Serialization;
 
-namespace IXRIRIX.InfoCollection.Models;
+namespace UC.InfoCollection.Models;
 
 /// <summary>
 /// Represents a power setting value

@@ -1,4 +1,4 @@
-namespace IXRIRIX.InfoCollection.Models;
+namespace UC.InfoCollection.Models;
 /// <summary>
 /// Value-equal record; the SSID must be supplied because it is required, while the numbers default
 /// to zero.

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace IXRIRIX.InfoCollection.Models;
+namespace UC.InfoCollection.Models;
 public record class WindowSystemInfo
 {
     public required string SystemVersion { get; init; }

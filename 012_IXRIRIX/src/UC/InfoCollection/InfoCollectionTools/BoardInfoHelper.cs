@@ -19,17 +19,19 @@ internal static class BoardInfoHelper
             var udiCommunication = UdiCommunication.GetInstance();
             var firmwareInfo = await GetFirmwareInfo();
             var activationStatus = await GetMachineActivationStatus();
-            var boardInfo = new BoardInfo();
-            boardInfo.SerialNumber = await GetStringValue("/v1/device/sn/machine");
-            boardInfo.Flavor = await GetStringValue("/v1/system/flavor");
-            boardInfo.Mac = await GetStringValue("/v1/network/mac");
-            boardInfo.Model = await GetStringValue("/v1/system/model");
-            boardInfo.AndroidVersion = await GetStringValue("/v1/system/version");
-            boardInfo.AndroidCommitVersion = await GetStringValue("/v1/device/main/code/version");
-            boardInfo.FirmwareInfo = firmwareInfo;
-            boardInfo.ActivationStatus = activationStatus.Item1;
-            boardInfo.ActivationExpiration = activationStatus.Item2;
-            boardInfo.TotalRunTime = await GetIntValue("/v1/system/total/run/time");
+            var boardInfo = new BoardInfo
+            {
+                SerialNumber = await GetStringValue("/v1/device/sn/machine"),
+                Flavor = await GetStringValue("/v1/system/flavor"),
+                Mac = await GetStringValue("/v1/network/mac"),
+                Model = await GetStringValue("/v1/system/model"),
+                AndroidVersion = await GetStringValue("/v1/system/version"),
+                AndroidCommitVersion = await GetStringValue("/v1/device/main/code/version"),
+                FirmwareInfo = firmwareInfo,
+                ActivationStatus = activationStatus.Item1,
+                ActivationExpiration = activationStatus.Item2,
+                TotalRunTime = await GetIntValue("/v1/system/total/run/time"),
+            };
             return boardInfo;
         }
         catch (Exception ex)

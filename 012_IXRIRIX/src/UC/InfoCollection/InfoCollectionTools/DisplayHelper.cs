@@ -26,10 +26,12 @@ internal static class DisplayHelper
     {
         try
         {
-            var displayInfo = new DisplayInfo();
-            displayInfo.MonitorList = await GetMonitorList(cancelToken);
+            var displayInfo = new DisplayInfo
+            {
+                MonitorList = await GetMonitorList(cancelToken),
 
-            displayInfo.ScreenList = GetScreenItems();
+                ScreenList = GetScreenItems(),
+            };
             return displayInfo;
         }
         catch (Exception ex)
@@ -57,7 +59,7 @@ internal static class DisplayHelper
                 InstanceName = x["InstanceName"].GetString(),
                 ConnectionType = x["VideoOutputTechnology"].GetUInt32(),
             }).ToDictionaryAsync(x => x.InstanceName,
-                x => (DISPLAYCONFIG_VIDEO_OUTPUT_TECHNOLOGY)x.ConnectionType, cancelToken);
+                x => (DISPLAYCONFIG_VIDEO_OUTPUT_TECHNOLOGY)x.ConnectionType, cancellationToken: cancelToken);
         // Monitors missing from the connection parameters get a null InterfaceName; an output
         // technology value the switch does not list throws instead.
         return await basicParams.Select(basicParam =>

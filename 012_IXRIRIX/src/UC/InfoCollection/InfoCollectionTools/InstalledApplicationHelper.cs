@@ -113,7 +113,7 @@ internal static class InstalledApplicationHelper
 
     /// <summary>
     /// Returns null for a missing path or an unexpected error, and an empty array when the file
-    /// cannot be loaded as a certificate collection.
+    /// carries no signature.
     /// </summary>
     private static string[]? GetExecuteFileSign(string? path)
     {
@@ -122,12 +122,14 @@ internal static class InstalledApplicationHelper
 
         try
         {
-            // A null password is passed, so only unprotected content loads.
-            var certificates = X509CertificateLoader.LoadPkcs12CollectionFromFile(
-                path,
-                (string?)null);
+            // The signer's certificate of the file's Authenticode signature; an unsigned file
+            // throws CryptographicException.
+            // X509CertificateLoader has no loader for the signer of a signed file.
+#pragma warning disable SYSLIB0057
+            var certificate = X509Certificate.CreateFromSignedFile(path);
+#pragma warning restore SYSLIB0057
 
-            return certificates.Select(x => x.ToString()).ToArray();
+            return [certificate.ToString()];
         }
         catch (CryptographicException)
         {

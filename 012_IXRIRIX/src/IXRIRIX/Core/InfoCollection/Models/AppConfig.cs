@@ -1,6 +1,6 @@
 using System.Text.Json.Serialization;
 
-namespace IXRIRIX.Core.InfoCollection.Models;
+namespace UC.Core.InfoCollection.Models;
 
 /// <summary>
 /// mall.json configuration model

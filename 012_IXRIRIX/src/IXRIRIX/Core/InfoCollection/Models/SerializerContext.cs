@@ -1,9 +1,9 @@
 using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using IXRIRIX.InfoCollection.Models;
+using UC.InfoCollection.Models;
 
-namespace IXRIRIX.Core.InfoCollection.Models;
+namespace UC.Core.InfoCollection.Models;
 
 [JsonSerializable(typeof(IReadOnlyList<PowerPlan>))]
 [JsonSerializable(typeof(IReadOnlyList<ScheduledTask>))]

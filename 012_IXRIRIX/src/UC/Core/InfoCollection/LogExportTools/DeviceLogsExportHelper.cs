@@ -201,7 +201,7 @@ internal static partial class DeviceLogsExportHelper
         return false;
     }
 
-    private static string FilterPathChar(string str)
+    internal static string FilterPathChar(string str)
     {
         // Every character that is not allowed in a file name becomes '_', so a name such as "A/B"
         // becomes "A_B" for the archive entry.

@@ -34,7 +34,7 @@ internal static partial class LogDeviceInfoHelper
         ("8C45", "8301", "DT1.0_SPE"),
         ("8C45", "8601", "DT1.0(DT85)"),
         ("8C45", "602f", "DT1.2 ISP"),
-        (Dt12PaVidPid, "vid_1ff7&pid_0F72", "DT1.2 ISP"),//协同摄像头跟DT1.2的ISP VID/PID一样，需要特殊处理
+        ("1ff7", "0F72", "DT1.2 ISP"),//协同摄像头跟DT1.2的ISP VID/PID一样，需要特殊处理
         ("06a2", "7984", "ELNEBEX_Webcam"),
         ("f622", "0905", "ELNEBEX_Webcam"),
         ("f622", "0900", "ELNEBEX_Webcam"),
@@ -54,19 +54,17 @@ internal static partial class LogDeviceInfoHelper
 
     public static readonly UcDeviceModel[] Dt10ConsoleModels =
     {
-        UcDeviceModel.DT1007_N2,
-        UcDeviceModel.DT1007_N9,
-        UcDeviceModel.DT1007_N5
+        UcDeviceModel.DT10PB,
+        UcDeviceModel.DT10PC
     };
 
     public static readonly UcDeviceModel[] Dt12ConsoleModels =
     {
-        UcDeviceModel.R1_DSPAUDIO,
-        UcDeviceModel.R2_DSPAUDIO,
-        UcDeviceModel.DSPAUDIOBOX_50_C,
-        UcDeviceModel.DSPAUDIOBOX_85_C,
-        UcDeviceModel.DSPAUDIOBOX_DW50,
-        UcDeviceModel.DSPAUDIOBOX_DW85
+        UcDeviceModel.DT12PA,
+        UcDeviceModel.DT12PB,
+        UcDeviceModel.DT12PC,
+        UcDeviceModel.DT12PD,
+        UcDeviceModel.DT12PE
     };
 
     /// <summary>
