@@ -22,7 +22,7 @@ namespace Byod
     /// <summary>
     /// Interaction logic for App.xaml
     /// </summary>
-    public class App : Application
+    public partial class App : Application
     {
         /// <summary>
         /// Gets the current application instance.

@@ -13,6 +13,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using System.Windows.Media.Animation;
 using Byod.Models;
 using Sytazo.Windows.Localization;
 using UC.Model.Sytazo;
@@ -857,6 +858,30 @@ namespace Byod.Components
                     Log.Error($"[ByodControl] Error during PTZ zoom execution: {ex.Message}");
                 }
             }
+        }
+
+        /// <summary>
+        /// Fades the preset panel in; OnPresetPanelShowCompleted makes it visible for good.
+        /// </summary>
+        private void ShowPresetPanel()
+        {
+            _isPresetPanelVisible = true;
+            var fadeIn = new DoubleAnimation(0, 1, TimeSpan.FromMilliseconds(200));
+            fadeIn.Completed += OnPresetPanelShowCompleted;
+            PresetPanel.Visibility = Visibility.Visible;
+            PresetPanel.BeginAnimation(OpacityProperty, fadeIn);
+            LoadPresetImages();
+        }
+
+        /// <summary>
+        /// Hides the preset panel at once.
+        /// </summary>
+        private void HidePresetPanel()
+        {
+            _isPresetPanelVisible = false;
+            PresetPanel.BeginAnimation(OpacityProperty, null);
+            PresetPanel.Visibility = Visibility.Collapsed;
+            Log.Info("Preset panel is now hidden");
         }
 
         /// <summary>

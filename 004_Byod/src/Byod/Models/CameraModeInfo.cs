@@ -15,8 +15,8 @@ namespace Byod.Models;
 /// <param name="Image">Image source for the camera mode.</param>
 public record CameraModeInfo(
     string ModeName,
-    CvteCameraMode ModeValue,
-    CvteCameraCapabilities RequiredCapability,
+    SytazoCameraMode ModeValue,
+    SytazoCameraCapabilities RequiredCapability,
     bool IsManual,
     ImageSource? Image = null)
 {
@@ -29,8 +29,7 @@ public record CameraModeInfo(
         // localisation service, falls back to the built-in English text.
         try
         {
-            // The keys here carry no "Lang." prefix while the generated English dictionary does,
-            // so whether a lookup hits depends on how Lang.Get resolves keys.
+            // The keys carry the "Lang." prefix of the generated English dictionary.
             return Cvte.Windows.Localization.Lang.Get(key);
         }
         catch
@@ -44,9 +43,9 @@ public record CameraModeInfo(
     /// type initialisation, before a language may be loaded.
     /// </summary>
     private static readonly Lazy<CameraModeInfo> _manual = new(() => new CameraModeInfo(
-        SafeGetLang("CameraModes.Manual", "Manual"),
-        CvteCameraMode.CvteCameraModeManual,
-        CvteCameraCapabilities.ManualCtrl,
+        SafeGetLang("Lang.CameraModes.Manual", "Manual"),
+        SytazoCameraMode.Manual,
+        SytazoCameraCapabilities.ManualPtz,
         true));
 
     /// <summary>
@@ -54,30 +53,30 @@ public record CameraModeInfo(
     /// throws when the Lazy value is first read.
     /// </summary>
     private static readonly Lazy<CameraModeInfo> _autoFraming = new(() => new CameraModeInfo(
-        SafeGetLang("CameraModes.AutoFraming", "Auto Framing"),
-        CvteCameraMode.CvteCameraModeGroupFrame,
-        CvteCameraCapabilities.AutoFrame,
+        SafeGetLang("Lang.CameraModes.AutoFraming", "Auto Framing"),
+        SytazoCameraMode.AutoFraming,
+        SytazoCameraCapabilities.AutoFraming,
         false,
         new BitmapImage(new Uri("pack://application:,,,/Assets/Images/img_auto_framing.png"))));
 
     private static readonly Lazy<CameraModeInfo> _speakerFraming = new(() => new CameraModeInfo(
-        SafeGetLang("CameraModes.SpeakerTracking", "Speaker Tracking"),
-        CvteCameraMode.CvteCameraModeSpeakerFrame,
-        CvteCameraCapabilities.SpeakerTracker,
+        SafeGetLang("Lang.CameraModes.SpeakerTracking", "Speaker Tracking"),
+        SytazoCameraMode.SpeakerFraming,
+        SytazoCameraCapabilities.Speaker,
         false,
         new BitmapImage(new Uri("pack://application:,,,/Assets/Images/img_speaker_tracking.png"))));
 
     private static readonly Lazy<CameraModeInfo> _smartGalleryIntelligentFocus = new(() => new CameraModeInfo(
-        SafeGetLang("CameraModes.IntelligentFocus", "Intelligent Focus"),
-        CvteCameraMode.CvteCameraModeSmartGallery,
-        CvteCameraCapabilities.IntelligentFocus,
+        SafeGetLang("Lang.CameraModes.IntelligentFocus", "Intelligent Focus"),
+        SytazoCameraMode.SmartGalleryIntelligentFocus,
+        SytazoCameraCapabilities.SmartGalleryIntelligentFocus,
         false,
         new BitmapImage(new Uri("pack://application:,,,/Assets/Images/img_intelligent_focus.png"))));
 
     private static readonly Lazy<CameraModeInfo> _smartGather = new(() => new CameraModeInfo(
-        SafeGetLang("CameraModes.SmartGathering", "Smart Gathering"),
-        CvteCameraMode.CvteCameraModeSmartGather,
-        CvteCameraCapabilities.SmartGathering,
+        SafeGetLang("Lang.CameraModes.SmartGathering", "Smart Gathering"),
+        SytazoCameraMode.SmartGather,
+        SytazoCameraCapabilities.SmartGather,
         false,
         new BitmapImage(new Uri("pack://application:,,,/Assets/Images/img_smart_frame.png"))));
 
@@ -85,16 +84,16 @@ public record CameraModeInfo(
     /// Discussion and Portrait appear only in the IFP list, so bar devices never offer them.
     /// </summary>
     private static readonly Lazy<CameraModeInfo> _discussion = new(() => new CameraModeInfo(
-        SafeGetLang("CameraModes.MultipleSpeakerTracking", "Multiple Speaker Tracking"),
-        CvteCameraMode.CvteCameraModeDiscussion,
-        CvteCameraCapabilities.Discussion,
+        SafeGetLang("Lang.CameraModes.MultipleSpeakerTracking", "Multiple Speaker Tracking"),
+        SytazoCameraMode.Discussion,
+        SytazoCameraCapabilities.Discussion,
         false,
         new BitmapImage(new Uri("pack://application:,,,/Assets/Images/img_discussion_mode.png"))));
 
     private static readonly Lazy<CameraModeInfo> _portrait = new(() => new CameraModeInfo(
-        SafeGetLang("CameraModes.PresenterTracking", "Presenter Tracking"),
-        CvteCameraMode.CvteCameraModePortrait,
-        CvteCameraCapabilities.Portrait,
+        SafeGetLang("Lang.CameraModes.PresenterTracking", "Presenter Tracking"),
+        SytazoCameraMode.Portrait,
+        SytazoCameraCapabilities.Portrait,
         false,
         new BitmapImage(new Uri("pack://application:,,,/Assets/Images/img_presenter_tracking.png"))));
 

@@ -2,7 +2,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Windows.Win32;
 using Windows.Win32.Graphics.Gdi;
-using Windows.Win32.UI.Input.KeyboardAndMouse;
 
 namespace Byod.Utils;
 

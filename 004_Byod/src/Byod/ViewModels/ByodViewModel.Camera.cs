@@ -60,8 +60,8 @@ internal partial class ByodViewModel
     private string m_cameraPath = string.Empty;
     private string m_deviceId = string.Empty;
     private bool m_cameraVideoStatus;
-    private CvteCameraMode m_cameraMode;
-    private CvteCameraCapabilities m_cameraCapabilities;
+    private SytazoCameraMode m_cameraMode;
+    private SytazoCameraCapabilities m_cameraCapabilities;
     /// <summary>
     /// Starts as true and stays so until an availability update arrives.
     /// </summary>
@@ -111,7 +111,7 @@ internal partial class ByodViewModel
     /// <summary>
     /// Camera mode
     /// </summary>
-    public CvteCameraMode CameraMode
+    public SytazoCameraMode CameraMode
     {
         get => m_cameraMode;
         set
@@ -145,7 +145,7 @@ internal partial class ByodViewModel
     /// <summary>
     /// Camera capabilities
     /// </summary>
-    public CvteCameraCapabilities CameraCapabilities
+    public SytazoCameraCapabilities CameraCapabilities
     {
         get => m_cameraCapabilities;
         private set
@@ -291,7 +291,7 @@ internal partial class ByodViewModel
     /// </summary>
     /// <param name="mode">Camera mode to set</param>
     /// <returns>True if successful, false otherwise</returns>
-    public async Task<bool> SetCameraModeAsync(CvteCameraMode mode)
+    public async Task<bool> SetCameraModeAsync(SytazoCameraMode mode)
     {
         Logger.Info($"Setting camera mode - Mode: {mode}");
         
@@ -350,7 +350,7 @@ internal partial class ByodViewModel
     /// Get camera mode asynchronously
     /// </summary>
     /// <returns>Camera mode if available, null if camera not available or error occurred</returns>
-    public async Task<CvteCameraMode?> GetCameraModeAsync()
+    public async Task<SytazoCameraMode?> GetCameraModeAsync()
     {
         Logger.Debug("Getting current camera mode");
         
@@ -366,7 +366,7 @@ internal partial class ByodViewModel
             Logger.Error($"Unexpected error getting camera mode - Error: {ex.Message}");
             // Unlike the other getters, failure here returns Manual rather than null, so callers
             // cannot tell an error apart from a real Manual mode.
-            return CvteCameraMode.Manual;
+            return SytazoCameraMode.Manual;
         }
     }
 
@@ -486,7 +486,7 @@ internal partial class ByodViewModel
         // Defaults that stay in place when the capability query throws, so the method still ends
         // with Manual only.
         var modeList = new List<CameraModeInfo>();
-        CvteCameraMode? currentMode = CvteCameraMode.Manual;
+        SytazoCameraMode? currentMode = SytazoCameraMode.Manual;
         
         try
         {
@@ -521,7 +521,7 @@ internal partial class ByodViewModel
                 }
                 else
                 {
-                    currentMode = CvteCameraMode.Manual; // Default to Manual mode
+                    currentMode = SytazoCameraMode.Manual; // Default to Manual mode
                     Logger.Warn("Failed to get current camera mode, using default mode");
                     // CameraMode property will be set with default value at the end of method
                 }
@@ -529,7 +529,7 @@ internal partial class ByodViewModel
             catch (Exception ex)
             {
                 Logger.Error($"Exception getting current camera mode during initialization: {ex.Message}");
-                currentMode = CvteCameraMode.Manual; // Use default mode on exception
+                currentMode = SytazoCameraMode.Manual; // Use default mode on exception
             }
         }
         catch (Exception ex)
@@ -539,12 +539,12 @@ internal partial class ByodViewModel
         }
 
         // Additional check: if modeList is empty, add Manual mode as fallback
-        if (modeList.Count == 0 || !modeList.Any(m => m.ModeValue == CvteCameraMode.Manual))
+        if (modeList.Count == 0 || !modeList.Any(m => m.ModeValue == SytazoCameraMode.Manual))
         {
             // Manual is put at index 0 only when it was missing, so a list that already contains
             // Manual keeps its order.
             var manualMode = CameraModeInfo.GetAvailableModes()
-                .FirstOrDefault(m => m.ModeValue == CvteCameraMode.Manual);
+                .FirstOrDefault(m => m.ModeValue == SytazoCameraMode.Manual);
 
             if (manualMode != null)
             {
@@ -558,7 +558,7 @@ internal partial class ByodViewModel
         CameraModes = modeList;
         // CameraModes is assigned before CameraMode, so a selector bound to both already has the
         // list when the selected value arrives.
-        CameraMode = currentMode ?? CvteCameraMode.Manual; // Ensure CameraMode is always set
+        CameraMode = currentMode ?? SytazoCameraMode.Manual; // Ensure CameraMode is always set
         
         Logger.Info($"Camera mode initialized - CameraModes count: {modeList.Count}, CameraMode: {CameraMode}");
     }

@@ -1,7 +1,9 @@
 using System;
 using System.Windows;
 using System.Windows.Interop;
-using Vanara.PInvoke;
+using Windows.Win32;
+using Windows.Win32.Foundation;
+using Windows.Win32.UI.WindowsAndMessaging;
 using UC.Common.Logging;
 using UC.Common;
 using Byod.Components;
@@ -67,14 +69,14 @@ namespace Byod.Windows
 
         private void ByodControlWindow_SourceInitialized(object sender, EventArgs e)
         {
-            HWND hWnd = new WindowInteropHelper(this).Handle;
+            HWND hWnd = new(new WindowInteropHelper(this).Handle);
 
             // 设置窗口样式，使其不参与按键焦点
-            User32.WindowStylesEx exStyle = User32.GetWindowLong<User32.WindowStylesEx>(hWnd, User32.WindowLongFlags.GWL_EXSTYLE);
+            var exStyle = (WINDOW_EX_STYLE)PInvoke.GetWindowLong(hWnd, WINDOW_LONG_PTR_INDEX.GWL_EXSTYLE);
             // WS_EX_NOACTIVATE keeps clicks on this window from taking focus away from the active
             // app. It is set in SourceInitialized because the HWND exists by then but the window
             // is not yet shown.
-            User32.SetWindowLong(hWnd, User32.WindowLongFlags.GWL_EXSTYLE, (int)exStyle | (int)User32.WindowStylesEx.WS_EX_NOACTIVATE);
+            PInvoke.SetWindowLong(hWnd, WINDOW_LONG_PTR_INDEX.GWL_EXSTYLE, (int)exStyle | (int)WINDOW_EX_STYLE.WS_EX_NOACTIVATE);
         }
 
         private void ByodControlWindow_Closed(object sender, EventArgs e)

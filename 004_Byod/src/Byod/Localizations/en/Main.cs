@@ -35,6 +35,8 @@ public class Main : IYamlCSharpDictionary
         ["Lang.CameraModes.SpeakerTracking"] = "Speaker Tracking",
         ["Lang.CameraModes.IntelligentFocus"] = "Intelligent Focus",
         ["Lang.CameraModes.SmartGathering"] = "Smart Gathering",
+        ["Lang.CameraModes.MultipleSpeakerTracking"] = "Multiple Speaker Tracking",
+        ["Lang.CameraModes.PresenterTracking"] = "Presenter Tracking",
         ["Lang.ModalCommon.Title"] = "Support BYOD",
         ["Lang.ModalCommon.TipWithConsole"] = "Use the room audio and video devices for your meetings",
         ["Lang.ModalCommon.TipWithoutConsole"] = "Use the room devices for your meeting: select \"SOLLEVO-Audio\" and \"SOLLEVO-Camera\" in your laptop's meeting app.",

@@ -1,4 +1,3 @@
-using Byod.Services.UIDetection;
 using System;
 using System.Collections.Generic;
 using System.Linq;
