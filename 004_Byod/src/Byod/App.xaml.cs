@@ -10,7 +10,7 @@ using Byod.Localizations;
 using Byod.Services;
 using Byod.Utils;
 using Byod.Windows;
-using Sytazo.Windows.Localization;
+using Cvte.Windows.Localization;
 using UC.Byod;
 using UC.Common;
 using UC.Common.Logging;
@@ -153,7 +153,7 @@ namespace Byod
                 // any other device gets no window.
                 if (SystemHelper.IsIfpDevice)
                 {
-                    var isIngested =  await ByodApi.IsIngestedAsync(ChannelType.Byod);
+                    var isIngested =  await ByodApi.IsIngestedAsync(ChannelType.HdmiE);
                     Logger.Info($"--guide ifp ingest: {isIngested}");
                     if (isIngested)
                     {

@@ -1,7 +1,7 @@
 using Byod.Services;
 using Byod.Utils;
 using Byod.ViewModels;
-using Sytazo.IO;
+using Cvte.IO;
 using System;
 using System.IO;
 using System.ComponentModel;
@@ -15,7 +15,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Media.Animation;
 using Byod.Models;
-using Sytazo.Windows.Localization;
+using Cvte.Windows.Localization;
 using UC.Model.Sytazo;
 
 namespace Byod.Components

@@ -176,7 +176,7 @@ namespace Byod.Services
                         await System.Windows.Application.Current.Dispatcher.InvokeAsync(() =>
                         {
                             WindowService.CloseWindows<Byod.Windows.GlobalLoadingWindow>();
-                            Byod.Windows.GlobalToastWindow.ShowToast(Sytazo.Windows.Localization.Lang.Get("Lang.Messages.LoadingFailed"), 3000);
+                            Byod.Windows.GlobalToastWindow.ShowToast(Cvte.Windows.Localization.Lang.Get("Lang.Messages.LoadingFailed"), 3000);
                         });
                     }
                 });
@@ -187,7 +187,7 @@ namespace Byod.Services
                 await System.Windows.Application.Current.Dispatcher.InvokeAsync(() =>
                 {
                     WindowService.CloseWindows<Byod.Windows.GlobalLoadingWindow>();
-                    Byod.Windows.GlobalToastWindow.ShowToast(Sytazo.Windows.Localization.Lang.Get("Lang.Messages.LoadingFailed"), 3000);
+                    Byod.Windows.GlobalToastWindow.ShowToast(Cvte.Windows.Localization.Lang.Get("Lang.Messages.LoadingFailed"), 3000);
                 });
                 Logger.Error($"Error processing BYOD entry request: {ex.Message}");
             }
@@ -398,8 +398,8 @@ namespace Byod.Services
                 Logger.Info("Initializing status cache");
 
                 // Cache all current status values
-                _cachedUsbIngested = await ByodApi.IsIngestedAsync(UC.Model.Byod.ChannelType.Usb);
-                _cachedStreamIngested = await ByodApi.IsIngestedAsync(UC.Model.Byod.ChannelType.Stream);
+                _cachedUsbIngested = await ByodApi.IsIngestedAsync(UC.Model.Byod.ChannelType.UsbIn);
+                _cachedStreamIngested = await ByodApi.IsIngestedAsync(UC.Model.Byod.ChannelType.Ingest);
                 _cachedWirelessDongleIngested = await ByodApi.IsIngestedAsync(UC.Model.Byod.ChannelType.WirelessDongle);
                 // These values are read again rather than copied from InitializeByodStatusAsync,
                 // so they reflect state at this later point.
@@ -520,10 +520,10 @@ namespace Byod.Services
                 // Update cache directly when event is triggered
                 switch (e.ChannelType)
                 {
-                    case UC.Model.Byod.ChannelType.Usb:
+                    case UC.Model.Byod.ChannelType.UsbIn:
                         _cachedUsbIngested = e.IsIngested;
                         break;
-                    case UC.Model.Byod.ChannelType.Stream:
+                    case UC.Model.Byod.ChannelType.Ingest:
                         _cachedStreamIngested = e.IsIngested;
                         break;
                     case UC.Model.Byod.ChannelType.WirelessDongle:

@@ -49,10 +49,10 @@ public class IfpByodManager : ByodManagerBase
                 return;
 
             // Query and cache initial ingest status for all channels
-            _cachedUsbIngested = await ByodApi.IsIngestedAsync(ChannelType.Usb);
-            _cachedStreamIngested = await ByodApi.IsIngestedAsync(ChannelType.CastDongleByod);
-            _cachedWirelessDongleIngested = await ByodApi.IsIngestedAsync(ChannelType.WirelessDongleByod);
-            _cachedPcIngested = await ByodApi.IsIngestedAsync(ChannelType.Pc);
+            _cachedUsbIngested = await ByodApi.IsIngestedAsync(ChannelType.UsbIn);
+            _cachedStreamIngested = await ByodApi.IsIngestedAsync(ChannelType.HdmiE);
+            _cachedWirelessDongleIngested = await ByodApi.IsIngestedAsync(ChannelType.WirelessDongle);
+            _cachedPcIngested = await ByodApi.IsIngestedAsync(ChannelType.PC);
             // Seeding the previous values from the initial query means a channel that is already
             // streaming at startup is not treated as a fresh start on the first event.
             _previousStreamIngested = _cachedStreamIngested;
@@ -100,16 +100,16 @@ public class IfpByodManager : ByodManagerBase
             // update below.
             switch (channel)
             {
-                case ChannelType.Pc:
+                case ChannelType.PC:
                     _cachedPcIngested = e.IsIngested;
                     break;
-                case ChannelType.CastDongleByod:
+                case ChannelType.HdmiE:
                     _cachedStreamIngested = e.IsIngested;
                     break;
-                case ChannelType.Usb:
+                case ChannelType.UsbIn:
                     _cachedUsbIngested = e.IsIngested;
                     break;
-                case ChannelType.WirelessDongleByod:
+                case ChannelType.WirelessDongle:
                     _cachedWirelessDongleIngested = e.IsIngested;
                     break;
             }

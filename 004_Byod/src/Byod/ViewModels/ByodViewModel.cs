@@ -303,11 +303,11 @@ internal partial class ByodViewModel : ViewModelBase
             try
             {
                 // Update ingest status based on channel type
-                if (e.ChannelType == ChannelType.Stream)
+                if (e.ChannelType == ChannelType.Ingest)
                 {
                     StreamIngested = e.IsIngested;
                 }
-                else if (e.ChannelType == ChannelType.USB)
+                else if (e.ChannelType == ChannelType.UsbIn)
                 {
                     UsbIngested = e.IsIngested;
                 }
@@ -456,7 +456,7 @@ internal partial class ByodViewModel : ViewModelBase
         try
         {
             // On error this returns false and keeps the cached StreamIngested value unchanged.
-            var isIngested = await ByodApi.IsIngestedAsync(ChannelType.Stream);
+            var isIngested = await ByodApi.IsIngestedAsync(ChannelType.Ingest);
             Logger.Info($"Stream ingested status checked - IsIngested: {isIngested}");
             
             // Update StreamIngested property
@@ -480,7 +480,7 @@ internal partial class ByodViewModel : ViewModelBase
 
         try
         {
-            var isIngested = await ByodApi.IsIngestedAsync(ChannelType.USB);
+            var isIngested = await ByodApi.IsIngestedAsync(ChannelType.UsbIn);
             Logger.Info($"USB ingested status checked - IsIngested: {isIngested}");
             
             // Update UsbIngested property

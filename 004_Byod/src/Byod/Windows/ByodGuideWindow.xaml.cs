@@ -6,7 +6,7 @@ using Byod.Components;
 using Byod.Services;
 using Byod.ViewModels;
 using Byod.Utils;
-using Sytazo.Windows.Localization;
+using Cvte.Windows.Localization;
 using UC.Common.Logging;
 using UC.Common;
 using System.Windows.Forms;
