@@ -1,6 +1,6 @@
 // Stand-in for the Sytazo devices behind the UC.Common.Sytazo HID and UVC-XU utilities (the devices and their
 // protocol are not here). One small in-memory state per device path, made on first use: each setter's value is
-// what the matching getter returns, presets are kept, uploads and upgrades copy the file and report progress to the
+// what the matching getter returns, presets are kept, uploads and upgrades read the file and report progress to the
 // end, a log export writes the device's own log (the operations it received). What the utilities cannot set
 // (version, OTA key, serial number, capabilities, ...) starts empty and can be set here.
 using System.Collections.Concurrent;
@@ -30,16 +30,12 @@ public sealed class SytazoDeviceState
     private readonly ConcurrentDictionary<string, object> m_values = new();
     private readonly ConcurrentDictionary<(byte, byte), byte[]> m_reports = new();
     private readonly ConcurrentDictionary<byte, (int Pan, int Tilt, int Zoom)> m_presets = new();
-    private readonly ConcurrentDictionary<string, byte[]> m_files = new();
     private readonly ConcurrentDictionary<int, int> m_extensionUpgrades = new();
     private readonly ConcurrentQueue<string> m_log = new();
 
-    private SytazoDeviceState(string path)
+    private SytazoDeviceState()
     {
-        Path = path;
     }
-
-    public string Path { get; }
 
     public string Version { get; set; } = "";
 
@@ -60,16 +56,10 @@ public sealed class SytazoDeviceState
 
     public IReadOnlyCollection<VideoFenceProjectionInfo> AreaProjections { get; set; } = [];
 
-    /// <summary>The operations the device received, oldest first; a log export writes them.</summary>
-    public IEnumerable<string> Log => m_log;
-
-    public static SytazoDeviceState Of(string path) => s_states.GetOrAdd(path, p => new SytazoDeviceState(p));
+    public static SytazoDeviceState Of(string path) => s_states.GetOrAdd(path, _ => new SytazoDeviceState());
 
     /// <summary>Sets what a raw request (command, sub-command) answers.</summary>
     public void SetReport(byte command, byte subCommand, byte[] data) => m_reports[(command, subCommand)] = data;
-
-    /// <summary>The files uploaded to the device, by their path on it.</summary>
-    public byte[]? GetFile(string remotePath) => m_files.TryGetValue(remotePath, out var data) ? data : null;
 
     internal T Get<T>(string name, T defaultValue) => m_values.TryGetValue(name, out var value) ? (T)value : defaultValue;
 
@@ -111,8 +101,8 @@ public sealed class SytazoDeviceState
 
     internal void DeletePreset(byte preset) => m_presets.TryRemove(preset, out _);
 
-    /// <summary>Copies a file to the device in chunks, reporting the share sent, and returns its bytes.</summary>
-    internal async Task<byte[]> SendFileAsync(string file, string remotePath, IProgress<double>? progress)
+    /// <summary>Sends a file to the device in chunks, reporting the share sent.</summary>
+    internal async Task SendFileAsync(string file, string remotePath, IProgress<double>? progress)
     {
         var data = await File.ReadAllBytesAsync(file);
         const int chunk = 64 * 1024;
@@ -122,10 +112,8 @@ public sealed class SytazoDeviceState
             await Task.Yield();
         }
 
-        m_files[remotePath] = data;
         Record($"file {remotePath} ({data.Length} bytes)");
         progress?.Report(1.0);
-        return data;
     }
 
     internal async Task ExportLogAsync(string outFile, IProgress<double>? progress, int startProgress)

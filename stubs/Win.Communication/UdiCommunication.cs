@@ -24,8 +24,6 @@ public class UdiCommunication
 
     public event EventHandler<RequestInfo>? RequestReceived;
 
-    public bool IsStarted { get; private set; }
-
     public static UdiCommunication GetInstance() => s_instance;
 
     public void InitBilateralLink(string token, string appId, List<RegisterApiInfo> apis)
@@ -49,14 +47,9 @@ public class UdiCommunication
         }
     }
 
+    /// <summary>The link is in memory: there is nothing to connect.</summary>
     public void Start()
     {
-        IsStarted = true;
-    }
-
-    public void Stop()
-    {
-        IsStarted = false;
     }
 
     public Task<string> GetReqeustAsync(string path, int timeout = 3000)
