@@ -301,11 +301,11 @@ namespace UC.CoreAudio
 
             public HRESULT OnNotify(nint pNotify)
             {
-                // The notification data is read inside the queued task, after OnNotify has already
-                // returned.
+                // The notification data is valid only during this call, so it is read here, before
+                // the event is queued.
+                var tnotifyData = Marshal.PtrToStructure<AUDIO_VOLUME_NOTIFICATION_DATA>(pNotify);
                 _ = Task.Run(() =>
                 {
-                    var tnotifyData = Marshal.PtrToStructure<AUDIO_VOLUME_NOTIFICATION_DATA>(pNotify);
                     RaiseVolumeChanged(EndpointId, DataFlow, tnotifyData.fMasterVolume, tnotifyData.bMuted);
                 });
                 return HRESULT.S_OK;

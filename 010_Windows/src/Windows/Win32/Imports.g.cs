@@ -626,8 +626,8 @@ namespace Windows.Win32.Media.Audio
 
         internal static readonly Guid IID_Guid = new Guid(0x7991eec9, 0x7e89, 0x4d85, 0x83, 0x90, 0x6c, 0x70, 0x3c, 0xec, 0x60, 0xc0);
 
-        [ComImport, System.Runtime.InteropServices.Guid("7991EEC9-7E89-4D85-8390-6C703CEC60C0"), System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
-        [System.Runtime.Versioning.SupportedOSPlatform("windows6.0.6000")]
+        [ComImport, global::System.Runtime.InteropServices.Guid("7991EEC9-7E89-4D85-8390-6C703CEC60C0"), global::System.Runtime.InteropServices.InterfaceType(global::System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
+        [global::System.Runtime.Versioning.SupportedOSPlatform("windows6.0.6000")]
         internal unsafe interface Interface
         {
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]

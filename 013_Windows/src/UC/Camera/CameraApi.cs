@@ -37,6 +37,7 @@ public class CameraApi
         try
         {
             InitializeCameraDevices();
+            InitializeInUseDetector();
 
             // 创建设备监视器
             m_watcher = DeviceInformation.CreateWatcher(DeviceClass.VideoCapture);
@@ -65,6 +66,8 @@ public class CameraApi
     {
         try
         {
+            m_inUseDetector = new CameraInUseDetector();
+            m_inUseDetector.InUseStatusChanged += OnInUseStatusChanged;
             Logger.Info("CameraInUseDetector initialized");
         }
         catch (Exception ex)
@@ -93,13 +96,17 @@ public class CameraApi
     }
 
     /// <summary>
-    /// Expects a symbolic link as the key; an unknown key throws instead of returning null.
+    /// Looks the camera up by its DeviceId, the id GetCameraDeviceList hands out; an unknown id
+    /// throws instead of returning null.
     /// </summary>
     public static CameraDeviceInfo? GetCameraDeviceInfo(string deviceId)
     {
-        if (m_cameraDevices.TryGetValue(deviceId, out var cameraInfo))
+        foreach (var cameraInfo in m_cameraDevices.Values)
         {
-            return cameraInfo;
+            if (string.Equals(cameraInfo.DeviceId, deviceId, StringComparison.OrdinalIgnoreCase))
+            {
+                return cameraInfo;
+            }
         }
 
         throw new KeyNotFoundException($"The device associated with `{deviceId}` does not have camera device");
@@ -121,10 +128,12 @@ public class CameraApi
 
     public static void StartInUseDetection()
     {
+        m_inUseDetector?.StartDetection();
     }
 
     public static void StopInUseDetection()
     {
+        m_inUseDetector?.StopDetection();
     }
 
     public static bool IsInUseDetectionEnabled => m_inUseDetector?.IsDetectionEnabled ?? false;

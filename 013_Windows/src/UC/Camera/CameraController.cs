@@ -58,8 +58,8 @@ public partial class CameraController : IDisposable
         return mode switch
         {
             ZoomMode.Reset => PtzControl(CameraPtzControl.ZoomReset, step),
-            ZoomMode.ZoomIn => PtzControl(CameraPtzControl.ZoomIn, step),
-            ZoomMode.ZoomOut => PtzControl(CameraPtzControl.ZoomOut, step),
+            ZoomMode.In => PtzControl(CameraPtzControl.ZoomIn, step),
+            ZoomMode.Out => PtzControl(CameraPtzControl.ZoomOut, step),
             _ => throw new ArgumentOutOfRangeException(nameof(mode), mode, "Invalid zoom mode"),
         };
     }
@@ -74,13 +74,13 @@ public partial class CameraController : IDisposable
                 PtzControl(CameraPtzControl.TiltReset, step);
                 PtzControl(CameraPtzControl.PanReset, step);
                 return false;
-            case MoveMode.MoveUp:
+            case MoveMode.Up:
                 return PtzControl(CameraPtzControl.TiltUp, step);
-            case MoveMode.MoveDown:
+            case MoveMode.Down:
                 return PtzControl(CameraPtzControl.TiltDown, step);
-            case MoveMode.MoveLeft:
+            case MoveMode.Left:
                 return PtzControl(CameraPtzControl.PanLeft, step);
-            case MoveMode.MoveRight:
+            case MoveMode.Right:
                 return PtzControl(CameraPtzControl.PanRight, step);
             default:
                 throw new ArgumentOutOfRangeException(nameof(mode), mode, "Invalid move mode");
