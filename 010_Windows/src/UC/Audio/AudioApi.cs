@@ -14,6 +14,7 @@ using Windows.Win32.Media.Audio;
 using Windows.Win32.System.Com;
 using Windows.Win32.System.Com.StructuredStorage;
 using UC.Common.Media;
+using DeviceFilters = UC.Common.Media.DeviceFilters;
 
 namespace UC.Audio
 {
