@@ -15,9 +15,9 @@ public sealed class UcDeviceServiceAttribute : Attribute
 {
     public int Order { get; }
 
-    public UcDeviceServiceAttribute(int order = 0)
+    public UcDeviceServiceAttribute(UcDeviceServicePriority priority = UcDeviceServicePriority.Default)
     {
-        Order = order;
+        Order = (int)priority;
     }
 }
 

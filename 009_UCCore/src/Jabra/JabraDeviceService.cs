@@ -144,12 +144,12 @@ internal class JabraDeviceService : UcDeviceServiceBase, IVideoDeviceService, IJ
         var deviceInfo = new UcDeviceInfo
         {
             DeviceId = FakeDeviceId(device.Id.Id),
-            DeviceType = UcDeviceType.Camera,
+            DeviceType = UcDeviceType.WebCamera,
             DeviceName = device.Name,
             FirmwareVersion = deviceFirmwareProp.AsString(),
             Manufacturer = UcManufacturer.Jabra,
             CanLog = false,
-            DeviceModel = UcDeviceModel.Jabra_UCHD1,
+            DeviceModel = UcDeviceModel.PanaCast50,
             DeviceFeature = UcDeviceFeature.Camera,
         };
         // Keyed by the raw SDK id, while the stored DeviceId is the prefixed form from
@@ -211,7 +211,7 @@ internal class JabraDeviceService : UcDeviceServiceBase, IVideoDeviceService, IJ
 
             results.Add(new UcFirmwareInfo
             {
-                FirmwareType = UcFirmwareType.Sw,
+                FirmwareType = UcFirmwareType.Camera,
                 FirmwareName = "",
                 OtaKey = "",
                 FirmwareVersion = deviceFirmwareProp.AsString(),

@@ -28,7 +28,7 @@ namespace UC.Core.Sytazo.Console
         );
 
         [DllImport("hid.dll", SetLastError = true)]
-        public static extern bool HidP_GetCaps(
+        public static extern uint HidP_GetCaps(
             nint PreparsedData,
             out HIDP_CAPS Capabilities
         );
@@ -188,7 +188,7 @@ namespace UC.Core.Sytazo.Console
                         return "";
                     }
                     stringBuilder.Write((verVal & 0xFF).ToString("X2"));
-                    if (i < 7)
+                    if (i < 3)
                     {
                         stringBuilder.Write(".");
                     }
@@ -680,7 +680,7 @@ namespace UC.Core.Sytazo.Console
             }
 
             // Get device capabilities
-            if (!HidP_GetCaps(
+            if (HIDP_STATUS_SUCCESS != HidP_GetCaps(
                     device.Ppd,
                     out device.Caps))
             {

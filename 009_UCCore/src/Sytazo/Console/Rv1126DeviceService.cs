@@ -26,19 +26,19 @@ namespace UC.Core.Sytazo.Console
         {
             // 96D-M20
             public static readonly Rv1126Device Dt12pa = new(0x1FF7, 0x0F75, "TCP30T",
-                @"HID\VID_1FF7&PID_0F75&MI_01", UcDeviceModel.Dt12pa, UcManufacturer.Sytazo);
+                @"HID\VID_1FF7&PID_0F75&MI_01", UcDeviceModel.DT12PA, UcManufacturer.SYTAZO);
 
             // iPod Board
             public static readonly Rv1126Device Dt12pd = new(0x1FF7, 0x0F84, "TCP31T",
-                @"HID\VID_1FF7&PID_0F84&MI_01", UcDeviceModel.P8, UcManufacturer.Sytazo);
+                @"HID\VID_1FF7&PID_0F84&MI_01", UcDeviceModel.DT12PD, UcManufacturer.SYTAZO);
 
             // iPad Board
             public static readonly Rv1126Device Dt12pc = new(0x1FF7, 0x0F83, "TCP33T",
-                @"HID\VID_1FF7&PID_0F83&MI_01", UcDeviceModel.Dt12pc, UcManufacturer.Sytazo);
+                @"HID\VID_1FF7&PID_0F83&MI_01", UcDeviceModel.DT12PC, UcManufacturer.SYTAZO);
 
             // SyvoMex MRC211
             public static readonly Rv1126Device Dt12pe = new(0x0543, 0xA038, "SyvoMex MRC111T",
-                @"HID\VID_0543&PID_A038&MI_01", UcDeviceModel.Dt12pe, UcManufacturer.Syvomex);
+                @"HID\VID_0543&PID_A038&MI_01", UcDeviceModel.DT12PE, UcManufacturer.SyvoMex);
 
             public ushort VendorId => vendorId;
 
@@ -385,7 +385,7 @@ namespace UC.Core.Sytazo.Console
                 return (rv1126.ProductName, rv1126.DeviceModel, rv1126.Manufacturer);
             }
 
-            return (defaultName, UcDeviceModel.None, UcManufacturer.None);
+            return (defaultName, UcDeviceModel.Unknown, UcManufacturer.Unknown);
         }
 
         /// <summary>
@@ -401,7 +401,7 @@ namespace UC.Core.Sytazo.Console
                     DeviceId = item.Value.DeviceId,
                     DeviceName = item.Value.DeviceName,
                     FirmwareVersion = item.Value.FirmwareVersion,
-                    DeviceType = UcDeviceType.Rv1126,
+                    DeviceType = UcDeviceType.Console,
                     DeviceModel = item.Value.DeviceModel,
                     Manufacturer = item.Value.Manufacturer,
                     DeviceFeature = UcDeviceFeature.DeviceLog,
@@ -536,13 +536,28 @@ namespace UC.Core.Sytazo.Console
                 });
                 
                 // Only these two models also expose an HDMI-in firmware entry.
-                if (device.DeviceModel == UcDeviceModel.Dt12pa || device.DeviceModel == UcDeviceModel.P8)
+                if (device.DeviceModel == UcDeviceModel.DT12PA || device.DeviceModel == UcDeviceModel.DT12PD)
                 {
                     result.Add(GetHdmiInFirmwareInfo());
                 }
             }
 
             return result;
+        }
+
+        /// <summary>
+        /// The HDMI-in chip of the console. Its version is not read here: the code names no HID
+        /// path for it, and it is not upgraded through this service.
+        /// </summary>
+        private static UcFirmwareInfo GetHdmiInFirmwareInfo()
+        {
+            return new UcFirmwareInfo
+            {
+                FirmwareType = UcFirmwareType.HdmiIn,
+                FirmwareName = nameof(UcFirmwareType.HdmiIn),
+                CanLocalUpgrade = false,
+                CanExportLog = false
+            };
         }
 
         public override async Task UpgradeFirmwareAsync(string deviceId, UcFirmwareType firmwareType,
@@ -649,7 +664,7 @@ namespace UC.Core.Sytazo.Console
             var sysInfo = SystemInformation.Current;
             // Both the attached model and the host system must match; anything else throws
             // NotSupportedException.
-            if (device.DeviceModel == UcDeviceModel.Dt12pa || device.DeviceModel == UcDeviceModel.P8)
+            if (device.DeviceModel == UcDeviceModel.DT12PA || device.DeviceModel == UcDeviceModel.DT12PD)
             {
                 if (sysInfo.IsElnebexBox5 || sysInfo.IsElnebexBar75)
                 {
@@ -669,7 +684,7 @@ namespace UC.Core.Sytazo.Console
             }
 
             var sysInfo = SystemInformation.Current;
-            if (device.DeviceModel == UcDeviceModel.Dt12pa || device.DeviceModel == UcDeviceModel.P8)
+            if (device.DeviceModel == UcDeviceModel.DT12PA || device.DeviceModel == UcDeviceModel.DT12PD)
             {
                 if (sysInfo.IsElnebexBox5 || sysInfo.IsElnebexBar75)
                 {
@@ -696,7 +711,7 @@ namespace UC.Core.Sytazo.Console
             }
 
             // Only these two models report a usable hotspot; other models get false.
-            if (device.DeviceModel == UcDeviceModel.Dt12pa || device.DeviceModel == UcDeviceModel.P8)
+            if (device.DeviceModel == UcDeviceModel.DT12PA || device.DeviceModel == UcDeviceModel.DT12PD)
             {
                 return await Task.FromResult(true);
             }

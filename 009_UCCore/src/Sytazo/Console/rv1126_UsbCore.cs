@@ -50,6 +50,23 @@ enum UVC_REPORT_CASE : int
     REPORT_FLASH_WRITE = 0x10,
     /// <summary>闪存   - 读</summary>
     REPORT_FLASH_READ = 0x11,
+
+    /// <summary>未知（不写入报告头）</summary>
+    REPORT_UNKNOWN = 0xFF,
+};
+
+/// <summary>UvcReportInfoArray 的下标</summary>
+enum UVC_RW_CASE : int
+{
+    UVC_W = 0,
+    UVC_W_REG_INDEX = 1,
+    UVC_R = 2,
+    UVC_W_FLASH_MODE = 3,
+    UVC_W_FLASH_SET = 4,
+    UVC_W_FLASH = 5,
+    UVC_W_FLASH_BURST = 5,
+    UVC_R_FLASG = 6,
+    UVC_R_FLASH_BURST = 6,
 };
 
 struct UVC_REPORT_INFO

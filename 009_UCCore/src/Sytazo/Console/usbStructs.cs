@@ -81,6 +81,51 @@ internal struct HIDP_VALUE_CAPS
 }
 
 
+/// <summary>HIDP_VALUE_CAPS.Range (native layout: eight USHORTs).</summary>
+[StructLayout(LayoutKind.Sequential)]
+internal struct Range
+{
+    public UInt16 UsageMin, UsageMax;
+    public UInt16 StringMin, StringMax;
+    public UInt16 DesignatorMin, DesignatorMax;
+    public UInt16 DataIndexMin, DataIndexMax;
+}
+
+/// <summary>HIDP_VALUE_CAPS.NotRange (native layout: eight USHORTs).</summary>
+[StructLayout(LayoutKind.Sequential)]
+internal struct NotRange
+{
+    public UInt16 Usage, Reserved1;
+    public UInt16 StringIndex, Reserved2;
+    public UInt16 DesignatorIndex, Reserved3;
+    public UInt16 DataIndex, Reserved4;
+}
+
+/// <summary>Mirrors the native HIDP_CAPS layout (hidpi.h).</summary>
+[StructLayout(LayoutKind.Sequential)]
+internal struct HIDP_CAPS
+{
+    public UInt16 Usage;
+    public UInt16 UsagePage;
+    public UInt16 InputReportByteLength;
+    public UInt16 OutputReportByteLength;
+    public UInt16 FeatureReportByteLength;
+
+    [MarshalAs(UnmanagedType.ByValArray, SizeConst = 17)]
+    public UInt16[] Reserved;
+
+    public UInt16 NumberLinkCollectionNodes;
+    public UInt16 NumberInputButtonCaps;
+    public UInt16 NumberInputValueCaps;
+    public UInt16 NumberInputDataIndices;
+    public UInt16 NumberOutputButtonCaps;
+    public UInt16 NumberOutputValueCaps;
+    public UInt16 NumberOutputDataIndices;
+    public UInt16 NumberFeatureButtonCaps;
+    public UInt16 NumberFeatureValueCaps;
+    public UInt16 NumberFeatureDataIndices;
+}
+
 internal enum HIDP_REPORT_TYPE
 {
     HidP_Input,

@@ -43,7 +43,7 @@ internal partial class MC33CDeviceService : SytazoDeviceServiceBase
     private record ExtendDevice(string DeviceName, string ProductName, UcDeviceModel DeviceModel,
         UcManufacturer Manufacturer)
     {
-        public static readonly ExtendDevice Mc33c = new("MC33C", "SOLLEVO DM30", UcDeviceModel.Dm30, UcManufacturer.SOLLEVO);
+        public static readonly ExtendDevice Mc33c = new("MC33C", "SOLLEVO DM30", UcDeviceModel.MC33C, UcManufacturer.SOLLEVO);
     }
 
     private record MC33CDevice
@@ -605,7 +605,7 @@ internal partial class MC33CDeviceService : SytazoDeviceServiceBase
             infos.Add(new UcFirmwareInfo
             {
                 FirmwareVersion = device.FirmwareVersion,
-                FirmwareType = UcFirmwareType.AudioAcc,
+                FirmwareType = UcFirmwareType.Audio,
                 OtaKey = device.OtaKey,
                 FirmwareName = device.DeviceName + " Firmware",
                 CanExportLog = true,
@@ -627,7 +627,7 @@ internal partial class MC33CDeviceService : SytazoDeviceServiceBase
     public override async Task UpgradeFirmwareAsync(string deviceId, UcFirmwareType firmwareType,
         string firmwareFilePath, IProgress<double>? progress, CancellationToken token)
     {
-        if (firmwareType != UcFirmwareType.AudioAcc)
+        if (firmwareType != UcFirmwareType.Audio)
         {
             throw new NotSupportedException($"The device associated with `{deviceId}` does not support firmware type `{firmwareType}` upgrade");
         }
@@ -723,7 +723,7 @@ internal partial class MC33CDeviceService : SytazoDeviceServiceBase
                     "Upgrade",
                     md5,
                     filePath,
-                    Taurus.NET.TaurusFileType.Reader);
+                    Taurus.NET.TaurusFileType.None);
 
                 // Sending spans 0.55 to 0.75. For example, after the second of three files this
                 // reports 0.55 + 0.2 × 2 / 3 ≈ 0.683.

@@ -31,7 +31,7 @@ internal class AC21DeviceService : SytazoAudioDeviceServiceBase
 
         public UcManufacturer Manufacturer { get; } = manufacturer;
 
-        public static readonly AC21Device Ac21b = new(0x1FF7, 0x0601, AC21BDeviceName, UcDeviceModel.AC21B, UcManufacturer.Sytazo);
+        public static readonly AC21Device Ac21b = new(0x1FF7, 0x0601, AC21BDeviceName, UcDeviceModel.AC21B, UcManufacturer.SYTAZO);
     }
 
     private class ACDevice
@@ -94,6 +94,7 @@ internal class AC21DeviceService : SytazoAudioDeviceServiceBase
         aqs.AppendLine(")");
 
         Ac21Aqs = aqs.ToString();
+        _ = Task.Run(StartMonitorAsync);
     }
 
     private async Task StartMonitorAsync()
@@ -196,8 +197,8 @@ internal class AC21DeviceService : SytazoAudioDeviceServiceBase
         UInt16 vendorId,
         UInt16 productId)
     {
-        UcDeviceModel deviceModel = UcDeviceModel.None;
-        UcManufacturer manufacturer = UcManufacturer.None;
+        UcDeviceModel deviceModel = UcDeviceModel.Unknown;
+        UcManufacturer manufacturer = UcManufacturer.Unknown;
         String deviceName = device.Name;
         // An unlisted vendor and product pair keeps the system-reported name and the None model
         // and manufacturer.
@@ -218,7 +219,7 @@ internal class AC21DeviceService : SytazoAudioDeviceServiceBase
             DeviceName = deviceName,
             ContainerId = containerId,
             Manufacturer = manufacturer,
-            DeviceFeature = UcDeviceFeature.Log | UcDeviceFeature.Factory,
+            DeviceFeature = UcDeviceFeature.DeviceLog | UcDeviceFeature.Factory,
             DeviceModel = deviceModel,
             VendorId = vendorId,
             ProductId = productId,
@@ -251,7 +252,7 @@ internal class AC21DeviceService : SytazoAudioDeviceServiceBase
                 DeviceId = kv.Value.DeviceId,
                 DeviceName = kv.Value.DeviceName,
                 FirmwareVersion = kv.Value.FirmwareVersion,
-                DeviceType = UcDeviceType.Audio,
+                DeviceType = UcDeviceType.SpeakerPhone,
                 DeviceModel = kv.Value.DeviceModel,
                 DeviceFeature = kv.Value.DeviceFeature,
                 Manufacturer = kv.Value.Manufacturer,
@@ -278,7 +279,7 @@ internal class AC21DeviceService : SytazoAudioDeviceServiceBase
             {
                 FirmwareVersion = kv.Value.FirmwareVersion,
                 FirmwareName = kv.Value.DeviceName,
-                FirmwareType = UcFirmwareType.Main,
+                FirmwareType = UcFirmwareType.Audio,
                 OtaKey = kv.Value.OtaKey,
                 CanLocalUpgrade = true,
                 CanExportLog = true,
@@ -290,7 +291,7 @@ internal class AC21DeviceService : SytazoAudioDeviceServiceBase
 
     public override async Task UpgradeFirmwareAsync(String deviceId, UcFirmwareType firmwareType, String firmwareFilePath, IProgress<Double> progress, CancellationToken token)
     {
-        if (firmwareType != UcFirmwareType.Main)
+        if (firmwareType != UcFirmwareType.Audio)
         {
             throw new NotSupportedException($"The device associated with `{deviceId}` does not support firmware type `{firmwareType}` upgrade");
         }

@@ -183,7 +183,7 @@ internal class SpeakerPhoneDeviceService : SytazoAudioDeviceServiceBase
             DeviceName = deviceName,
             ContainerId = containerId,
             Manufacturer = manufacturer,
-            DeviceFeature = UcDeviceFeature.Mic | UcDeviceFeature.Camera,
+            DeviceFeature = UcDeviceFeature.Microphone | UcDeviceFeature.Camera,
             DeviceModel = deviceModel,
             VendorId = vendorId,
             ProductId = productId,
@@ -241,7 +241,7 @@ internal class SpeakerPhoneDeviceService : SytazoAudioDeviceServiceBase
                 DeviceId = v.DeviceId,
                 DeviceName = v.DeviceName,
                 FirmwareVersion = v.FirmwareVersion,
-                DeviceType = UcDeviceType.Audio,
+                DeviceType = UcDeviceType.SpeakerPhone,
                 DeviceModel = v.DeviceModel,
                 DeviceFeature = v.DeviceFeature,
                 Manufacturer = v.Manufacturer,
@@ -282,7 +282,7 @@ internal class SpeakerPhoneDeviceService : SytazoAudioDeviceServiceBase
 
             result.Add(new UcFirmwareInfo
             {
-                FirmwareType = UcFirmwareType.BootLoader,
+                FirmwareType = UcFirmwareType.Audio,
                 FirmwareVersion = device.FirmwareVersion,
                 FirmwareName = device.DeviceName,
                 OtaKey = device.OtaKey,
@@ -298,7 +298,7 @@ internal class SpeakerPhoneDeviceService : SytazoAudioDeviceServiceBase
     {
         // BootLoader is the only type this service lists in GetFirmwareInfosAsync, so it is the
         // only type it accepts.
-        if (firmwareType != UcFirmwareType.BootLoader)
+        if (firmwareType != UcFirmwareType.Audio)
             throw new NotSupportedException($"The device associated with `{deviceId}` does not support firmware type `{firmwareType}` upgrade");
 
         // Checks the file before any HID path lookup, so a missing file fails without touching the
@@ -359,9 +359,9 @@ internal class SpeakerPhoneDeviceService : SytazoAudioDeviceServiceBase
         /// <summary>
         /// Changing VID/PID here also changes the watcher query built in the constructor.
         /// </summary>
-        public static readonly SpeakerPhoneDevice Bm32 = new(0x1FF7, 0x040F, Bm32DeviceName, UcDeviceModel.MeetingBoard35, UcManufacturer.SOLLEVO);
-        public static readonly SpeakerPhoneDevice Bm51d = new(0x1FF7, 0x0455, Bm51dDeviceName, UcDeviceModel.MeetingBoard45, UcManufacturer.SOLLEVO);
-        public static readonly SpeakerPhoneDevice Bm52c = new(0x0543, 0xA041, Bm52cDeviceName, UcDeviceModel.MeetingBoard30, UcManufacturer.SyvoMex);
+        public static readonly SpeakerPhoneDevice Bm32 = new(0x1FF7, 0x040F, Bm32DeviceName, UcDeviceModel.BM32, UcManufacturer.SOLLEVO);
+        public static readonly SpeakerPhoneDevice Bm51d = new(0x1FF7, 0x0455, Bm51dDeviceName, UcDeviceModel.BM51D, UcManufacturer.SOLLEVO);
+        public static readonly SpeakerPhoneDevice Bm52c = new(0x0543, 0xA041, Bm52cDeviceName, UcDeviceModel.BM52C, UcManufacturer.SyvoMex);
     }
 
     private class SpHidDevice

@@ -239,7 +239,7 @@ internal class MxxxxBarDeviceService : SytazoCompositeDeviceServiceBase
                 DeviceId = avDeviceGroup.Key,
                 DeviceName = avDeviceGroup.First().DeviceName,
                 FirmwareVersion = "",
-                DeviceType = UcDeviceType.Camera,
+                DeviceType = UcDeviceType.VideoBar,
                 DeviceModel = avDeviceGroup.First().DeviceModel,
                 DeviceFeature = UcDeviceFeature.None,
                 Manufacturer = avDeviceGroup.First().Manufacturer,
@@ -247,18 +247,18 @@ internal class MxxxxBarDeviceService : SytazoCompositeDeviceServiceBase
             };
             if (avDeviceGroup.Any(a => a.IsCamera))
             {
-                deviceInfo.DeviceFeature |= UcDeviceFeature.UsbCameraStream;
+                deviceInfo.DeviceFeature |= UcDeviceFeature.Camera;
             }
             if (avDeviceGroup.Any(a => a.IsAudio))
             {
-                deviceInfo.DeviceFeature |= UcDeviceFeature.UsbSpeakerStream | UcDeviceFeature.UsbMicStream;
+                deviceInfo.DeviceFeature |= UcDeviceFeature.Loudspeaker | UcDeviceFeature.Microphone;
             }
             devices.Add(deviceInfo);
         }
         return devices;
     }
 
-    public override async Task<(string UvcCtrlHidDevicePath, string UvcFileHidDevicePath)> GetUvcHidDevicePathsAsync(string deviceId, bool withFileHidPath = false)
+    public override async Task<(string, string)> GetUvcHidDevicePathsAsync(string deviceId, bool withFileHidPath = false)
     {
         var avDevice = m_devices.Values.FirstOrDefault(a => a.DeviceId == deviceId && a.IsCamera);
         if (avDevice is null)
@@ -450,14 +450,14 @@ internal class MxxxxBarDeviceService : SytazoCompositeDeviceServiceBase
     /// </summary>
     private class MxxxxBarDevice
     {
-        public static readonly MxxxxBarDevice Ms07aAudio = new(0x1ff7, 0x040e, Ms07aDeviceName, false, true, UcDeviceModel.SOLLEVO_UC_S07, UcManufacturer.Sollevo);
-        public static readonly MxxxxBarDevice Ms07aCamera = new(0x1ff7, 0x051f, Ms07aDeviceName, true, false, UcDeviceModel.SOLLEVO_UC_S07, UcManufacturer.Sollevo);
+        public static readonly MxxxxBarDevice Ms07aAudio = new(0x1ff7, 0x040e, Ms07aDeviceName, false, true, UcDeviceModel.MS07A, UcManufacturer.SOLLEVO);
+        public static readonly MxxxxBarDevice Ms07aCamera = new(0x1ff7, 0x051f, Ms07aDeviceName, true, false, UcDeviceModel.MS07A, UcManufacturer.SOLLEVO);
 
-        public static readonly MxxxxBarDevice Ms10eAudio = new(0x1ff7, 0x0408, Ms10eDeviceName, false, true, UcDeviceModel.SOLLEVO_UC_S15, UcManufacturer.Sollevo);
-        public static readonly MxxxxBarDevice Ms10eCamera = new(0x1ff7, 0x051e, Ms10eDeviceName, true, false, UcDeviceModel.SOLLEVO_UC_S15, UcManufacturer.Sollevo);
+        public static readonly MxxxxBarDevice Ms10eAudio = new(0x1ff7, 0x0408, Ms10eDeviceName, false, true, UcDeviceModel.MS10E, UcManufacturer.SOLLEVO);
+        public static readonly MxxxxBarDevice Ms10eCamera = new(0x1ff7, 0x051e, Ms10eDeviceName, true, false, UcDeviceModel.MS10E, UcManufacturer.SOLLEVO);
 
-        public static readonly MxxxxBarDevice Mu08aAudio = new(0x0543, 0xa032, Mu08aDeviceName, false, true, UcDeviceModel.SyvoMex_UMB202, UcManufacturer.SyvoMex);
-        public static readonly MxxxxBarDevice Mu08aCamera = new(0x0543, 0xa033, Mu08aDeviceName, true, false, UcDeviceModel.SyvoMex_UMB202, UcManufacturer.SyvoMex);
+        public static readonly MxxxxBarDevice Mu08aAudio = new(0x0543, 0xa032, Mu08aDeviceName, false, true, UcDeviceModel.MU08A, UcManufacturer.SyvoMex);
+        public static readonly MxxxxBarDevice Mu08aCamera = new(0x0543, 0xa033, Mu08aDeviceName, true, false, UcDeviceModel.MU08A, UcManufacturer.SyvoMex);
 
         public MxxxxBarDevice(ushort vendorId, ushort productId, string productName, bool isCamera, bool isAudio, UcDeviceModel deviceModel, UcManufacturer manufacturer)
         {

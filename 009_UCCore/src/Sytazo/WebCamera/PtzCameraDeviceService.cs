@@ -171,7 +171,7 @@ internal class PtzCameraDeviceService : SytazoVideoDeviceServiceBase
             DeviceName = deviceName,
             ContainerId = containerId,
             Manufacturer = manufacturer,
-            DeviceFeature = UcDeviceFeature.CameraFirmwareUpgrade,
+            DeviceFeature = UcDeviceFeature.Firmware,
             DeviceModel = deviceModel,
             VendorId = vendorId,
             ProductId = productId,
@@ -224,7 +224,7 @@ internal class PtzCameraDeviceService : SytazoVideoDeviceServiceBase
                 DeviceId = hid.DeviceId,
                 DeviceName = hid.DeviceName,
                 FirmwareVersion = hid.FirmwareVersion,
-                DeviceType = UcDeviceType.Camera,
+                DeviceType = UcDeviceType.PtzCamera,
                 DeviceModel = hid.DeviceModel,
                 DeviceFeature = hid.DeviceFeature,
                 Manufacturer = hid.Manufacturer,
@@ -261,14 +261,14 @@ internal class PtzCameraDeviceService : SytazoVideoDeviceServiceBase
     {
         if (deviceInstanceId.StartsWith(Sc802aUvcHidDeviceIdPrefix, StringComparison.OrdinalIgnoreCase))
         {
-            return (Sc802aDeviceName, UcManufacturer.SolleVo, UcDeviceModel.TwoInOneCameraModuleSc802a);
+            return (Sc802aDeviceName, UcManufacturer.SOLLEVO, UcDeviceModel.SC802A);
         }
         else if (deviceInstanceId.StartsWith(Sc805bUvcHidDeviceIdPrefix, StringComparison.OrdinalIgnoreCase))
         {
-            return (Sc805bDeviceName, UcManufacturer.Sytazo, UcDeviceModel.PtzCameraModuleSc805b);
+            return (Sc805bDeviceName, UcManufacturer.SYTAZO, UcDeviceModel.SC805B);
         }
         // Fallback for instance IDs matching neither model prefix.
-        return ("Unknown", UcManufacturer.Unknown, UcDeviceModel.UnknownDevice);
+        return ("Unknown", UcManufacturer.Unknown, UcDeviceModel.Unknown);
     }
 
     public override async Task<DeviceInformation> GetCameraDeviceInformationAsync(string deviceId)
@@ -293,7 +293,7 @@ internal class PtzCameraDeviceService : SytazoVideoDeviceServiceBase
         return devices.FirstOrDefault();
     }
 
-    public override async Task<(string camPath, string fileHidPath)> GetUvcHidDevicePathsAsync(string deviceId, bool withFileHidPath = false)
+    public override async Task<(string, string)> GetUvcHidDevicePathsAsync(string deviceId, bool withFileHidPath = false)
     {
         var realDeviceId = RealDeviceId(deviceId);
         if (!m_ptzHidDevices.TryGetValue(realDeviceId, out var hid))
@@ -368,7 +368,7 @@ internal class PtzCameraDeviceService : SytazoVideoDeviceServiceBase
             // one Ptz entry.
             result.Add(new UcFirmwareInfo
             {
-                FirmwareType = UcFirmwareType.Ptz,
+                FirmwareType = UcFirmwareType.Camera,
                 FirmwareVersion = device.FirmwareVersion,
                 FirmwareName = device.DeviceName,
                 OtaKey = device.OtaKey,
@@ -387,7 +387,7 @@ internal class PtzCameraDeviceService : SytazoVideoDeviceServiceBase
         IProgress<double> progress,
         CancellationToken token)
     {
-        if (firmwareType != UcFirmwareType.Ptz)
+        if (firmwareType != UcFirmwareType.Camera)
         {
             throw new NotSupportedException($"The device associated with `{deviceId}` does not support firmware type `{firmwareType}` upgrade");
         }

@@ -229,7 +229,7 @@ internal class Sc25aDeviceService : UcDeviceServiceBase, IVideoDeviceService, IA
                 DeviceId = FakeDeviceId(device.Key),
                 DeviceName = device.Value.DeviceName,
                 FirmwareVersion = device.Value.FirmwareVersion,
-                DeviceType = UcDeviceType.Video,
+                DeviceType = UcDeviceType.WebCamera,
                 DeviceModel = device.Value.DeviceModel,
                 DeviceFeature = device.Value.DeviceFeature,
                 Manufacturer = device.Value.Manufacturer,
@@ -244,16 +244,16 @@ internal class Sc25aDeviceService : UcDeviceServiceBase, IVideoDeviceService, IA
     {
         if (deviceInstanceId.StartsWith(Sc25aUvcDeviceIdPrefix, StringComparison.OrdinalIgnoreCase))
         {
-            return (Sc25aDeviceName, UcManufacturer.Shenzhen_South_Wisdom_Technology_Co_Ltd, UcDeviceModel.M31, Sc25aCommandNodeId);
+            return (Sc25aDeviceName, UcManufacturer.Shenzhen_South_Wisdom_Technology_Co_Ltd, UcDeviceModel.SC25A, Sc25aCommandNodeId);
         }
         else if (deviceInstanceId.StartsWith(Sc25aUpgradeModeUvcDeviceIdPrefix, StringComparison.OrdinalIgnoreCase))
         {
             // Node id 0 is returned because upgrade mode never sends command-node queries.
-            return (Sc25aUpgradeModeDeviceName, UcManufacturer.Shenzhen_South_Wisdom_Technology_Co_Ltd, UcDeviceModel.M31, 0);
+            return (Sc25aUpgradeModeDeviceName, UcManufacturer.Shenzhen_South_Wisdom_Technology_Co_Ltd, UcDeviceModel.SC25A, 0);
         }
         else
         {
-            return ("Unknown", UcManufacturer.None, UcDeviceModel.None, 0);
+            return ("Unknown", UcManufacturer.Unknown, UcDeviceModel.Unknown, 0);
         }
     }
 
@@ -298,7 +298,7 @@ internal class Sc25aDeviceService : UcDeviceServiceBase, IVideoDeviceService, IA
                 {
                     CanLocalUpgrade = true,
                     FirmwareName = panoDevice.DeviceName,
-                    FirmwareType = UcFirmwareType.Firmware,
+                    FirmwareType = UcFirmwareType.Camera,
                     FirmwareVersion = "",
                     OtaKey = "",
                     CanExportLog = false,
@@ -314,7 +314,7 @@ internal class Sc25aDeviceService : UcDeviceServiceBase, IVideoDeviceService, IA
                     panoDevice.OtaKey = await GetOtaKeyAsync(panoDevice.DevicePath, Sc25aCommandNodeId);
                 result.Add(new()
                 {
-                    FirmwareType = UcFirmwareType.Firmware,
+                    FirmwareType = UcFirmwareType.Camera,
                     FirmwareVersion = panoDevice.FirmwareVersion,
                     FirmwareName = panoDevice.DeviceName,
                     OtaKey = panoDevice.OtaKey,
@@ -329,7 +329,7 @@ internal class Sc25aDeviceService : UcDeviceServiceBase, IVideoDeviceService, IA
 
     public override async Task UpgradeFirmwareAsync(string deviceId, UcFirmwareType firmwareType, string firmwareFilePath, IProgress<double> progress, CancellationToken token)
     {
-        if (firmwareType != UcFirmwareType.Firmware)
+        if (firmwareType != UcFirmwareType.Camera)
         {
             throw new NotSupportedException($"The device associated with `{deviceId}` does not support firmware type `{firmwareType}` upgrade");
         }
@@ -423,7 +423,7 @@ internal class Sc25aDeviceService : UcDeviceServiceBase, IVideoDeviceService, IA
         // Finds the storage volume that the camera exposes in upgrade mode by its PDO name prefix
         // and the shared container id.
         var selector = $"{PInvoke.PKEY_Device_PDOName}:~<\"{@"\\Device\\HarddiskVolume"}\" AND {PInvoke.PKEY_Device_ContainerId}:=\"{containerId}\"";
-        var collection = await DeviceInformation.FindAllAsync(selector, [PInvoke.PKEY_Device_PhysicalDeviceLocation], DeviceInformationKind.DeviceInterfaceDisabled);
+        var collection = await DeviceInformation.FindAllAsync(selector, [PInvoke.PKEY_Device_PhysicalDeviceLocation], DeviceInformationKind.Device);
         var physicalDevice = collection.FirstOrDefault();
         if (physicalDevice == null)
         {
@@ -475,7 +475,11 @@ internal class Sc25aDeviceService : UcDeviceServiceBase, IVideoDeviceService, IA
         using var usbFile = File.OpenHandle(@$"\\.\{usbDir.TrimEnd('\\')}", FileMode.Open, FileAccess.Read, FileShare.Read, FileOptions.None, 0);
         // The drive is ejected after the files are written; a failed eject stops the upgrade
         // before the start command is sent.
-        var eject = PInvoke.DeviceIoControl(usbFile, PInvoke.IOCTL_STORAGE_EJECT_MEDIA, [], Span<byte>.Empty, null);
+        bool eject;
+        unsafe
+        {
+            eject = PInvoke.DeviceIoControl(usbFile, PInvoke.IOCTL_STORAGE_EJECT_MEDIA, [], Span<byte>.Empty, null);
+        }
         if (!eject)
         {
             throw new InvalidOperationException($"Failed to eject USB drive at `{usbDir}`, code: {Marshal.GetLastWin32Error()}");
@@ -516,7 +520,7 @@ internal class Sc25aDeviceService : UcDeviceServiceBase, IVideoDeviceService, IA
                 // The length byte comes from the device, so it is capped at 57, the bytes left
                 // after the three header bytes in a 60-byte reply; a larger value would otherwise
                 // read past the payload.
-                var upgradeMsg = Encoding.ASCII.GetString(data.Span.Slice(3, Math.Min(57, upgradeMsgLength)));
+                var upgradeMsg = Encoding.ASCII.GetString(data.Span.Slice(3, Math.Min(57, (int)upgradeMsgLength)));
                 Logger.Info($"Upgrade status {upgradeStatus}, progress: {upgradeProgress}%, msg: {upgradeMsg}");
                 if (upgradeStatus == UpgradeStatus.Upzipping)
                 {

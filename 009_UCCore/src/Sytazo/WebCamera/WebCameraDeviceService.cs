@@ -241,7 +241,7 @@ internal class WebCameraDeviceService : SytazoVideoDeviceServiceBase, IAudioDevi
                 DeviceId = FakeDeviceId(webHidDevicePair.Key),
                 DeviceName = webHidDevice.DeviceName,
                 FirmwareVersion = webHidDevice.FirmwareVersion,
-                DeviceType = UcDeviceType.IntegratedDevice,
+                DeviceType = UcDeviceType.WebCamera,
                 DeviceModel = webHidDevice.DeviceModel,
                 DeviceFeature = webHidDevice.DeviceFeature,
                 Manufacturer = webHidDevice.Manufacturer,
@@ -259,15 +259,15 @@ internal class WebCameraDeviceService : SytazoVideoDeviceServiceBase, IAudioDevi
         // name but keep distinct models. Any other ID maps to "Unknown".
         if (deviceInstanceId.StartsWith(Sc26aUvcHidDeviceIdPrefix, StringComparison.OrdinalIgnoreCase))
         {
-            return (Sc26aDeviceName, UcManufacturer.SYTAZO, UcDeviceModel.UcCamSC26A);
+            return (Sc26aDeviceName, UcManufacturer.SYTAZO, UcDeviceModel.SC26A);
         }
         else if (deviceInstanceId.StartsWith(Sc26bUvcHidDeviceIdPrefix, StringComparison.OrdinalIgnoreCase))
         {
-            return (Sc26bDeviceName, UcManufacturer.SYTAZO, UcDeviceModel.UcCamSC26B);
+            return (Sc26bDeviceName, UcManufacturer.SYTAZO, UcDeviceModel.SC26B);
         }
         else if (deviceInstanceId.StartsWith(Sc29aUvcHidDeviceIdPrefix, StringComparison.OrdinalIgnoreCase))
         {
-            return (Sc29aDeviceName, UcManufacturer.SYTAZO, UcDeviceModel.UcCamSC29A);
+            return (Sc29aDeviceName, UcManufacturer.SYTAZO, UcDeviceModel.SC29A);
         }
         return ("Unknown", UcManufacturer.Unknown, UcDeviceModel.Unknown);
     }
@@ -277,7 +277,7 @@ internal class WebCameraDeviceService : SytazoVideoDeviceServiceBase, IAudioDevi
     /// Without withFileHidPath the second value is an empty string, not null. Throws
     /// KeyNotFoundException for an ID that is not tracked.
     /// </summary>
-    public override async Task<(string audioHwId, string? hidPath)> GetUvcHidDevicePathsAsync(string deviceId, bool withFileHidPath = false)
+    public override async Task<(string, string)> GetUvcHidDevicePathsAsync(string deviceId, bool withFileHidPath = false)
     {
         var realDeviceId = RealDeviceId(deviceId);
         if (!m_webHidDevices.TryGetValue(realDeviceId, out WebHidDevice? webHidDevice))
@@ -359,7 +359,7 @@ internal class WebCameraDeviceService : SytazoVideoDeviceServiceBase, IAudioDevi
 
             var firmwareInfo = new UcFirmwareInfo()
             {
-                FirmwareType = UcFirmwareType.InternalApplication,
+                FirmwareType = UcFirmwareType.Camera,
                 FirmwareVersion = webHidDevice.FirmwareVersion,
                 FirmwareName = webHidDevice.DeviceName,
                 OtaKey = webHidDevice.OtaKey,
@@ -374,7 +374,7 @@ internal class WebCameraDeviceService : SytazoVideoDeviceServiceBase, IAudioDevi
 
     public override async Task UpgradeFirmwareAsync(string deviceId, UcFirmwareType firmwareType, string firmwareFilePath, IProgress<double> progress, CancellationToken token)
     {
-        if (firmwareType != UcFirmwareType.InternalApplication)
+        if (firmwareType != UcFirmwareType.Camera)
         {
             throw new NotSupportedException($"The device associated with `{deviceId}` does not support firmware type `{firmwareType}` upgrade");
         }

@@ -11,13 +11,15 @@ namespace UC.Core.Sytazo.XBoard;
 [UcDeviceService(0)]
 internal class XBoardV7CameraRecoveryDeviceService : SytazoDeviceServiceBase
 {
-    public static readonly XBoardV7CameraRecoveryDeviceService Instance = new();
-
     /// <summary>
     /// Only these product IDs are watched. Each one adds an OR clause to the query built in the
     /// constructor.
     /// </summary>
     private static readonly ushort[] XBoardV7CameraProductIds = [0x526, 0x527, 0x52C, 0x52A, 0x52B, 0x52F, 0x53F];
+
+    // Built after XBoardV7CameraProductIds, which the constructor reads.
+    public static readonly XBoardV7CameraRecoveryDeviceService Instance = new();
+
     private const string ModelName = "SOLLEVO XBoard V7 Camera(Recovery)";
     public override string DeviceIdPrefix => "xboardv7recoverydevice-";
     private readonly ConcurrentDictionary<string, UsbAvDevice> m_devices = new();
@@ -55,10 +57,10 @@ internal class XBoardV7CameraRecoveryDeviceService : SytazoDeviceServiceBase
             {
                 DeviceId = device.DeviceId,
                 DeviceName = ModelName,
-                DeviceType = UcDeviceType.Display,
+                DeviceType = UcDeviceType.Ifp,
                 DeviceModel = UcDeviceModel.XBoardV7Camera,
-                DeviceFeature = UcDeviceFeature.Nothing,
-                Manufacturer = UcManufacturer.Sytazo,
+                DeviceFeature = UcDeviceFeature.None,
+                Manufacturer = UcManufacturer.SYTAZO,
                 CanLog = false
             };
             infos.Add(info);
@@ -79,7 +81,7 @@ internal class XBoardV7CameraRecoveryDeviceService : SytazoDeviceServiceBase
             {
                 FirmwareVersion = string.Empty,
                 FirmwareName = ModelName,
-                FirmwareType = UcFirmwareType.CameraFirmware,
+                FirmwareType = UcFirmwareType.Camera,
                 OtaKey = string.Empty,
                 CanLocalUpgrade = true,
                 CanOnlineUpgrade = false,
@@ -95,7 +97,7 @@ internal class XBoardV7CameraRecoveryDeviceService : SytazoDeviceServiceBase
         if (!File.Exists(firmwareFilePath))
             throw new FileNotFoundException($"The firmware file `{firmwareFilePath}` does not exist");
 
-        if (firmwareType != UcFirmwareType.CameraFirmware)
+        if (firmwareType != UcFirmwareType.Camera)
             throw new NotSupportedException($"The device associated with `{deviceId}` does not support `{firmwareType}` firmware upgrade");
 
         var avDevice = m_devices.Values.FirstOrDefault(a => a.DeviceId == deviceId);

@@ -794,5 +794,26 @@ namespace Windows.Win32
         internal static readonly global::System.Guid GUID_DEVINTERFACE_PWM_CONTROLLER = new global::System.Guid("60824B4C-EED1-4C9C-B49C-1B961461A819");
 
         internal static readonly global::System.Guid GUID_DEVINTERFACE_SENSOR = new global::System.Guid("BA1BB692-9B7A-4833-9A1E-525ED134E7E2");
+
+        // Device property names as AQS and DeviceInformation take them (strings, not DEVPROPKEYs).
+        internal const string PKEY_Device_InterfaceEnabled = "System.Devices.InterfaceEnabled";
+
+        internal const string PKEY_Device_InterfaceClassGuid = "System.Devices.InterfaceClassGuid";
+
+        internal const string PKEY_Device_InstanceId = "System.Devices.DeviceInstanceId";
+
+        internal const string PKEY_Device_ContainerId = "System.Devices.ContainerId";
+
+        internal const string PKEY_Device_Present = "System.Devices.Present";
+
+        internal const string PKEY_Device_ClassGuid = "System.Devices.ClassGuid";
+
+        internal const string PKEY_Device_Children = "System.Devices.Children";
+
+        internal const string PKEY_Device_PDOName = "{a45c254e-df1c-4efd-8020-67d146a850e0} 16";
+
+        internal const string PKEY_Device_PhysicalDeviceLocation = "{540b947e-8b40-45bc-a8a2-6a0b894cbda2} 9";
+
+        internal const string DEVPROP_TRUE = "System.StructuredQueryType.Boolean#True";
     }
 }

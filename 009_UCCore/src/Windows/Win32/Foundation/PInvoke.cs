@@ -7,7 +7,7 @@ namespace Windows.Win32.Foundation;
 
 [GeneratedCode("Microsoft.Windows.CsWin32", "0.3.264+4d6898735f.RR")]
 [StructLayout(LayoutKind.Sequential)]
-[System.Diagnostics.DebuggerDisplay("{Value}")]
+[global::System.Diagnostics.DebuggerDisplay("{Value}")]
 internal readonly struct BOOL : IEquatable<BOOL>
 {
     internal readonly int Value;
@@ -38,7 +38,7 @@ internal readonly struct BOOL : IEquatable<BOOL>
 
 [GeneratedCode("Microsoft.Windows.CsWin32", "0.3.264+4d6898735f.RR")]
 [StructLayout(LayoutKind.Sequential)]
-[System.Diagnostics.DebuggerDisplay("{Value}")]
+[global::System.Diagnostics.DebuggerDisplay("{Value}")]
 internal readonly unsafe struct HANDLE : IEquatable<HANDLE>
 {
     internal readonly void* Value;
@@ -75,7 +75,7 @@ internal readonly unsafe struct HANDLE : IEquatable<HANDLE>
 
 [GeneratedCode("Microsoft.Windows.CsWin32", "0.3.264+4d6898735f.RR")]
 [StructLayout(LayoutKind.Sequential)]
-[System.Diagnostics.DebuggerDisplay("{DebuggerDisplay,nq}")]
+[global::System.Diagnostics.DebuggerDisplay("{DebuggerDisplay,nq}")]
 internal readonly unsafe struct PWSTR : IEquatable<PWSTR>
 {
     internal readonly char* Value;
@@ -112,7 +112,7 @@ internal readonly unsafe struct PWSTR : IEquatable<PWSTR>
 
 [GeneratedCode("Microsoft.Windows.CsWin32", "0.3.264+4d6898735f.RR")]
 [StructLayout(LayoutKind.Sequential)]
-[System.Diagnostics.DebuggerDisplay("{DebuggerDisplay}")]
+[global::System.Diagnostics.DebuggerDisplay("{DebuggerDisplay}")]
 internal readonly unsafe struct PCWSTR : IEquatable<PCWSTR>
 {
     internal readonly char* Value;
@@ -155,7 +155,7 @@ internal readonly unsafe struct PCWSTR : IEquatable<PCWSTR>
 
 [GeneratedCode("Microsoft.Windows.CsWin32", "0.3.264+4d6898735f.RR")]
 [StructLayout(LayoutKind.Sequential)]
-[System.Diagnostics.DebuggerDisplay("{DebuggerDisplay}")]
+[global::System.Diagnostics.DebuggerDisplay("{DebuggerDisplay}")]
 internal readonly unsafe struct PCZZWSTR : IEquatable<PCZZWSTR>
 {
     internal readonly char* Value;
@@ -204,7 +204,7 @@ internal readonly unsafe struct PCZZWSTR : IEquatable<PCZZWSTR>
 
 [GeneratedCode("Microsoft.Windows.CsWin32", "0.3.264+4d6898735f.RR")]
 [StructLayout(LayoutKind.Sequential)]
-[System.Diagnostics.DebuggerDisplay("{DebuggerDisplay}")]
+[global::System.Diagnostics.DebuggerDisplay("{DebuggerDisplay}")]
 internal readonly unsafe struct PZZWSTR : IEquatable<PZZWSTR>
 {
     internal readonly char* Value;
