@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Microsoft.Win32.SafeHandles;
 using UC.Common;
 using UC.Common.Logging;
-using UC.Common.Utility;
 using Windows.Devices.Enumeration;
 
 namespace UC.Core.Sytazo.Console
