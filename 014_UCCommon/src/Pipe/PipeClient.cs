@@ -96,17 +96,24 @@ public static class PipeClient
     /// <summary>Keeps a connection open while someone listens for notifications.</summary>
     private static async Task KeepConnectedAsync()
     {
+        var reported = false;
         while (true)
         {
             try
             {
                 var connection = await GetConnectionAsync().ConfigureAwait(false);
+                reported = false;
                 await connection.Completion.ConfigureAwait(false);
                 Logger.Info("Pipe client: connection to the service closed");
             }
             catch (Exception ex)
             {
-                Logger.Debug($"Pipe client: service not reachable: {ex.Message}");
+                // Said once until the service is reached again.
+                if (!reported)
+                {
+                    Logger.Warn($"Pipe client: service not reachable: {ex.Message}");
+                    reported = true;
+                }
             }
             await Task.Delay(1000).ConfigureAwait(false);
         }
