@@ -44,7 +44,10 @@ public sealed class TaurusClient
 
     public event EventHandler<TaurusDevice>? OnDeviceRemove;
 
-    /// <summary>Starts the SDK engine and the controller; does nothing when already started.</summary>
+    /// <summary>
+    /// Starts the SDK engine and the controller; does nothing when already started. A failure (no SDK, an engine
+    /// error) is logged and leaves the client unstarted, so its caller (a device service being built) goes on.
+    /// </summary>
     public void Start()
     {
         lock (m_lock)
@@ -53,14 +56,22 @@ public sealed class TaurusClient
             {
                 return;
             }
-            var config = new TaurusEngineConfiguration { EnableBeingControlled = false };
-            Check(PInvoke.Taurus_Initialize(ref config), "Initialize");
-            var engineCallbacks = new TaurusEngineCallbacks { OnDeviceAdd = m_onDeviceAdd, OnDeviceRemove = m_onDeviceRemove, OnLog = m_onLog };
-            Check(PInvoke.Taurus_SetEngineCallbacks(ref engineCallbacks), "SetEngineCallbacks");
-            var controllerCallbacks = new TaurusControllerCallbacks { OnReceiveDeviceUpgradeProgress = m_onUpgradeProgress };
-            Check(PInvoke.Taurus_SetControllerCallbacks(ref controllerCallbacks), "SetControllerCallbacks");
-            Check(PInvoke.Taurus_Controller_Create(out var controller), "Controller_Create");
-            m_controller = controller;
+            try
+            {
+                var config = new TaurusEngineConfiguration { EnableBeingControlled = false };
+                Check(PInvoke.Taurus_Initialize(ref config), "Initialize");
+                var engineCallbacks = new TaurusEngineCallbacks { OnDeviceAdd = m_onDeviceAdd, OnDeviceRemove = m_onDeviceRemove, OnLog = m_onLog };
+                Check(PInvoke.Taurus_SetEngineCallbacks(ref engineCallbacks), "SetEngineCallbacks");
+                var controllerCallbacks = new TaurusControllerCallbacks { OnReceiveDeviceUpgradeProgress = m_onUpgradeProgress };
+                Check(PInvoke.Taurus_SetControllerCallbacks(ref controllerCallbacks), "SetControllerCallbacks");
+                Check(PInvoke.Taurus_Controller_Create(out var controller), "Controller_Create");
+                m_controller = controller;
+            }
+            catch (Exception ex)
+            {
+                Logger.Error($"Taurus client start failed: {ex}");
+                return;
+            }
         }
         Logger.Info("Taurus client started");
     }
