@@ -30,15 +30,4 @@ public class ProgressAndNamesTests
         Assert.Equal(["Cam", "Cam (1)", "Cam (1) (1)", "Cam (2)", "Mic"], names);
         Assert.Throws<ArgumentException>(() => counter.GetUniqueName(""));
     }
-
-    private sealed class SynchronousProgress(List<double> reports) : IProgress<double>
-    {
-        public void Report(double value)
-        {
-            lock (reports)
-            {
-                reports.Add(value);
-            }
-        }
-    }
 }
