@@ -78,7 +78,7 @@ internal class Program
             }
 
             // Check auto update configuration
-            if (UpdateCommandType.None != command.AutoUpdateConfigType)
+            if (TaskScheduleUtil.TaskConfigType.None != command.AutoUpdateConfigType)
             {
                 // Configuring the scheduled task is a separate mode; it returns without running
                 // any update.
@@ -235,7 +235,7 @@ internal class Program
 
     private static void Logger_Logging(object? sender, LoggingEventArgs e)
     {
-        if (e.Level >= LoggingLevel.Warning)
+        if (e.Level >= UC.Common.Logging.Logger.Level.Warn)
         {
             Logger.Poll("UC sdk log: " + e.Message);
         }

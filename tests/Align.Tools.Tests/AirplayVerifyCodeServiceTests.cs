@@ -79,33 +79,40 @@ public sealed class AirplayVerifyCodeServiceTests : IDisposable
     }
 
     [Fact]
-    public async Task ReportWithCodeShowsItThroughTheNoticeService()
+    public async Task ReportsShowTheCodeAndHideIt()
     {
-        var report = new byte[64];
-        new byte[] { 0x55, 0xBB, 0xCC, 0x95, 0x24, 6, 0 }.CopyTo(report, 0);
-        "482913"u8.CopyTo(report.AsSpan(7));
+        // A 0x24 report carries the code (length at byte 5, text from byte 7); a 0x25 report with
+        // a nonzero flag closes the popup.
+        var reports = new byte[128];
+        new byte[] { 0x55, 0xBB, 0xCC, 0x95, 0x24, 6, 0 }.CopyTo(reports, 0);
+        "482913"u8.CopyTo(reports.AsSpan(7));
+        new byte[] { 0x55, 0xBB, 0xCC, 0x95, 0x25, 1 }.CopyTo(reports, 64);
         var reportFile = Path.GetTempFileName();
-        File.WriteAllBytes(reportFile, report);
+        File.WriteAllBytes(reportFile, reports);
         SetDevice(null, reportFile);
-        var shown = new TaskCompletionSource<JsonNode>();
+        var notices = new List<JsonNode>();
+        var closed = new TaskCompletionSource();
         m_udi.AddMonitorApis(["/v1/iris/notice/start/service"]);
         EventHandler<NotifyInfo> onNotify = (_, e) =>
         {
             var notice = JsonNode.Parse(Encoding.UTF8.GetString(Convert.FromBase64String((string)JsonNode.Parse(e.Content)!["title"]!)))!;
-            if ((string?)notice["contentNode"]!["content"] != "")
+            notices.Add(notice);
+            if (notices.Count > 1 && notice["autoClose"] != null)
             {
-                shown.TrySetResult(notice);
+                closed.TrySetResult();
             }
         };
         m_udi.NotifyReceived += onNotify;
 
         await m_service.StartAsync();
-        var notice = await shown.Task.WaitAsync(TimeSpan.FromSeconds(20));
-        await m_service.StopAsync();
+        await closed.Task.WaitAsync(TimeSpan.FromSeconds(20));
         m_udi.NotifyReceived -= onNotify;
+        await m_service.StopAsync();
 
-        Assert.Equal("482913", (string?)notice["contentNode"]!["content"]);
-        Assert.Null(notice["autoClose"]);
+        var shown = Assert.Single(notices, n => n["autoClose"] == null);
+        Assert.Equal("482913", (string?)shown["contentNode"]!["content"]);
+        Assert.Equal((string?)shown["msgId"], (string?)notices.Last()["msgId"]);
+        Assert.Equal(0, (int)notices.Last()["autoClose"]!["time"]!);
         File.Delete(reportFile);
     }
 }

@@ -85,10 +85,10 @@ namespace ELNEBEXUnifyUpdateTool.Update
                 // had passed, 50000 ms would remain and is compared with MinUpgradeDuration.
                 var currentTime = Program.StartTime;
                 var elapsedTime = (DateTime.Now - currentTime).TotalMilliseconds;
-                var timeToWait = UC.Common.CommonDefine.TimeOut - elapsedTime;
+                var timeToWait = CommonDefine.TimeOut - elapsedTime;
                 // Refuses to start the installer when too little time remains, before any install
                 // begins. The downloaded file is kept for a later run.
-                if (timeToWait < UC.Common.CommonDefine.MinUpgradeDuration)
+                if (timeToWait < CommonDefine.MinUpgradeDuration)
                 {
                     Logger.Logger.Error($"Upgrade time is too short, remaining time: {timeToWait}ms");
                     return false;

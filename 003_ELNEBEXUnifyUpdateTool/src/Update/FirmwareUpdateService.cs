@@ -71,8 +71,8 @@ namespace ELNEBEXUnifyUpdateTool.Update
                 // upgrade itself is not bounded by it.
                 var currentTime = Program.StartTime;
                 var elapsedTime = (DateTime.Now - currentTime).TotalMilliseconds;
-                var timeToWait = UC.Common.CommonDefine.TimeOut - elapsedTime;
-                if (timeToWait < UC.Common.CommonDefine.MinUpgradeDuration)
+                var timeToWait = CommonDefine.TimeOut - elapsedTime;
+                if (timeToWait < CommonDefine.MinUpgradeDuration)
                 {
                     Logger.Logger.Error($"Upgrade time is too short, remaining time: {timeToWait}ms");
                     return false;

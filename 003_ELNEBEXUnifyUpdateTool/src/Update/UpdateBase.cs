@@ -28,7 +28,7 @@ namespace ELNEBEXUnifyUpdateTool.Update
 
         public bool IsLocalFirmwareUpgrade()
         {
-            return m_config.Type == UpdateType.Firmware && !string.IsNullOrWhiteSpace(m_config.FilePath);
+            return m_config.Type == CustomConfig.UpdateType.Firmware && !string.IsNullOrWhiteSpace(m_config.FilePath);
         }
 
         /// <summary>
@@ -326,7 +326,7 @@ namespace ELNEBEXUnifyUpdateTool.Update
         {
             string compareVersion = m_config.Version;
 
-            if (m_config.Type == UpdateType.Firmware)
+            if (m_config.Type == CustomConfig.UpdateType.Firmware)
             {
                 // 获取当前传入的版本号
                 var incomingVersion = m_config.Version;

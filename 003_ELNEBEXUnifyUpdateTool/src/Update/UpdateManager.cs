@@ -2,7 +2,6 @@ using ELNEBEXUnifyUpdateTool.Dto;
 using ELNEBEXUnifyUpdateTool.Logger;
 using ELNEBEXUnifyUpdateTool.Util;
 using UC.Common.Logging;
-using UC.Common.Util;
 using UC.Core;
 using UC.Model;
 using System.Diagnostics;
@@ -49,8 +48,6 @@ public class UpdateManager
             // UC固件更新前需要存在SDK
             if (command.Module != UpdateCommand.ModuleType.App)
             {
-                // 设置SDK日志回调
-                UC.Common.Logging.Logger.Logging += Logger_Logging;
                 // 初始化UC SDK
                 try
                 {
@@ -348,7 +345,7 @@ public class UpdateManager
     {
         try
         {
-            Log.Info("----------Executing update for service: " + updateService.GetType().Name + "----------");
+            Log.Info("----------Executing update for service: " + updateService?.GetType().Name + "----------");
             if (updateService is null)
             {
                 Log.Error("ExecuteSingleConfigUpdateAsync: updateService is null");
@@ -456,9 +453,9 @@ public class UpdateManager
         var deviceInfos = m_deviceInfos;
         foreach (UcDeviceInfo deviceInfo in deviceInfos)
         {
-            // UnknownDevice matches any device. Only the first matching device in list order is
+            // Unknown matches any device. Only the first matching device in list order is
             // used, and later devices with the same model are ignored.
-            if (customConfig.DeviceModel == UcDeviceModel.UnknownDevice || deviceInfo.DeviceModel == customConfig.DeviceModel)
+            if (customConfig.DeviceModel == UcDeviceModel.Unknown || deviceInfo.DeviceModel == customConfig.DeviceModel)
             {
                 IReadOnlyCollection<UcFirmwareInfo> infos = await DeviceManager.GetDeviceService(deviceInfo.DeviceId).GetFirmwareInfosAsync(deviceInfo.DeviceId);
                 // An Unknown firmware type returns every component of that device.

@@ -14,6 +14,12 @@ public static class OtaUtil
     private const string OTA_HOST = "https://updates.example";
 
     /// <summary>
+    /// The setting ELNEBEX_OTA_HOST (environment) points the checks at another server, such as a
+    /// local one.
+    /// </summary>
+    private static string OtaHost => Environment.GetEnvironmentVariable("ELNEBEX_OTA_HOST") ?? OTA_HOST;
+
+    /// <summary>
     /// 异步检查OTA更新（使用HttpUtil工具类）
     /// </summary>
     public static async Task<UpdateInfo?> CheckUpdateAsync(string otaKey, string version, string platform = "android_rom")
@@ -43,7 +49,7 @@ public static class OtaUtil
                 return null;
             }
             // 构建URL
-            var url = $"{OTA_HOST}/api/v1/update?" +
+            var url = $"{OtaHost}/api/v1/update?" +
                       $"appKey={Uri.EscapeDataString(otaKey)}&" +
                       $"versionCode={Uri.EscapeDataString(version)}&" +
                       $"platform={Uri.EscapeDataString(platform)}&" +
