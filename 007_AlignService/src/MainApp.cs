@@ -44,7 +44,7 @@ namespace Align.Service
             Log.Init(new LogInitInfo { LogFolder = LogDir, IsUseConsoleLog = true });
             Log.Info("============================================================");
             Log.Info("MainApp start");
-            // Forwards UC.Common log events into this log; Trace is written at Debug level, and
+            // Forwards UC.Common log events into this log; Verbose is written at Debug level, and
             // unlisted levels go to Info.
             Logger.Logging += Logger_Logging;
             AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
@@ -54,17 +54,17 @@ namespace Align.Service
         {
             switch (e.Level)
             {
-                case LogLevel.Debug:
-                case LogLevel.Trace:
+                case Logger.Level.Debug:
+                case Logger.Level.Verbose:
                     Log.Debug(e.Message);
                     break;
-                case LogLevel.Warn:
+                case Logger.Level.Warn:
                     Log.Warn(e.Message);
                     break;
-                case LogLevel.Error:
+                case Logger.Level.Error:
                     Log.Error(e.Message);
                     break;
-                case LogLevel.Fatal:
+                case Logger.Level.Fatal:
                     Log.Fatal(e.Message);
                     break;
                 default:

@@ -1,4 +1,5 @@
 using System.Runtime.InteropServices;
+using UC.Common.Logging;
 using Windows.Win32;
 
 namespace UC.Common;
@@ -29,7 +30,15 @@ public static class SessionHelper
     /// <summary>The user of the session attached to the console, or null when none is.</summary>
     public static string? GetCurrentActiveUserName()
     {
-        var sessionId = PInvoke.WTSGetActiveConsoleSessionId();
-        return sessionId == NoActiveSession ? null : GetSessionUserName(sessionId);
+        try
+        {
+            var sessionId = PInvoke.WTSGetActiveConsoleSessionId();
+            return sessionId == NoActiveSession ? null : GetSessionUserName(sessionId);
+        }
+        catch (Exception ex)
+        {
+            Logger.Error($"Get the active session's user failed: {ex.Message}");
+            return null;
+        }
     }
 }

@@ -48,7 +48,7 @@ namespace Align.Service.Byod
         {
             Logger.Info($"RestoreByodCameraConfig start");
             // 读取配置文件中保存的摄像头名称
-            var configCameraName = GlobalConfig.ReadGlobalConfig(GlobalConfig.GlobalConfigKeysMap[GlobalConfig.GlobalConfigKeys.LastByodCameraName]);
+            var configCameraName = GlobalConfig.ReadGlobalConfig(GlobalConfig.GlobalConfigKeysMap[GlobalConfig.GlobalConfigKeys.Camera]);
             if (string.IsNullOrEmpty(configCameraName))
             {
                 Logger.Info("No BYOD camera config found, skip restore");

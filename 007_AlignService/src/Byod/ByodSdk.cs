@@ -469,7 +469,7 @@ namespace Align.Service.Byod
         /// <param name="mode">机械云台模式</param>
         /// <returns>错误码</returns>
         [DllImport(ByodSdkDll, CallingConvention = CallingConvention.StdCall, EntryPoint = "ByodSdk_GetCameraMode", CharSet = CharSet.Ansi)]
-        public static extern ByodError GetCameraMode([MarshalAs(UnmanagedType.LPUTF8Str)] string ispAddr, out CvteCameraMode mode);
+        public static extern ByodError GetCameraMode([MarshalAs(UnmanagedType.LPUTF8Str)] string ispAddr, out SytazoCameraMode mode);
 
         /// <summary>
         /// 设置摄像头模式
@@ -478,7 +478,7 @@ namespace Align.Service.Byod
         /// <param name="mode">机械云台模式</param>
         /// <returns>错误码</returns>
         [DllImport(ByodSdkDll, CallingConvention = CallingConvention.StdCall, EntryPoint = "ByodSdk_SetCameraMode", CharSet = CharSet.Ansi)]
-        public static extern ByodError SetCameraMode([MarshalAs(UnmanagedType.LPUTF8Str)] string ispAddr, CvteCameraMode mode);
+        public static extern ByodError SetCameraMode([MarshalAs(UnmanagedType.LPUTF8Str)] string ispAddr, SytazoCameraMode mode);
 
         /// <summary>
         /// 镜头变焦（正方向增加变焦，负方向减小变焦）
@@ -533,7 +533,7 @@ namespace Align.Service.Byod
         /// 获取摄像头能力
         /// </summary>
         [DllImport(ByodSdkDll, CallingConvention = CallingConvention.StdCall, EntryPoint = "ByodSdk_GetCameraCapabilities", CharSet = CharSet.Ansi)]
-        public static extern ByodError GetCameraCapabilities([MarshalAs(UnmanagedType.LPUTF8Str)] string ispAddr, out CvteCameraCapabilities capabilities);
+        public static extern ByodError GetCameraCapabilities([MarshalAs(UnmanagedType.LPUTF8Str)] string ispAddr, out SytazoCameraCapabilities capabilities);
 
         /// <summary>
         /// 获取摄像头视频输出黑屏状态

@@ -12,7 +12,7 @@ using UC.Common.Pipe;
 using UC.Model.Byod;
 using UC.Model.Sytazo;
 using static System.Environment;
-using static ByodSdk;
+using static Align.Service.Byod.ByodSdk;
 
 namespace Align.Service.Byod;
 
@@ -298,9 +298,9 @@ public class ByodService : IAlignService
             // notify
             SendNotification("Byod_AvailableChanged", JsonSerializer.SerializeToNode(new
             {
-                DSP = m_dspAddrs.Any(),
-                ISP = m_ispAddrs.Any(),
-                CONSOLE = m_consoleAddrs.Any(),
+                Audio = m_dspAddrs.Any(),
+                Video = m_ispAddrs.Any(),
+                Console = m_consoleAddrs.Any(),
             }));
         }
     }
@@ -535,9 +535,9 @@ public class ByodService : IAlignService
     {
         response.Data = JsonSerializer.SerializeToNode(new
         {
-            DSP = m_dspAddrs.Any(),
-            ISP = m_ispAddrs.Any(),
-            CONSOLE = m_consoleAddrs.Any(),
+            Audio = m_dspAddrs.Any(),
+            Video = m_ispAddrs.Any(),
+            Console = m_consoleAddrs.Any(),
         });
     }
 

@@ -256,7 +256,7 @@ public class IngestService : IAlignService
     {
         if (m_deviceWatcher == null)
         {
-            m_deviceWatcher = DeviceInformation.CreateWatcher(IngestHelper.IngestDeviceAqs, ["System.Devices.HardwareIds"], DeviceInformationKind.AllDevices);
+            m_deviceWatcher = DeviceInformation.CreateWatcher(IngestHelper.IngestDeviceAqs, ["System.Devices.HardwareIds"], DeviceInformationKind.Device);
             m_deviceWatcher.Added += DeviceWatcher_Added;
             m_deviceWatcher.Removed += DeviceWatcher_Removed;
             m_deviceWatcher.Updated += DeviceWatcher_Updated;
@@ -276,7 +276,7 @@ public class IngestService : IAlignService
                 Logger.Info($"Init ingest type: {current}");
                 // A stored value outside the three known types falls through to the region and
                 // model default instead of being applied.
-                if (current is IngestType.Hdmi or IngestType.Type_C or IngestType.Console)
+                if (current is IngestType.Hdmi or IngestType.Usbc or IngestType.Console)
                 {
                     await IngestHelper.SwitchIngestDeviceAsync(current);
                     Logger.Info("Init ingest type success");
@@ -311,7 +311,7 @@ public class IngestService : IAlignService
                 else
                 {
                     Logger.Info("Init ingest type by others: USBC, model: v7");
-                    await IngestHelper.SaveSwitchIngestTypeAsync(IngestType.Type_C);
+                    await IngestHelper.SaveSwitchIngestTypeAsync(IngestType.Usbc);
                 }
 
                 m_initial = true;

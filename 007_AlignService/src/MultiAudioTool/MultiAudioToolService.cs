@@ -8,7 +8,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using UC.Audio;
 using UC.Common;
-using UC.Common.Json;
 using UC.Common.Logging;
 using ProcessTools.CSharp;
 

@@ -6,7 +6,6 @@ using Align.Service.ProcessLauncher.Models;
 using UC.Common;
 using UC.Common.Logging;
 using UC.Common.Pipe;
-using UC.Common.Service;
 using ProcessTools.CSharp;
 
 namespace Align.Service.ProcessLauncher;

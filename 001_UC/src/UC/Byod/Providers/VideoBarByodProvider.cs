@@ -7,12 +7,9 @@ using System.Threading.Tasks;
 using System.IO;
 using Windows.Win32;
 using Windows.Win32.Foundation;
-using Windows.Win32.Media.KernelStreaming;
 using UC.Camera;
-using UC.Camera.ExClasses;
 using Windows.Devices.Enumeration;
 using UC.Common;
-using UC.Common.Exceptions;
 using UC.Common.Logging;
 using UC.Common.Pipe;
 using UC.CoreAudio;
@@ -462,7 +459,7 @@ internal class VideoBarByodProvider : IByodProvider
         Logger.Info($"VideoBarByodProvider.Zoom: {mode}, step: {step}");
         var request = new PipeRequest(nameof(Topics.Byod_Zoom))
         {
-            Data = JsonSerializer.SerializeToNode(new { mode = (byte)mode, step = (byte)step })
+            Data = JsonSerializer.SerializeToNode(new { Zoom = (byte)mode, Step = (byte)step })
         };
         var response = await PipeClient.SendRequestAsync(request);
         if (!response.Success)
@@ -485,7 +482,7 @@ internal class VideoBarByodProvider : IByodProvider
         Logger.Info($"VideoBarByodProvider.Move: {mode}");
         var request = new PipeRequest(nameof(Topics.Byod_Move))
         {
-            Data = JsonSerializer.SerializeToNode(new { mode = (byte)mode, step = (byte)step })
+            Data = JsonSerializer.SerializeToNode(new { Move = (byte)mode, Step = (byte)step })
         };
         var response = await PipeClient.SendRequestAsync(request);
         if (!response.Success)

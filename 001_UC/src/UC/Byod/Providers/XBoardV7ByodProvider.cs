@@ -7,7 +7,6 @@ using UC.Common.Logging;
 using UC.CoreAudio;
 using UC.Model.Byod;
 using UC.Model.Sytazo;
-using UC.Model.IO;
 using Win.Communication.UDI;
 using Windows.Devices.Enumeration;
 
@@ -87,9 +86,9 @@ internal class XBoardV7ByodProvider : IByodProvider
         m_isPC = false;
 
         ByodingChanged?.Invoke(this, new ByodingChangedEventArgs(true));
-        // Raising Unknown=false here clears any PC-share state shown as the physical HDMI input
+        // Raising PC=false here clears any PC-share state shown as the physical HDMI input
         // before the dongle takes over.
-        IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.Unknown, false));//为了清显示的phy HDMI状态
+        IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.PC, false));//为了清显示的phy HDMI状态
         IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.HdmiE, false));
         IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.HdmiE, true));
     }
@@ -124,10 +123,10 @@ internal class XBoardV7ByodProvider : IByodProvider
                 m_isPC= false;
                 m_currentExceedShareId = string.Empty;
                 ByodingChanged?.Invoke(this, new ByodingChangedEventArgs(false));
-                // Teardown mirrors the start in reverse: HdmiE is cleared before Unknown, so
-                // listeners never see Unknown on while HdmiE is still marked.
+                // Teardown mirrors the start in reverse: HdmiE is cleared before PC, so
+                // listeners never see PC on while HdmiE is still marked.
                 IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.HdmiE, false));
-                IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.Unknown, false));//为了清显示的phy HDMI状态
+                IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.PC, false));//为了清显示的phy HDMI状态
             }
         }
         else if(stateType.CompareTo("start") == 0)
@@ -145,9 +144,9 @@ internal class XBoardV7ByodProvider : IByodProvider
                     m_currentExceedShareId = id;
                     ByodingChanged?.Invoke(this, new ByodingChangedEventArgs(false));
                     IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.HdmiE, false));
-                    // A PC share is reported on the Unknown channel, which IsIngestedAsync maps to
+                    // A PC share is reported on the PC channel, which IsIngestedAsync maps to
                     // m_isPC, while HdmiE and BYOD are switched off.
-                    IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.Unknown, true));//为了清显示的phy HDMI状态
+                    IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.PC, true));//为了清显示的phy HDMI状态
                 }
             }
         }
@@ -178,7 +177,7 @@ internal class XBoardV7ByodProvider : IByodProvider
 
             ByodingChanged?.Invoke(this, new ByodingChangedEventArgs(false));
             IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.HdmiE, false));
-            IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.Unknown, false));//为了清显示的phy HDMI状态
+            IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.PC, false));//为了清显示的phy HDMI状态
         }
 
         m_exceedShareDevices.Remove(id);
@@ -187,7 +186,7 @@ internal class XBoardV7ByodProvider : IByodProvider
         // while the table is already empty.
         if(m_exceedShareDevices.Count == 0)
         {
-            IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.ExceedShare, false));
+            IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.WirelessDongle, false));
         }
     }
 
@@ -222,7 +221,7 @@ internal class XBoardV7ByodProvider : IByodProvider
         // again.
         if (m_exceedShareDevices.Count == 1)
         {
-            IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.ExceedShare, true));
+            IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.WirelessDongle, true));
         }
     }
 
@@ -255,7 +254,7 @@ internal class XBoardV7ByodProvider : IByodProvider
     {
         await Task.Yield();
         Logger.Info("V7ByodProvider.GetAvailableAsync");
-        return JsonSerializer.SerializeToNode(new { ExceedShare = true, Microphone = true, Speaker = true })!;
+        return JsonSerializer.SerializeToNode(new { Audio = true, Video = true, Console = true })!;
     }
     public async Task<bool> IsByodingAsync()
     {
@@ -376,12 +375,12 @@ internal class XBoardV7ByodProvider : IByodProvider
         Logger.Info($"V7ByodProvider.IsIngestedAsync {type}");
         await Task.Yield();
         // HdmiE follows dongle sharing, ExceedShare means at least one sender is connected, and
-        // Unknown means a PC share is active; any other channel is never ingested.
+        // PC means a PC share is active; any other channel is never ingested.
         return type switch
         {
             ChannelType.HdmiE => m_isIngested,
-            ChannelType.ExceedShare => m_exceedShareDevices.Count > 0,
-            ChannelType.Unknown => m_isPC,
+            ChannelType.WirelessDongle => m_exceedShareDevices.Count > 0,
+            ChannelType.PC => m_isPC,
             _ => false,
         };
     }
