@@ -433,8 +433,9 @@ namespace Byod.Services
                 if (e.PropertyName == "byodPrompt")
                 {
                     Logger.Info($"ByodPrompt configuration changed to: {e.NewValue}");
-                    // Check modal window when ByodPrompt setting changes
-                    CheckAndUpdateModalWindowFromCache();
+                    // Check modal window when ByodPrompt setting changes. The file watcher raises
+                    // this off the UI thread, and the check opens and closes windows.
+                    System.Windows.Application.Current.Dispatcher.InvokeAsync(CheckAndUpdateModalWindowFromCache);
                 }
             }
             catch (Exception ex)
