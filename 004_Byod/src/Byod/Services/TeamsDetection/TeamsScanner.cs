@@ -331,7 +331,7 @@ internal static partial class TeamsScanner
 
         // GetMonitorInfo requires cbSize set before the call or it fails.
         mi.cbSize = (uint)sizeof(MONITORINFO);
-        if (PInvoke.GetMonitorInfo(hMonitor, ref mi) is false)
+        if (!PInvoke.GetMonitorInfo(hMonitor, ref mi))
         {
             return false;
         }
