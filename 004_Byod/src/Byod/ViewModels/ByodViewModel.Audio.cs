@@ -4,7 +4,6 @@ using Byod.Services;
 using UC.Audio;
 using UC.Byod;
 using UC.Common.Logging;
-using UC.Common.Events;
 using System.Text.Json.Nodes;
 using System.Text.Json;
 using System.Collections.Generic;

@@ -8,8 +8,6 @@ using UC.Byod;
 using UC.Camera;
 using UC.Common.Logging;
 using UC.Model.Sytazo;
-using UC.Common.Commands;
-using UC.Common.Events;
 using System.IO;
 using System.Text.Json.Nodes;
 using System.Text.Json;
