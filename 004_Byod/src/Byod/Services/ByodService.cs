@@ -230,7 +230,7 @@ namespace Byod.Services
                 var result = await AudioApi.GetAudioDeviceListAsync();
 
                 var speaker = result.FirstOrDefault(m =>
-                    m.IsDefaultAudioDevice && m.DataFlow == UDataFlow.Output);
+                    m.IsDefaultAudioDevice && m.DataFlow == UDataFlow.eRender);
 
                 if (speaker != null)
                 {
@@ -377,7 +377,7 @@ namespace Byod.Services
                 await Task.Delay(3500);
                 // The input and output branches are independent. A DataFlow that is neither Input
                 // nor Output triggers no refresh and no event.
-                if (e.AudioDevice.DataFlow == UDataFlow.Input)
+                if (e.AudioDevice.DataFlow == UDataFlow.eCapture)
                 {
                     var device = await GetByodCurrentMicrophoneAsync(); // 刷新BYOD当前麦克风设备信息
                     Logger.Info($"Microphone device changed: {e.AudioDevice.Name}, IsActived: {e.IsActived}, microphoneDeviceId: {device?.EndpointId ?? ""}");
@@ -389,7 +389,7 @@ namespace Byod.Services
                     MicrophoneDeviceChanged?.Invoke(this, new MicrophoneDeviceChangedEventArgs(e.AudioDevice, e.IsActived));
                 }
 
-                if (e.AudioDevice.DataFlow == UDataFlow.Output)
+                if (e.AudioDevice.DataFlow == UDataFlow.eRender)
                 {
                     // The speaker id is derived from the default output device in the full list.
                     // GetSpeakerDeviceId below reads the value this call cached.
