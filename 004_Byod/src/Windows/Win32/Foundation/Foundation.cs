@@ -79,6 +79,10 @@ namespace Windows.Win32.Foundation
 
         public static explicit operator BSTR(char* value) => new BSTR(value);
 
+        public static implicit operator nint(BSTR value) => (nint)value.Value;
+
+        public static explicit operator BSTR(nint value) => new BSTR((char*)value);
+
         internal int Length => this.Value is null ? 0 : *(((int*)this.Value) - 1) / sizeof(char);
 
         public override string? ToString() => this.Value != null ? new string(this.Value, 0, this.Length) : null;
