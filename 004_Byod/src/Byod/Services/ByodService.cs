@@ -82,10 +82,12 @@ namespace Byod.Services
 
                 Logger.Info($"Initializing device IDs - Camera: {cameraDeviceId}, Microphone: {microphoneDeviceId}, Speaker: {speakerDeviceId}");
 
-                // Null ids are sent to ByodApi as empty strings, never as null.
-                await ByodApi.SetCameraDevice(cameraDeviceId ?? string.Empty);
+                // Null ids are sent to ByodApi as empty strings, never as null. The camera goes
+                // last: the panel rejects an id without VID/PID, which must not keep the
+                // microphone and speaker unset.
                 ByodApi.SetMicrophoneDevice(microphoneDeviceId ?? string.Empty);
                 ByodApi.SetSpeakerDevice(speakerDeviceId ?? string.Empty);
+                await ByodApi.SetCameraDevice(cameraDeviceId ?? string.Empty);
 
                 Logger.Info("Device IDs initialized and set to ByodApi");
             }
