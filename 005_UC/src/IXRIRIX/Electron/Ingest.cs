@@ -1,11 +1,11 @@
 using System;
 using System.Threading.Tasks;
-using IXRIRIX.Common;
-using IXRIRIX.Common.Ingest;
-using IXRIRIX.Common.Logging;
-using IXRIRIX.Model.Ingest;
+using UC.Common;
+using UC.Common.Ingest;
+using UC.Common.Logging;
+using UC.Model.Ingest;
 
-namespace IXRIRIX.Electron
+namespace UC.Electron
 {
     /// <summary>
     /// Electron 接口类

@@ -1,12 +1,12 @@
 using System;
 using System.Dynamic;
 using System.Threading.Tasks;
-using IXRIRIX.Common;
-using IXRIRIX.Common.Logging;
-using IXRIRIX.Core;
-using IXRIRIX.Model;
+using UC.Common;
+using UC.Common.Logging;
+using UC.Core;
+using UC.Model;
 
-namespace IXRIRIX.Electron
+namespace UC.Electron
 {
     public partial class VideoDevice
     {

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using UC.Common;
-
+using Logging = UC.Common.Logging;
 using UC.Audio;
 
 namespace UC.Electron

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using UC.Common;
 using UC.Common.Logging;
 using UC.CoreAudio;
-using Vanara.PInvoke.CoreAudio;
+using static Vanara.PInvoke.CoreAudio;
 
 namespace UC.Electron;
 

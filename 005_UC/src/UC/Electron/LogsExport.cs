@@ -143,9 +143,9 @@ public class LogsExport
                 {
                     var exportDeviceInfos = exportOtherDevices.Select(exportDevice =>
                     (
-                        deviceName: TryGet<string>(() => exportDevice.device.name, null),
-                        hidPath: TryGet<string>(() => exportDevice.device.hidPath, null),
-                        type: TryGet<string>(() => exportDevice.device.type, null),
+                        deviceName: TryGet<string>(() => exportDevice.device.Name, null),
+                        hidPath: TryGet<string>(() => exportDevice.device.HidPath, null),
+                        type: TryGet<string>(() => exportDevice.device.Type, null),
                         resultCallback: TryGet<Func<object, Task<object>>?>(() => exportDevice.options?.resultCallback, null),
                         progressCallback: TryGet<Func<object, Task<object>>?>(() => exportDevice.options?.progressCallback, null)
                     ));

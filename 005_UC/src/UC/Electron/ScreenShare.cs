@@ -99,9 +99,9 @@ namespace UC.Electron
         {
             switch (dataFlow)
             {
-                case UDataFlow.Render:
+                case UDataFlow.eRender:
                     return "render";
-                case UDataFlow.Capture:
+                case UDataFlow.eCapture:
                     return "capture";
                 default:
                     return "unknown";

@@ -22,7 +22,7 @@ public partial class Uvc
             int value = input.value;
             // A missing or null isAuto means manual mode; devicePath and value have no such
             // default, so a missing value fails the int conversion and lands in the catch below.
-            bool isAuto = input.isAuto ?? false;
+            bool isAuto = IsAuto(input);
 
             Logger.Info($"[{trace}]Uvc.SetZoomValue, devicePath: {devicePath}, value: {value}, isAuto: {isAuto}");
 
@@ -70,7 +70,7 @@ public partial class Uvc
             {
                 // The DirectShow property and the UvcPropertyType must name the same control;
                 // pairing Roll with a different type would label the values wrongly.
-                UvcPropertyValues values = NativeMethods.GetCameraControlValues(cameraControl, CameraControlProperty.CameraControl_Roll, UvcPropertyType.Roll);
+                UvcPropertyValues values = NativeMethods.GetCameraControlValues(cameraControl, CameraControlProperty.CameraControl_Roll, UvcPropertyType.CameraControlRoll);
                 
                 Logger.Info($"[{trace}]Uvc.GetRollValues success, values: {values}");
                 return await Task.FromResult<object>(ConvertToPropertyResponse(values));
@@ -94,7 +94,7 @@ public partial class Uvc
         {
             string devicePath = input.devicePath;
             int value = input.value;
-            bool isAuto = input.isAuto ?? false;
+            bool isAuto = IsAuto(input);
 
             Logger.Info($"[{trace}]Uvc.SetRollValue, devicePath: {devicePath}, value: {value}, isAuto: {isAuto}");
             if (CameraControls.TryGetValue(devicePath, out var cameraControl))
@@ -124,7 +124,7 @@ public partial class Uvc
             Logger.Info($"[{trace}]Uvc.GetExposureValues, devicePath: {devicePath}");
             if (CameraControls.TryGetValue(devicePath, out var cameraControl))
             {
-                UvcPropertyValues values = NativeMethods.GetCameraControlValues(cameraControl, CameraControlProperty.CameraControl_Exposure, UvcPropertyType.Exposure);
+                UvcPropertyValues values = NativeMethods.GetCameraControlValues(cameraControl, CameraControlProperty.CameraControl_Exposure, UvcPropertyType.CameraControlExposure);
 
                 Logger.Info($"[{trace}]Uvc.GetExposureValues success, values: {values}");
                 return await Task.FromResult<object>(ConvertToPropertyResponse(values));
@@ -148,7 +148,7 @@ public partial class Uvc
         {
             string devicePath = input.devicePath;
             int value = input.value;
-            bool isAuto = input.isAuto ?? false;
+            bool isAuto = IsAuto(input);
 
             Logger.Info($"[{trace}]Uvc.SetExposureValue, devicePath: {devicePath}, value: {value}, isAuto: {isAuto}");
 
@@ -179,7 +179,7 @@ public partial class Uvc
             Logger.Info($"[{trace}]Uvc.GetIrisValues, devicePath: {devicePath}");
             if (CameraControls.TryGetValue(devicePath, out var cameraControl))
             {
-                UvcPropertyValues values = NativeMethods.GetCameraControlValues(cameraControl, CameraControlProperty.CameraControl_Iris, UvcPropertyType.Iris);
+                UvcPropertyValues values = NativeMethods.GetCameraControlValues(cameraControl, CameraControlProperty.CameraControl_Iris, UvcPropertyType.CameraControlIris);
 
                 Logger.Info($"[{trace}]Uvc.GetIrisValues success, values: {values}");
                 return await Task.FromResult<object>(ConvertToPropertyResponse(values));

@@ -19,7 +19,7 @@ public partial class Uvc
             int value = (int)(input.value);
             // A missing isAuto is treated as manual (false); a missing devicePath or value fails
             // the cast and is logged and rethrown below, not returned as false.
-            bool isAuto = (bool)(input.isAuto ?? false);
+            bool isAuto = IsAuto(input);
             
             Logger.Info($"[{trace}]Uvc.SetIrisValue, devicePath: {devicePath}, value: {value}, isAuto: {isAuto}");
             
@@ -60,9 +60,9 @@ public partial class Uvc
             
             if (CameraControls.TryGetValue(devicePath, out var cameraControl))
             {
-                // Focus is read from the camera-control interface with AUTO_OFF, unlike brightness
+                // Focus is read from the camera-control interface, unlike brightness
                 // and contrast, which come from the video proc amp.
-                UvcPropertyValues values = NativeMethods.GetCameraControlValues(cameraControl, CameraControlProperty.CameraControl_Focus, UvcPropertyType.AUTO_OFF);
+                UvcPropertyValues values = NativeMethods.GetCameraControlValues(cameraControl, CameraControlProperty.CameraControl_Focus, UvcPropertyType.CameraControlFocus);
                 Logger.Info($"[{trace}]Uvc.GetFocusValues success, values: {values}");
                 // The raw UvcPropertyValues are reshaped by ConvertToPropertyResponse before
                 // leaving the process; callers never receive the struct itself.
@@ -87,7 +87,7 @@ public partial class Uvc
         {
             string devicePath = (string)(input.devicePath);
             int value = (int)(input.value);
-            bool isAuto = (bool)(input.isAuto ?? false);
+            bool isAuto = IsAuto(input);
             
             Logger.Info($"[{trace}]Uvc.SetFocusValue, devicePath: {devicePath}, value: {value}, isAuto: {isAuto}");
             
@@ -123,9 +123,7 @@ public partial class Uvc
             // device must be present in this map even if its camera control is open.
             if (VideoProcAmps.TryGetValue(devicePath, out var videoProcAmp))
             {
-                // Brightness is read with AUTO_MANUAL while contrast uses MANUAL_ONLY, so the two
-                // proc-amp properties report their automatic capability differently.
-                UvcPropertyValues values = NativeMethods.GetVideoProcAmpValues(videoProcAmp, VideoProcAmpProperty.VideoProcAmp_Brightness, UvcPropertyType.AUTO_MANUAL);
+                UvcPropertyValues values = NativeMethods.GetVideoProcAmpValues(videoProcAmp, VideoProcAmpProperty.VideoProcAmp_Brightness, UvcPropertyType.VideoProcAmpBrightness);
                 Logger.Info($"[{trace}]Uvc.GetBrightnessValues success, values: {values}");
                 return await Task.FromResult<object>(ConvertToPropertyResponse(values));
             }
@@ -148,7 +146,7 @@ public partial class Uvc
         {
             string devicePath = (string)(input.devicePath);
             int value = (int)(input.value);
-            bool isAuto = (bool)(input.isAuto ?? false);
+            bool isAuto = IsAuto(input);
             
             Logger.Info($"[{trace}]Uvc.SetBrightnessValue, devicePath: {devicePath}, value: {value}, isAuto: {isAuto}");
             
@@ -184,9 +182,7 @@ public partial class Uvc
             
             if (VideoProcAmps.TryGetValue(devicePath, out var videoProcAmp))
             {
-                // Contrast is queried as MANUAL_ONLY, so its response carries no automatic
-                // setting.
-                UvcPropertyValues values = NativeMethods.GetVideoProcAmpValues(videoProcAmp, VideoProcAmpProperty.VideoProcAmp_Contrast, UvcPropertyType.MANUAL_ONLY);
+                UvcPropertyValues values = NativeMethods.GetVideoProcAmpValues(videoProcAmp, VideoProcAmpProperty.VideoProcAmp_Contrast, UvcPropertyType.VideoProcAmpContrast);
                 Logger.Info($"[{trace}]Uvc.GetContrastValues success, values: {values}");
                 return await Task.FromResult<object>(ConvertToPropertyResponse(values));
             }

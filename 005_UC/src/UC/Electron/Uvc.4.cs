@@ -29,7 +29,7 @@ public partial class Uvc
             int value = input.value;
             // An absent or null isAuto counts as manual, so a caller that sends only a value gets
             // manual mode.
-            bool isAuto = input.isAuto ?? false;
+            bool isAuto = IsAuto(input);
 
             Logger.Info($"[{trace}]Uvc.SetContrastValue, devicePath: {devicePath}, value: {value}, isAuto: {isAuto}");
 
@@ -78,7 +78,7 @@ public partial class Uvc
             {
                 // The UvcPropertyType argument must match the VideoProcAmp property being read, so
                 // that ConvertToPropertyResponse labels the value and range correctly.
-                var values = NativeMethods.GetVideoProcAmpValues(videoProcAmp, VideoProcAmpProperty.VideoProcAmp_Hue, UvcPropertyType.Hue);
+                var values = NativeMethods.GetVideoProcAmpValues(videoProcAmp, VideoProcAmpProperty.VideoProcAmp_Hue, UvcPropertyType.VideoProcAmpHue);
                 Logger.Info($"[{trace}]Uvc.GetHueValues success, values: {values}");
                 // The generic argument is needed because ConvertToPropertyResponse's return type
                 // differs from object, and the Task must be Task<object>.
@@ -108,7 +108,7 @@ public partial class Uvc
         {
             string devicePath = input.devicePath;
             int value = input.value;
-            bool isAuto = input.isAuto ?? false;
+            bool isAuto = IsAuto(input);
 
             Logger.Info($"[{trace}]Uvc.SetHueValue, devicePath: {devicePath}, value: {value}, isAuto: {isAuto}");
 
@@ -147,7 +147,7 @@ public partial class Uvc
 
             if (VideoProcAmps.TryGetValue(devicePath, out var videoProcAmp))
             {
-                var values = NativeMethods.GetVideoProcAmpValues(videoProcAmp, VideoProcAmpProperty.VideoProcAmp_Saturation, UvcPropertyType.Saturation);
+                var values = NativeMethods.GetVideoProcAmpValues(videoProcAmp, VideoProcAmpProperty.VideoProcAmp_Saturation, UvcPropertyType.VideoProcAmpSaturation);
                 Logger.Info($"[{trace}]Uvc.GetSaturationValues success, values: {values}");
                 return await Task.FromResult<object>(ConvertToPropertyResponse(values));
             }
@@ -175,7 +175,7 @@ public partial class Uvc
         {
             string devicePath = input.devicePath;
             int value = input.value;
-            bool isAuto = input.isAuto ?? false;
+            bool isAuto = IsAuto(input);
 
             Logger.Info($"[{trace}]Uvc.SetSaturationValue, devicePath: {devicePath}, value: {value}, isAuto: {isAuto}");
 
@@ -213,7 +213,7 @@ public partial class Uvc
             if (VideoProcAmps.TryGetValue(devicePath, out var videoProcAmp))
             {
                 // Sharpness can only be read in this class; no setter for it is shown here.
-                var values = NativeMethods.GetVideoProcAmpValues(videoProcAmp, VideoProcAmpProperty.VideoProcAmp_Sharpness, UvcPropertyType.Sharpness);
+                var values = NativeMethods.GetVideoProcAmpValues(videoProcAmp, VideoProcAmpProperty.VideoProcAmp_Sharpness, UvcPropertyType.VideoProcAmpSharpness);
                 Logger.Info($"[{trace}]Uvc.GetSharpnessValues success, values: {values}");
                 return await Task.FromResult<object>(ConvertToPropertyResponse(values));
             }

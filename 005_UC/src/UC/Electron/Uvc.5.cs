@@ -1,7 +1,6 @@
 using System.Collections.Concurrent;
 
 using Windows.Win32;
-using Windows.Win32.Devices.DeviceAndDriverInstallation;
 using Windows.Win32.Foundation;
 using Windows.Win32.Media.MediaFoundation;
 
@@ -35,7 +34,7 @@ namespace UC.Electron
                 var devicePath = (string)((dynamic)input).devicePath;
                 var value = (int)((dynamic)input).value;
                 // A missing or null isAuto counts as manual, so value is applied as given.
-                var isAuto = (bool)(((dynamic)input).isAuto ?? false);
+                var isAuto = IsAuto(input);
                 
                 Logger.Info($"[{trace}]Uvc.SetSharpnessValue, devicePath: {devicePath}, value: {value}, isAuto: {isAuto}");
                 // The lookup uses the exact device path string. A path not registered by Start, or
@@ -77,9 +76,9 @@ namespace UC.Electron
                 Logger.Info($"[{trace}]Uvc.GetGammaValues, devicePath: {devicePath}");
                 if (VideoProcAmps.TryGetValue(devicePath, out var videoProcAmpPtr))
                 {
-                    // UvcPropertyType.Gamma must match the VideoProcAmp_Gamma property. Passing
+                    // UvcPropertyType.VideoProcAmpGamma must match the VideoProcAmp_Gamma property. Passing
                     // another type would label the values as a different setting.
-                    var values = NativeMethods.GetVideoProcAmpValues(videoProcAmpPtr, VideoProcAmpProperty.VideoProcAmp_Gamma,UvcPropertyType.Gamma);
+                    var values = NativeMethods.GetVideoProcAmpValues(videoProcAmpPtr, VideoProcAmpProperty.VideoProcAmp_Gamma,UvcPropertyType.VideoProcAmpGamma);
                     // The raw values are logged before conversion, so the log shows what the
                     // device reported.
                     Logger.Info($"[{trace}]Uvc.GetGammaValues success, values: {values}");
@@ -108,7 +107,7 @@ namespace UC.Electron
             {
                 var devicePath = (string)((dynamic)input).devicePath;
                 var value = (int)((dynamic)input).value;
-                var isAuto = (bool)(((dynamic)input).isAuto ?? false);
+                var isAuto = IsAuto(input);
                 
                 Logger.Info($"[{trace}]Uvc.SetGammaValue, devicePath: {devicePath}, value: {value}, isAuto: {isAuto}");
                 if (VideoProcAmps.TryGetValue(devicePath, out var videoProcAmpPtr))
@@ -143,7 +142,7 @@ namespace UC.Electron
                 Logger.Info($"[{trace}]Uvc.GetColorEnableValues, devicePath: {devicePath}");
                 if (VideoProcAmps.TryGetValue(devicePath, out var videoProcAmpPtr))
                 {
-                    var values = NativeMethods.GetVideoProcAmpValues(videoProcAmpPtr, VideoProcAmpProperty.VideoProcAmp_ColorEnable,UvcPropertyType.ColorEnable);
+                    var values = NativeMethods.GetVideoProcAmpValues(videoProcAmpPtr, VideoProcAmpProperty.VideoProcAmp_ColorEnable,UvcPropertyType.VideoProcAmpColorEnable);
                     Logger.Info($"[{trace}]Uvc.GetColorEnableValues success, values: {values}");
                     return await Task.FromResult(ConvertToPropertyResponse(values));
                 }
@@ -169,7 +168,7 @@ namespace UC.Electron
             {
                 var devicePath = (string)((dynamic)input).devicePath;
                 var value = (int)((dynamic)input).value;
-                var isAuto = (bool)(((dynamic)input).isAuto ?? false);
+                var isAuto = IsAuto(input);
                 
                 Logger.Info($"[{trace}]Uvc.SetColorEnableValue, devicePath: {devicePath}, value: {value}, isAuto: {isAuto}");
                 if (VideoProcAmps.TryGetValue(devicePath, out var videoProcAmpPtr))
@@ -203,7 +202,7 @@ namespace UC.Electron
                 Logger.Info($"[{trace}]Uvc.GetWhiteBalanceValues, devicePath: {devicePath}");
                 if (VideoProcAmps.TryGetValue(devicePath, out var videoProcAmpPtr))
                 {
-                    var values = NativeMethods.GetVideoProcAmpValues(videoProcAmpPtr, VideoProcAmpProperty.VideoProcAmp_WhiteBalance, UvcPropertyType.WhiteBalance);
+                    var values = NativeMethods.GetVideoProcAmpValues(videoProcAmpPtr, VideoProcAmpProperty.VideoProcAmp_WhiteBalance, UvcPropertyType.VideoProcAmpWhiteBalance);
                     Logger.Info($"[{trace}]Uvc.GetWhiteBalanceValues success, values: {values}");
                     return await Task.FromResult(ConvertToPropertyResponse(values));
                 }

@@ -26,7 +26,7 @@ public partial class Uvc
             int value = input.value;
             // A missing or null isAuto becomes false, so a caller that sends only a value gets a
             // manual setting.
-            bool isAuto = input.isAuto ?? false;
+            bool isAuto = IsAuto(input);
             Logger.Info($"[{trace}]Uvc.SetWhiteBalanceValue, devicePath: {deviceId}, value: {value}, isAuto: {isAuto}");
             // VideoProcAmps holds only the devices opened by Start, so an unknown devicePath,
             // including one never started, ends in the InvalidOperationException below rather than
@@ -70,7 +70,7 @@ public partial class Uvc
             {
                 // The raw values are logged before conversion, and only the
                 // ConvertToPropertyResponse result goes back to the caller.
-                var values = NativeMethods.GetVideoProcAmpValues(vpa, VideoProcAmpProperty.VideoProcAmp_BacklightCompensation, UvcPropertyType.BacklightCompensation);
+                var values = NativeMethods.GetVideoProcAmpValues(vpa, VideoProcAmpProperty.VideoProcAmp_BacklightCompensation, UvcPropertyType.VideoProcAmpBacklightCompensation);
                 Logger.Info($"[{trace}]Uvc.GetBacklightCompensationValues success, values: {values}");
                 // The explicit <object> type argument makes the task type Task<object>, which the
                 // method's return type requires.
@@ -99,7 +99,7 @@ public partial class Uvc
             string deviceId = input.devicePath;
             int value = input.value;
             // As in the white balance setter, a missing isAuto means manual mode.
-            bool isAuto = input.isAuto ?? false;
+            bool isAuto = IsAuto(input);
             Logger.Info($"[{trace}]Uvc.SetBacklightCompensationValue, devicePath: {deviceId}, value: {value}, isAuto: {isAuto}");
             if (VideoProcAmps.TryGetValue(deviceId, out var vpa))
             {
@@ -131,7 +131,7 @@ public partial class Uvc
             Logger.Info($"[{trace}]Uvc.GetGainValues, devicePath: {deviceId}");
             if (VideoProcAmps.TryGetValue(deviceId, out var vpa))
             {
-                var values = NativeMethods.GetVideoProcAmpValues(vpa, VideoProcAmpProperty.VideoProcAmp_Gain, UvcPropertyType.Gain);
+                var values = NativeMethods.GetVideoProcAmpValues(vpa, VideoProcAmpProperty.VideoProcAmp_Gain, UvcPropertyType.VideoProcAmpGain);
                 Logger.Info($"[{trace}]Uvc.GetGainValues success, values: {values}");
                 return await Task.FromResult<object>(ConvertToPropertyResponse(values));
             }
@@ -158,7 +158,7 @@ public partial class Uvc
             string deviceId = input.devicePath;
             int value = input.value;
             // As in the other setters, a missing isAuto means manual mode.
-            bool isAuto = input.isAuto ?? false;
+            bool isAuto = IsAuto(input);
             Logger.Info($"[{trace}]Uvc.SetGainValue, devicePath: {deviceId}, value: {value}, isAuto: {isAuto}");
             if (VideoProcAmps.TryGetValue(deviceId, out var vpa))
             {
@@ -193,7 +193,7 @@ public partial class Uvc
                 // The raw value 13 is cast because the VideoProcAmpProperty enum shown here has no
                 // named member for powerline frequency; the value is passed through unchanged to
                 // the native getter.
-                var values = NativeMethods.GetVideoProcAmpValues(vpa, (VideoProcAmpProperty)13, UvcPropertyType.PowerlineFrequency);
+                var values = NativeMethods.GetVideoProcAmpValues(vpa, (VideoProcAmpProperty)13, UvcPropertyType.VideoProcAmpPowerlineFrequency);
                 Logger.Info($"[{trace}]Uvc.GetPowerlineFrequencyValues success, values: {values}");
                 return await Task.FromResult<object>(ConvertToPropertyResponse(values));
             }

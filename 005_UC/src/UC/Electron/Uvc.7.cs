@@ -28,7 +28,7 @@ namespace UC.Electron
                 var value = (int)((dynamic)input).value;
                 // isAuto is optional in the input and defaults to manual when it is missing or
                 // null.
-                var isAuto = (bool)(((dynamic)input).isAuto ?? false);
+                var isAuto = IsAuto(input);
                 Logger.Info($"[{trace}]Uvc.SetPowerlineFrequencyValue, devicePath: {devicePath}, value: {value}, isAuto: {isAuto}");
                 // The lookup needs the exact key stored when the pointer was cached. It is
                 // case-sensitive, unlike the device path match in GetFilterObject.

@@ -27,6 +27,15 @@ public partial class Uvc
         };
     }
 
+    /// <summary>
+    /// edge-js hands a JS object over as an ExpandoObject, where reading a member the caller left
+    /// out throws; a missing or null isAuto means a manual set.
+    /// </summary>
+    private static bool IsAuto(object input)
+    {
+        return ((IDictionary<string, object?>)input).TryGetValue("isAuto", out var isAuto) && (bool)(isAuto ?? false);
+    }
+
     public unsafe Task<object> Start(dynamic input)
     {
         // Every log line for this call carries the same token, so its start, success and error
@@ -84,7 +93,7 @@ public partial class Uvc
             }
             if ((nuint)pVideoProcAmp != 0)
             {
-                pCameraControl->Release();
+                pVideoProcAmp->Release();
             }
         }
     }
@@ -103,7 +112,7 @@ public partial class Uvc
             {
                 // The native type of the pointer is kept in the map. The UvcPropertyType tag only
                 // labels the returned values.
-                var result = NativeMethods.GetCameraControlValues(control, CameraControlProperty.CameraControl_Pan, UvcPropertyType.Pan);
+                var result = NativeMethods.GetCameraControlValues(control, CameraControlProperty.CameraControl_Pan, UvcPropertyType.CameraControlPan);
                 Logger.Info($"[{trace}]Uvc.GetPanValues success, values: {result}");
                 // The native read runs synchronously on the calling thread. Task.FromResult just
                 // wraps its result.
@@ -129,7 +138,7 @@ public partial class Uvc
             var value = (int)input.value;
             // A null isAuto counts as a manual set. When isAuto is true the value is still passed
             // along with the flag.
-            var isAuto = (bool)(input.isAuto ?? false);
+            var isAuto = IsAuto((object)input);
             Logger.Info($"[{trace}]Uvc.SetPanValue, devicePath: {devicePath}, value: {value}, isAuto: {isAuto}");
 
             if (CameraControls.TryGetValue(devicePath, out var control))
@@ -157,7 +166,7 @@ public partial class Uvc
 
             if (CameraControls.TryGetValue(devicePath, out var control))
             {
-                var result = NativeMethods.GetCameraControlValues(control, CameraControlProperty.CameraControl_Tilt, UvcPropertyType.Tilt);
+                var result = NativeMethods.GetCameraControlValues(control, CameraControlProperty.CameraControl_Tilt, UvcPropertyType.CameraControlTilt);
                 Logger.Info($"[{trace}]Uvc.GetTiltValues success, values: {result}");
                 return await Task.FromResult(ConvertToPropertyResponse(result));
             }
@@ -177,7 +186,7 @@ public partial class Uvc
         {
             var devicePath = (string)input.devicePath;
             var value = (int)input.value;
-            var isAuto = (bool)(input.isAuto ?? false);
+            var isAuto = IsAuto((object)input);
             Logger.Info($"[{trace}]Uvc.SetTiltValue, devicePath: {devicePath}, value: {value}, isAuto: {isAuto}");
 
             if (CameraControls.TryGetValue(devicePath, out var control))
@@ -207,7 +216,7 @@ public partial class Uvc
             {
                 // Zoom is read through the camera control interface. The video proc amp stored by
                 // Start is not used here.
-                var result = NativeMethods.GetCameraControlValues(control, CameraControlProperty.CameraControl_Zoom, UvcPropertyType.Zoom);
+                var result = NativeMethods.GetCameraControlValues(control, CameraControlProperty.CameraControl_Zoom, UvcPropertyType.CameraControlZoom);
                 Logger.Info($"[{trace}]Uvc.GetZoomValues success, values: {result}");
                 return await Task.FromResult(ConvertToPropertyResponse(result));
             }

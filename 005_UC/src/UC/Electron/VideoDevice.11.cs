@@ -197,8 +197,8 @@ namespace UC.Electron
                 // 注：Tuple无法从C#返回至js
                 return new
                 {
-                    @isDhcp = nicConfig.IsDhcpEnabled,
-                    @ip = nicConfig.IpAddress,
+                    @isDhcpEnabled = nicConfig.IsDhcpEnabled,
+                    @ipAddress = nicConfig.IpAddress,
                     @mask = nicConfig.Mask,
                     @gateway = nicConfig.Gateway
                 };

@@ -1,7 +1,7 @@
 namespace UC.Electron
 {
-    using System;
-    using System.Threading.Tasks;
+    using global::System;
+    using global::System.Threading.Tasks;
     using UC.Common;
     using UC.Common.Logging;
     using UC.Core;

@@ -11,8 +11,6 @@ using UC.Common.Encryption;
 using UC.Model;
 using UC.Model.Sytazo;
 using UC.Model.Byod;
-using UC.Model.Camera;
-using UC.Core.Manager;
 using UC.Common.Parsers;
 
 namespace UC.Electron

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using UC.Common;
 using UC.Common.Logging;
 using UC.Core;
-using UC.Electron.Media;
 using UC.Model;
 
 namespace UC.Electron

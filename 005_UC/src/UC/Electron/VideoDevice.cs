@@ -12,7 +12,7 @@ namespace UC.Electron
 	/// result, and on any failure log the exception with the same trace token and rethrow it
 	/// unchanged.
 	/// </summary>
-	public class VideoDevice
+	public partial class VideoDevice
 	{
 		public async Task<object> GetCameraDeviceInfoAsync(object input)
 		{

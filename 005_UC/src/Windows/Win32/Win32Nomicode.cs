@@ -609,6 +609,7 @@ namespace Windows.Win32
 {
     using global::System;
     using global::System.Diagnostics.CodeAnalysis;
+    using global::System.Runtime.CompilerServices;
     using global::System.Runtime.InteropServices;
     using Windows.Win32.Foundation;
     using Windows.Win32.Media.DirectShow;
