@@ -7,8 +7,6 @@ using Windows.Win32.Media.MediaFoundation;
 using UC.Byod;
 using UC.Common;
 using UC.Common.Logging;
-using UC.Common.InfoCollection;
-using UC.Common.InfoCollection.Register;
 using UC.Model;
 using UC.CoreAudio;
 

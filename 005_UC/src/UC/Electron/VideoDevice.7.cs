@@ -6,12 +6,9 @@ using System.Threading.Tasks;
 using UC.Core;
 using UC.Common;
 using UC.Common.Logging;
-using UC.Common.IO;
-using UC.Common.Encryption;
 using UC.Model;
 using UC.Model.Sytazo;
 using UC.Model.Byod;
-using UC.Common.Parsers;
 
 namespace UC.Electron
 {
