@@ -90,16 +90,20 @@ public class BridgeTests
     }
 
     [Fact]
-    public async Task ExportToAFolderThatDoesNotExistFailsAndNamesTheCause()
+    public async Task ExportToAPathUnderAFileFailsAndNamesTheCause()
     {
-        var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "logs.zip");
-        var results = new List<JsonElement>();
+        var file = Path.GetTempFileName();
+        try
+        {
+            var result = Json(await new LogsExport().ExportLogsAsync(Js(("logZipPath", Path.Combine(file, "logs.zip")))));
 
-        var result = Json(await new LogsExport().ExportLogsAsync(Js(("logZipPath", path), ("exportPc", Js(("resultCallback", Callback(results)))))));
-
-        Assert.False(result.GetProperty("Success").GetBoolean());
-        Assert.StartsWith("Failed to export logs", result.GetProperty("ErrorMessage").GetString());
-        Assert.False(File.Exists(path));
+            Assert.False(result.GetProperty("Success").GetBoolean());
+            Assert.StartsWith("Failed to export logs", result.GetProperty("ErrorMessage").GetString());
+        }
+        finally
+        {
+            File.Delete(file);
+        }
     }
 
     [Fact]
@@ -108,7 +112,7 @@ public class BridgeTests
         var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".zip");
         var results = new List<JsonElement>();
         // The keys LogsExport.GetDeviceListAsync gives each device.
-        var device = Js(("Name", "SC802A"), ("HidPath", "\\\\?\\HID#VID_1FF7&PID_0523#test"), ("Type", "PtzCamera"));
+        var device = Js(("Name", "MC33C"), ("HidPath", @"\\?\hid#vid_1ff7&pid_040f&mi_03#7&1&0&0000#{4d1e55b2-f16f-11cf-88cb-001111000030}"), ("Type", "Audio"));
         try
         {
             var result = Json(await new LogsExport().ExportLogsAsync(Js(("logZipPath", path),
@@ -118,7 +122,7 @@ public class BridgeTests
             lock (results)
                 Assert.True(Assert.Single(results).GetProperty("Success").GetBoolean());
             using var zip = ZipFile.OpenRead(path);
-            Assert.Contains(zip.Entries, e => e.FullName.Contains("SC802A"));
+            Assert.Equal("MC33C_Audio.log", Assert.Single(zip.Entries).FullName);
         }
         finally
         {
