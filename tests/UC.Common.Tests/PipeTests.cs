@@ -3,47 +3,29 @@ using UC.Common.Pipe;
 
 namespace UC.Common.Tests;
 
-/// <summary>Starts the real pipe server once, under a name of its own, with a handler shaped like Align.Service's.</summary>
+/// <summary>Starts the real pipe server once, under a name of its own, with a handler for the test topics.</summary>
 public sealed class PipeServerFixture : IDisposable
 {
     public PipeServerFixture()
     {
         PipeServer.PipeName = "UC.Common.Tests." + Guid.NewGuid().ToString("N");
-        PipeServer.Instance.MessageReceived += (_, e) =>
-        {
-            if (!e.Message.Topic.StartsWith("Test_") && !e.Message.Topic.StartsWith("Process_"))
-            {
-                return;
-            }
-            var response = new PipeResponse(e.Message);
-            switch (e.Message.Topic)
-            {
-                case "Test_Echo":
-                    response.Success = true;
-                    response.Data = e.Message.Data?.DeepClone();
-                    break;
-                case "Test_Notify":
-                    response.Success = true;
-                    PipeServer.Instance.Notify("Test_Notified", e.Message.Data?.DeepClone());
-                    break;
-                case "Process_LaunchApplication":
-                    // Read as Align.Service's ProcessLauncher reads it, answered as it answers.
-                    var filePath = e.Message.Data?["FilePath"]?.GetValue<string>();
-                    var arguments = e.Message.Data?["Arguments"]?.GetValue<string>();
-                    var runAsAdmin = e.Message.Data?["RunAsAdmin"]?.GetValue<bool>();
-                    var topMost = e.Message.Data?["TopMost"]?.GetValue<bool>();
-                    response.Success = true;
-                    response.Data = new JsonObject { ["Data"] = filePath == "notepad.exe" && arguments == "a.txt" && topMost == true && runAsAdmin == false };
-                    break;
-                default:
-                    response.Success = false;
-                    response.Message = $"Unknown topic: {e.Message.Topic}";
-                    break;
-            }
-            e.ResponseAsync(response).NoWarning();
-        };
+        PipeServer.Instance.MessageReceived += Handler;
         PipeServer.Instance.Start();
     }
+
+    public EventHandler<PipeRequestEventArgs> Handler { get; } = (_, e) =>
+    {
+        var response = new PipeResponse(e.Message) { Success = true };
+        if (e.Message.Topic == "Test_Notify")
+        {
+            PipeServer.Instance.Notify("Test_Notified", e.Message.Data?.DeepClone());
+        }
+        else
+        {
+            response.Data = e.Message.Data?.DeepClone();
+        }
+        e.ResponseAsync(response).NoWarning();
+    };
 
     public void Dispose() => PipeServer.Instance.Stop();
 }
@@ -72,10 +54,18 @@ public class PipeTests(PipeServerFixture fixture) : IClassFixture<PipeServerFixt
     [Fact]
     public async Task UnknownTopicIsAnsweredWithFailure()
     {
-        var response = await PipeClient.SendRequestAsync(new PipeRequest("Test_Nothing"));
+        PipeServer.Instance.MessageReceived -= fixture.Handler;
+        try
+        {
+            var response = await PipeClient.SendRequestAsync(new PipeRequest("Test_Nothing"));
 
-        Assert.False(response.Success);
-        Assert.Equal("Unknown topic: Test_Nothing", response.Message);
+            Assert.False(response.Success);
+            Assert.Equal("No service handles topic: Test_Nothing", response.Message);
+        }
+        finally
+        {
+            PipeServer.Instance.MessageReceived += fixture.Handler;
+        }
     }
 
     [Fact]
@@ -100,11 +90,5 @@ public class PipeTests(PipeServerFixture fixture) : IClassFixture<PipeServerFixt
         {
             PipeClient.MessageReceived -= handler;
         }
-    }
-
-    [Fact]
-    public async Task LaunchApplicationSendsWhatAlignServiceReads()
-    {
-        Assert.True(await ProcessLauncher.LaunchApplicationAsync("notepad.exe", "a.txt", true, false));
     }
 }

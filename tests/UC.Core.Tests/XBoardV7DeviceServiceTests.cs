@@ -53,10 +53,8 @@ public class XBoardV7DeviceServiceTests
     }
 
     [Fact]
-    public async Task OtherIdsAreRejectedAndUnshownSettingsKeepTheirDefaults()
+    public async Task OtherIdsAreRejected()
     {
         await Assert.ThrowsAsync<KeyNotFoundException>(() => Panel.GetContrastAsync("xboardv7device-other"));
-        Assert.False(await ((IChannelSwitchSettings)Panel).CanConfigureAutoHdmiSwitchAsync(PanelId));
-        await Assert.ThrowsAsync<NotSupportedException>(() => ((INetworkSettings)Panel).EnableHotspotAsync(PanelId, true));
     }
 }

@@ -1,22 +1,12 @@
-using System.Text.Json.Nodes;
-using UC.Common.Logging;
-using Win.Communication.UDI;
-
 namespace UC.Common.Hotspot;
 
 /// <summary>
 /// Client isolation of the panel's hotspot: whether devices on the hotspot can reach each other.
-/// The hotspot is the panel board's access point, configured over the UDI link like its country
-/// code (Align.Service HotspotService).
+/// The hotspot is the panel board's access point, configured over the UDI link (Align.Service
+/// HotspotService), but no UDI path or field for isolation is known, so, like UC.Core's
+/// INetworkSettings.EnableHotspotIsolationAsync default, it is not supported; HotspotService logs the failure.
 /// </summary>
 public static class IsolationHelper
 {
-    private const string HotspotConfigPath = "/v1/network/hotspot/5g/config";
-
-    public static async Task EnableIsolationAsync(bool enable)
-    {
-        var body = new JsonObject { ["isolation"] = enable }.ToJsonString();
-        var reply = await UdiCommunication.GetInstance().PostReqeustAsync(HotspotConfigPath, body).ConfigureAwait(false);
-        Logger.Info($"Hotspot isolation {(enable ? "on" : "off")}, reply: {reply}");
-    }
+    public static Task EnableIsolationAsync(bool enable) => throw new NotSupportedException("This device does not support hotspot isolation");
 }

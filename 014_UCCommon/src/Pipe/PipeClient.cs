@@ -6,8 +6,8 @@ namespace UC.Common.Pipe;
 
 /// <summary>
 /// An app's end of Align.Service's pipe: one connection per process, made on the first request or
-/// when the first <see cref="MessageReceived"/> handler is added, and made again after the service
-/// goes away while handlers remain.
+/// when the first <see cref="MessageReceived"/> handler is added; from that first handler on, it is
+/// made again after the service goes away for as long as the process runs.
 /// </summary>
 public static class PipeClient
 {
@@ -93,7 +93,7 @@ public static class PipeClient
         }
     }
 
-    /// <summary>Keeps a connection open while someone listens for notifications.</summary>
+    /// <summary>Keeps a connection open once someone has listened for notifications.</summary>
     private static async Task KeepConnectedAsync()
     {
         var reported = false;

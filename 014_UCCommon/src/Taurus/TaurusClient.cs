@@ -6,8 +6,10 @@ namespace UC.Common.Taurus;
 
 /// <summary>
 /// This computer as a controller of the network audio devices (the MC33C extension microphone)
-/// through the native Taurus SDK (Taurus.NET): discovery, custom string commands, file push and
-/// log fetch. Commands are plain text; a query <c>KEY=?</c> is answered <c>KEY=value</c>.
+/// through the native Taurus SDK (Taurus.NET): discovery, custom string commands and file push.
+/// Commands are plain text, passed by the callers; a query <c>KEY=?</c> is answered <c>KEY=value</c>.
+/// No command for the serial number or OTA key and no device file for the log are known: those stay
+/// empty and the log export is not supported.
 /// </summary>
 public sealed class TaurusClient
 {
@@ -102,41 +104,25 @@ public sealed class TaurusClient
     public void SetDeviceUpgrade(string address, bool start)
         => Check(PInvoke.Taurus_Controller_SetDeviceUpgrade(Controller, address, start), $"SetDeviceUpgrade {start} on {address}");
 
-    /// <summary>Asks the device for its serial number and OTA key; version and CPU come from discovery.</summary>
-    public Task<TaurusNetworkDevice> GetDeviceExtensionInfoAsync(string address) => Task.Run(() =>
+    /// <summary>
+    /// Version and CPU come from discovery; serial number and OTA key stay empty (no command for them is known,
+    /// so the MC33C shows no serial number and offers no online upgrade).
+    /// </summary>
+    public Task<TaurusNetworkDevice> GetDeviceExtensionInfoAsync(string address)
     {
         TaurusDevice? device;
         lock (m_lock)
         {
             device = m_devices.Values.FirstOrDefault(d => d.Address == address);
         }
-        return new TaurusNetworkDevice(Query(address, "SN"), device?.Version ?? "", Query(address, "OTA_KEY"), device?.Cpu ?? "");
-    });
+        return Task.FromResult(new TaurusNetworkDevice("", device?.Version ?? "", "", device?.Cpu ?? ""));
+    }
 
-    /// <summary>Fetches the device's log file to <paramref name="logPath"/>.</summary>
-    public Task ExportDeviceLogAsync(string address, string logPath, IProgress<double>? progress, CancellationToken cancellationToken) => Task.Run(() =>
-    {
-        progress?.Report(0);
-        var folder = Path.GetDirectoryName(Path.GetFullPath(logPath))!;
-        Directory.CreateDirectory(folder);
-        var result = PInvoke.Taurus_Controller_GetDeviceFile(Controller, address, "Log", "", folder, out var name);
-        var fileName = TakeString(name);
-        Check(result, $"GetDeviceFile Log from {address}");
-        var received = Path.Combine(folder, fileName);
-        if (fileName.Length > 0 && !string.Equals(received, Path.GetFullPath(logPath), StringComparison.OrdinalIgnoreCase))
-        {
-            File.Move(received, logPath, true);
-        }
-        progress?.Report(1);
-    }, cancellationToken);
+    /// <summary>No device file for the log is known: fails as the MC33C's unsupported log sources do.</summary>
+    public Task ExportDeviceLogAsync(string address, string logPath, IProgress<double>? progress, CancellationToken cancellationToken)
+        => throw new NotSupportedException($"The Taurus device `{address}` does not support log export");
 
     private nint Controller => m_controller != 0 ? m_controller : throw new InvalidOperationException("Taurus client not started");
-
-    private string Query(string address, string key)
-    {
-        var answer = SendCustomerString(address, key + "=?", respond: true).Trim();
-        return answer[(answer.LastIndexOf('=') + 1)..];
-    }
 
     private void OnDevice(bool added, TaurusDevice device)
     {

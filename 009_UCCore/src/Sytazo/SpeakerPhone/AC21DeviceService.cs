@@ -200,7 +200,7 @@ internal class AC21DeviceService : SytazoAudioDeviceServiceBase
         UcDeviceModel deviceModel = UcDeviceModel.Unknown;
         UcManufacturer manufacturer = UcManufacturer.Unknown;
         String deviceName = device.Name;
-        // An unlisted vendor and product pair keeps the system-reported name and the None model
+        // An unlisted vendor and product pair keeps the system-reported name and the Unknown model
         // and manufacturer.
         if (SupportedDevices.FirstOrDefault(a => a.VendorId == vendorId && a.ProductId == productId) is AC21Device supportedDevice)
         {

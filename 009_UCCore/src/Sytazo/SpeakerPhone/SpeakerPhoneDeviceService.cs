@@ -296,7 +296,7 @@ internal class SpeakerPhoneDeviceService : SytazoAudioDeviceServiceBase
 
     public override async Task UpgradeFirmwareAsync(string deviceId, UcFirmwareType firmwareType, string firmwareFilePath, IProgress<double> progress, CancellationToken token)
     {
-        // BootLoader is the only type this service lists in GetFirmwareInfosAsync, so it is the
+        // Audio is the only type this service lists in GetFirmwareInfosAsync, so it is the
         // only type it accepts.
         if (firmwareType != UcFirmwareType.Audio)
             throw new NotSupportedException($"The device associated with `{deviceId}` does not support firmware type `{firmwareType}` upgrade");

@@ -365,7 +365,7 @@ internal class PtzCameraDeviceService : SytazoVideoDeviceServiceBase
                 device.OtaKey = await GetOtaKeyAsync(device.DevicePath);
             }
             // The list is empty when the device ID is unknown. Otherwise it always holds exactly
-            // one Ptz entry.
+            // one Camera entry.
             result.Add(new UcFirmwareInfo
             {
                 FirmwareType = UcFirmwareType.Camera,

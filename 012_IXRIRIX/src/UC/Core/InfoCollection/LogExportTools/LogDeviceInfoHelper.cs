@@ -34,7 +34,7 @@ internal static partial class LogDeviceInfoHelper
         ("8C45", "8301", "DT1.0_SPE"),
         ("8C45", "8601", "DT1.0(DT85)"),
         ("8C45", "602f", "DT1.2 ISP"),
-        ("1ff7", "0F72", "DT1.2 ISP"),//协同摄像头跟DT1.2的ISP VID/PID一样，需要特殊处理
+        ("1ff7", "0F72", "DT1.2 ISP"),// The collaboration camera has the same VID/PID as the DT1.2 ISP and is listed under this name too.
         ("06a2", "7984", "ELNEBEX_Webcam"),
         ("f622", "0905", "ELNEBEX_Webcam"),
         ("f622", "0900", "ELNEBEX_Webcam"),
