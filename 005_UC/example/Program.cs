@@ -55,7 +55,7 @@ static object? ToInput(JsonElement json)
         case JsonValueKind.String:
             return json.GetString() == "callback" ? new Func<object, Task<object>>(Callback) : json.GetString();
         case JsonValueKind.Number:
-            return json.TryGetInt32(out var whole) ? whole : json.GetDouble();
+            return json.TryGetInt32(out var whole) ? whole : (object)json.GetDouble();
         case JsonValueKind.True:
             return true;
         case JsonValueKind.False:
