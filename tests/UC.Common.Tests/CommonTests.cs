@@ -78,14 +78,14 @@ public class ConfigStoreTests : IDisposable
     public void GlobalConfigKeepsWhatWasWritten()
     {
         GlobalConfig.ConfigFilePath = Path.Combine(m_folder, "GlobalConfig.json");
-        var key = GlobalConfig.GlobalConfigKeysMap[GlobalConfig.GlobalConfigKeys.LastByodCameraName];
+        var key = GlobalConfig.GlobalConfigKeysMap[GlobalConfig.GlobalConfigKeys.Camera];
 
         Assert.Null(GlobalConfig.ReadGlobalConfig(key));
         Assert.True(GlobalConfig.WriteGlobalConfig(key, "Room Camera"));
-        Assert.True(GlobalConfig.WriteGlobalConfig(GlobalConfig.GlobalConfigKeysMap[GlobalConfig.GlobalConfigKeys.Camera], "Other"));
+        Assert.True(GlobalConfig.WriteGlobalConfig("Other", "Value"));
 
-        Assert.Equal("Room Camera", GlobalConfig.ReadGlobalConfig(key));
-        Assert.Equal("Other", GlobalConfig.ReadGlobalConfig("ByomSelectedCamera"));
+        Assert.Equal("Room Camera", GlobalConfig.ReadGlobalConfig("ByomSelectedCamera"));
+        Assert.Equal("Value", GlobalConfig.ReadGlobalConfig("Other"));
     }
 
     [Fact]

@@ -35,6 +35,10 @@ namespace Byod
         
         public App()
         {
+            // Loads the resources of App.xaml; ByodApp starts this App itself, so the generated Main
+            // that would do it is not used.
+            InitializeComponent();
+
             // Initialize singleton instances
             _configService = ConfigurationService.Instance;
             _byodManager = ByodManagerBase.Instance;

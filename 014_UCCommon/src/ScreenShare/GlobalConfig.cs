@@ -12,13 +12,11 @@ public static class GlobalConfig
     public enum GlobalConfigKeys
     {
         Camera,
-        LastByodCameraName,
     }
 
     public static readonly IDictionary<GlobalConfigKeys, string> GlobalConfigKeysMap = new Dictionary<GlobalConfigKeys, string>
     {
         [GlobalConfigKeys.Camera] = "ByomSelectedCamera",
-        [GlobalConfigKeys.LastByodCameraName] = "LastByodCameraName",
     };
 
     internal static string ConfigFilePath { get; set; } = Path.Combine(

@@ -169,7 +169,7 @@ namespace UC.Electron
         ///       deviceId: "xx", // 设备id
         ///       nicNo: 0,       // int类型，网卡序号
         ///     }
-        /// return { isDhcp(bool, 是否DHCP), ip(string, 静态IP地址), mask(string, 静态掩码), gateway(string, 静态默认网关) }
+        /// return { isDhcpEnabled(bool, 是否DHCP), ipAddress(string, 静态IP地址), mask(string, 静态掩码), gateway(string, 静态默认网关) }
         /// </summary>
         /// <param name="input"></param>
         /// <returns></returns>

@@ -181,7 +181,7 @@ internal class XBoardV7ByodProvider : IByodProvider
         }
 
         m_exceedShareDevices.Remove(id);
-        // ExceedShare=false fires only when the last sender leaves. An id never added (bad
+        // WirelessDongle=false (the ExceedShare senders) fires only when the last sender leaves. An id never added (bad
         // deviceType or earlier disconnect) still reaches this check, so the event can repeat
         // while the table is already empty.
         if(m_exceedShareDevices.Count == 0)
@@ -216,7 +216,7 @@ internal class XBoardV7ByodProvider : IByodProvider
         }
 
 
-        // ExceedShare=true fires only on the transition from zero to one sender. An ignored
+        // WirelessDongle=true (the ExceedShare senders) fires only on the transition from zero to one sender. An ignored
         // deviceType with one sender already present reaches this check with Count 1 and raises it
         // again.
         if (m_exceedShareDevices.Count == 1)
@@ -374,7 +374,7 @@ internal class XBoardV7ByodProvider : IByodProvider
     {
         Logger.Info($"V7ByodProvider.IsIngestedAsync {type}");
         await Task.Yield();
-        // HdmiE follows dongle sharing, ExceedShare means at least one sender is connected, and
+        // HdmiE follows dongle sharing, WirelessDongle means at least one ExceedShare sender is connected, and
         // PC means a PC share is active; any other channel is never ingested.
         return type switch
         {
