@@ -129,4 +129,20 @@ public class BridgeTests
             File.Delete(path);
         }
     }
+
+    [Fact]
+    public async Task ACancelledExportLeavesNoPartialZip()
+    {
+        var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".zip");
+        var device = Js(("Name", "MC33C"), ("HidPath", @"\\?\hid#vid_1ff7&pid_040f&mi_03#7&1&0&0000#{4d1e55b2-f16f-11cf-88cb-001111000030}"), ("Type", "Audio"));
+        var logs = new LogsExport();
+
+        Task<object> export = logs.ExportLogsAsync(Js(("logZipPath", path),
+            ("exportOtherDevices", new object[] { Js(("device", device), ("options", Js())) })));
+        var cancel = Json(await logs.CancelExportAsync(null!));
+
+        Assert.True(cancel.GetProperty("Success").GetBoolean());
+        Assert.False(Json(await export).GetProperty("Success").GetBoolean());
+        Assert.False(File.Exists(path));
+    }
 }
