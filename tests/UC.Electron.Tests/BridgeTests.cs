@@ -136,13 +136,19 @@ public class BridgeTests
         var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".zip");
         var device = Js(("Name", "MC33C"), ("HidPath", @"\\?\hid#vid_1ff7&pid_040f&mi_03#7&1&0&0000#{4d1e55b2-f16f-11cf-88cb-001111000030}"), ("Type", "Audio"));
         var logs = new LogsExport();
+        Task<object>? cancel = null;
+        // The app cancels while the export runs: here as soon as the device's part reports.
+        Func<object, Task<object>> cancelOnResult = _ =>
+        {
+            cancel = logs.CancelExportAsync(null!);
+            return Task.FromResult<object>(null!);
+        };
 
-        Task<object> export = logs.ExportLogsAsync(Js(("logZipPath", path),
-            ("exportOtherDevices", new object[] { Js(("device", device), ("options", Js())) })));
-        var cancel = Json(await logs.CancelExportAsync(null!));
+        var export = Json(await logs.ExportLogsAsync(Js(("logZipPath", path),
+            ("exportOtherDevices", new object[] { Js(("device", device), ("options", Js(("resultCallback", cancelOnResult)))) }))));
 
-        Assert.True(cancel.GetProperty("Success").GetBoolean());
-        Assert.False(Json(await export).GetProperty("Success").GetBoolean());
+        Assert.True(Json(await cancel!).GetProperty("Success").GetBoolean());
+        Assert.False(export.GetProperty("Success").GetBoolean());
         Assert.False(File.Exists(path));
     }
 }
