@@ -157,7 +157,7 @@ namespace Byod
                 // any other device gets no window.
                 if (SystemHelper.IsIfpDevice)
                 {
-                    var isIngested =  await ByodApi.IsIngestedAsync(ChannelType.HdmiE);
+                    var isIngested =  await ByodApi.IsIngestedAsync(ChannelType.Ingest);
                     Logger.Info($"--guide ifp ingest: {isIngested}");
                     if (isIngested)
                     {

@@ -33,9 +33,5 @@ namespace UC.Model.Byod
         /// PC音频
         /// </summary>
         PC = -1,
-        /// <summary>
-        /// HDMI-E: the panel's BYOD input, fed by the cast dongle
-        /// </summary>
-        HdmiE = 6,
     }
 }

@@ -50,7 +50,7 @@ public class IfpByodManager : ByodManagerBase
 
             // Query and cache initial ingest status for all channels
             _cachedUsbIngested = await ByodApi.IsIngestedAsync(ChannelType.UsbIn);
-            _cachedStreamIngested = await ByodApi.IsIngestedAsync(ChannelType.HdmiE);
+            _cachedStreamIngested = await ByodApi.IsIngestedAsync(ChannelType.Ingest);
             _cachedWirelessDongleIngested = await ByodApi.IsIngestedAsync(ChannelType.WirelessDongle);
             _cachedPcIngested = await ByodApi.IsIngestedAsync(ChannelType.PC);
             // Seeding the previous values from the initial query means a channel that is already
@@ -103,7 +103,7 @@ public class IfpByodManager : ByodManagerBase
                 case ChannelType.PC:
                     _cachedPcIngested = e.IsIngested;
                     break;
-                case ChannelType.HdmiE:
+                case ChannelType.Ingest:
                     _cachedStreamIngested = e.IsIngested;
                     break;
                 case ChannelType.UsbIn:

@@ -89,8 +89,8 @@ internal class XBoardV7ByodProvider : IByodProvider
         // Raising PC=false here clears any PC-share state shown as the physical HDMI input
         // before the dongle takes over.
         IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.PC, false));//为了清显示的phy HDMI状态
-        IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.HdmiE, false));
-        IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.HdmiE, true));
+        IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.Ingest, false));
+        IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.Ingest, true));
     }
 
     private void HandleExceedShareFunctionState(NotifyInfo e)
@@ -123,9 +123,9 @@ internal class XBoardV7ByodProvider : IByodProvider
                 m_isPC= false;
                 m_currentExceedShareId = string.Empty;
                 ByodingChanged?.Invoke(this, new ByodingChangedEventArgs(false));
-                // Teardown mirrors the start in reverse: HdmiE is cleared before PC, so
-                // listeners never see PC on while HdmiE is still marked.
-                IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.HdmiE, false));
+                // Teardown mirrors the start in reverse: Ingest (HDMI-E) is cleared before PC, so
+                // listeners never see PC on while Ingest is still marked.
+                IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.Ingest, false));
                 IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.PC, false));//为了清显示的phy HDMI状态
             }
         }
@@ -143,9 +143,9 @@ internal class XBoardV7ByodProvider : IByodProvider
                     m_isPC = true;
                     m_currentExceedShareId = id;
                     ByodingChanged?.Invoke(this, new ByodingChangedEventArgs(false));
-                    IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.HdmiE, false));
+                    IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.Ingest, false));
                     // A PC share is reported on the PC channel, which IsIngestedAsync maps to
-                    // m_isPC, while HdmiE and BYOD are switched off.
+                    // m_isPC, while Ingest (HDMI-E) and BYOD are switched off.
                     IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.PC, true));//为了清显示的phy HDMI状态
                 }
             }
@@ -176,7 +176,7 @@ internal class XBoardV7ByodProvider : IByodProvider
             m_currentExceedShareId = string.Empty;
 
             ByodingChanged?.Invoke(this, new ByodingChangedEventArgs(false));
-            IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.HdmiE, false));
+            IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.Ingest, false));
             IngestChanged?.Invoke(this, new IngestChangedEventArgs(ChannelType.PC, false));//为了清显示的phy HDMI状态
         }
 
@@ -374,11 +374,11 @@ internal class XBoardV7ByodProvider : IByodProvider
     {
         Logger.Info($"V7ByodProvider.IsIngestedAsync {type}");
         await Task.Yield();
-        // HdmiE follows dongle sharing, WirelessDongle means at least one ExceedShare sender is connected, and
+        // Ingest (the HDMI-E input) follows dongle sharing, WirelessDongle means at least one ExceedShare sender is connected, and
         // PC means a PC share is active; any other channel is never ingested.
         return type switch
         {
-            ChannelType.HdmiE => m_isIngested,
+            ChannelType.Ingest => m_isIngested,
             ChannelType.WirelessDongle => m_exceedShareDevices.Count > 0,
             ChannelType.PC => m_isPC,
             _ => false,
