@@ -3,11 +3,14 @@ using System.Text;
 
 namespace Align.Service.Tests;
 
-/// <summary>The README's start: `Align.Service -c` in its own process, with the pipe under its own name.</summary>
+/// <summary>
+/// The README's start: `Align.Service -c` in its own process. Its pipe requests are tested in this process
+/// (ServiceRequestTests): the one pipe client of a process must not be pointed at this child as well.
+/// </summary>
 public class ConsoleStartTests
 {
     [Fact]
-    public async Task ConsoleStartServesThePipeUntilItsInputEnds()
+    public async Task ConsoleStartSelectsTheHelpersOfEveryModelAndEndsWithItsInput()
     {
         var dotnet = Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet";
         var start = new ProcessStartInfo(dotnet, $"\"{Path.Combine(AppContext.BaseDirectory, "Align.Service.dll")}\" -c")
@@ -40,11 +43,6 @@ public class ConsoleStartTests
                 Assert.Contains("align service(s)", output.ToString());
                 Assert.Contains(": AppInstallerService, MultiAudioToolService, ProcessLauncher", output.ToString());
             }
-
-            var marker = Path.Combine(Path.GetTempPath(), "Align.Service.Tests." + Guid.NewGuid().ToString("N"));
-            Assert.True(await UC.Common.ProcessLauncher.LaunchApplicationAsync("touch", marker, false, false));
-            await ServiceRequestTests.WaitForFileAsync(marker);
-            File.Delete(marker);
 
             process.StandardInput.Close();
             Assert.True(process.WaitForExit(30000));
