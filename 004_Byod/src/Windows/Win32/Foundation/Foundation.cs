@@ -34,12 +34,6 @@ namespace Windows.Win32.Foundation
         public override int GetHashCode() => this.Value.GetHashCode();
 
         public override string ToString() => string.Format(global::System.Globalization.CultureInfo.InvariantCulture, "0x{0:X8}", this.Value);
-
-        internal HRESULT ThrowOnFailure(IntPtr errorInfo = default)
-        {
-            Marshal.ThrowExceptionForHR(this.Value, errorInfo);
-            return this;
-        }
     }
 
     [DebuggerDisplay("{Value}")]
