@@ -204,15 +204,15 @@ internal class XBoardV7ByodProvider : IByodProvider
         }
 
         // Only "Dongle" and "PC" are recorded; any other deviceType leaves the table unchanged.
-        // Add throws if the same id connects twice without a disconnect in between.
+        // A repeated connect for the same id without a disconnect in between overwrites its entry.
         var deviceType = node?["deviceType"]?.GetValue<string>() ?? string.Empty;
         if (deviceType.CompareTo("Dongle") == 0)
         {
-            m_exceedShareDevices.Add(id, ExceedShareType.Dongle);
+            m_exceedShareDevices[id] = ExceedShareType.Dongle;
         }
         else if (deviceType.CompareTo("PC") == 0)
         {
-            m_exceedShareDevices.Add(id, ExceedShareType.PC);
+            m_exceedShareDevices[id] = ExceedShareType.PC;
         }
 
 
