@@ -683,7 +683,7 @@ public class AirplayVerifyCodeService : IService, IUdiServerInterface
                     }
                 }
             }
-            catch (OperationCanceledException)
+            catch (OperationCanceledException) when (cancellationToken.IsCancellationRequested)
             {
                 Logger.Info($"[{Name}] Listening cancelled");
                 throw;
