@@ -32,6 +32,7 @@ internal class Program
             return 0;
         }
 
+        int exitCode = 0;
         try
         {
             Logger.Init(new LogInitInfo
@@ -67,7 +68,7 @@ internal class Program
                 Console.WriteLine(new UpdateResult(false, string.Empty, 0d, false, ErrorCode.ParameterError,
                                                    "Command line argument parsing failed", false, "").ToJson());
                 Logger.Error("Command line argument parsing failed");
-                return 1;
+                return exitCode = 1;
             }
 
             // Check if help is required
@@ -87,7 +88,7 @@ internal class Program
                     Console.WriteLine(new UpdateResult(false, string.Empty, 0d, false, ErrorCode.SystemError,
                                                        "Failed to configure task schedule", false, "").ToJson());
                     Logger.Error("Failed to configure task schedule");
-                    return 1;
+                    return exitCode = 1;
                 }
 
                 return 0;
@@ -105,12 +106,12 @@ internal class Program
             }
 
             Logger.Error("Command execution failed");
-            return 1;
+            return exitCode = 1;
         }
         catch (Exception ex)
         {
             Logger.Error("Fatal error occurred during application execution: " + ex.Message);
-            return 1;
+            return exitCode = 1;
         }
         finally
         {
@@ -119,10 +120,9 @@ internal class Program
             Logger.Info("ELNEBEXUnifyUpdateTool end");
             Logger.Info(new string('=', 60));
 
-            // Environment.Exit(0) in the finally block ends the process with code 0 on every path,
-            // so the 1 returned after a parse failure, scheduling failure or exception never
-            // reaches the caller; the JSON on stdout and the log carry the outcome instead.
-            Environment.Exit(0);
+            // Environment.Exit in the finally block ends the process with the same code that the
+            // run returns, so a parse failure, scheduling failure or exception exits with 1.
+            Environment.Exit(exitCode);
         }
     }
 
