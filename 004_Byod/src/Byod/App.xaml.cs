@@ -32,6 +32,7 @@ namespace Byod
         private readonly ConfigurationService _configService;
         private readonly ByodManagerBase _byodManager;
         private int _isProcessingArgs = 0;
+        private Task _initializeTask = Task.CompletedTask;
         
         public App()
         {
@@ -62,9 +63,9 @@ namespace Byod
         }
         private void App_Startup(object sender, StartupEventArgs e)
         {
-             // Neither task is awaited, so the startup handler returns at once and argument
-             // handling starts alongside service initialization.
-             InitializeServices().NoWarning();
+             // Neither task is awaited, so the startup handler returns at once; argument
+             // handling waits for service initialization before acting.
+             _initializeTask = InitializeServices().NoWarning();
              ProcessStartupArgumentsAsync(e.Args).NoWarning();
         }
         
@@ -125,6 +126,7 @@ namespace Byod
             
             try
             {
+                await _initializeTask;
 
                 // If both flags are present, --guide wins and --enter is ignored because of the
                 // return.
@@ -151,7 +153,7 @@ namespace Byod
         private async Task HandleGuideArgumentAsync()
         {
             Logger.Info("Processing --guide parameter");
-            await Dispatcher.InvokeAsync(async ()=>
+            await await Dispatcher.InvokeAsync(async ()=>
             {
                 // IFP devices depend on the ingest state. Bar devices always get both windows, and
                 // any other device gets no window.
