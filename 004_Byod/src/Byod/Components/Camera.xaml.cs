@@ -483,6 +483,7 @@ namespace Byod.Components
                         Logger.Info($"Successfully selected target camera device: {targetDevice.Name} (Attempt {attempt})");
 
                         // If it reaches here, the camera device was initialized successfully
+                        lastException = null;
                         break;
                     }
                     catch (OperationCanceledException)
