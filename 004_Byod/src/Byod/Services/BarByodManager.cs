@@ -122,7 +122,7 @@ namespace Byod.Services
                 _isEnteringByodMode = true;
 
                 // STEP 1: Atomically close existing windows and enter BYOD mode
-                await System.Windows.Application.Current.Dispatcher.InvokeAsync(async () =>
+                await await System.Windows.Application.Current.Dispatcher.InvokeAsync(async () =>
                 {
                     // Close all modal windows first
                     WindowService.CloseWindows<Byod.Windows.ModalWindow>();
@@ -140,7 +140,7 @@ namespace Byod.Services
 
                 // The cache and the active flag are updated on the dispatcher, so the modal check,
                 // which also runs there, sees a consistent state.
-                await System.Windows.Application.Current.Dispatcher.InvokeAsync(async () =>
+                await await System.Windows.Application.Current.Dispatcher.InvokeAsync(async () =>
                 {
                     if (success)
                     {
@@ -500,6 +500,13 @@ namespace Byod.Services
                     }
                 }
 
+                // BYOD mode ended outside this app: clear the active flag and close its windows
+                if (!e.IsByoding && _byodModeActive && !_isEnteringByodMode && !_isLeavingByodMode)
+                {
+                    _byodModeActive = false;
+                    WindowService.CloseAllFullScreenWindows();
+                }
+
                 // Only handle if not in transition state and cache is initialized
                 if (!_isEnteringByodMode && !_isLeavingByodMode && _cacheInitialized)
                 {
@@ -621,6 +628,13 @@ namespace Byod.Services
                     return;
                 }
 
+                // A failed startup read is retried here; once it succeeds it runs this check again.
+                if (!_cacheInitialized)
+                {
+                    await InitializeStatusCacheAsync();
+                    return;
+                }
+
                 // If BYOD is not available, close all full screen windows first
                 if (!_cachedIsAvailable)
                 {
@@ -640,11 +654,6 @@ namespace Byod.Services
                 {
                     Logger.Info("BYOD mode is active, not showing modal window");
                     WindowService.CloseWindows<Byod.Windows.ModalWindow>();
-                    return;
-                }
-
-                if (!_cacheInitialized)
-                {
                     return;
                 }
 
