@@ -83,9 +83,9 @@ class WindowService
         catch (Exception ex)
         {
             Logger.Error($"Failed to refresh screen info cache: {ex.Message}");
-            // On failure the cache is reset to empty rather than kept stale. Every screen
-            // identifier then resolves to empty, so the close pass closes nothing and the create
-            // pass creates nothing.
+            // On failure the cache is reset to empty rather than kept stale.
+            // HandleScreenChangedAsync then stops at the empty cache, so it closes and creates
+            // nothing.
             m_cachedScreenInfos = new List<ExtendedScreenInfo>();
         }
     }
@@ -121,6 +121,8 @@ class WindowService
         {
             // Refresh screen info cache
             await RefreshScreenInfoCacheAsync();
+            if (m_cachedScreenInfos.Count == 0)
+                return;
             var currentScreenIds = m_cachedScreenInfos.Select(s => GetScreenIdentifier(s)).Where(id => !string.IsNullOrEmpty(id)).ToHashSet(StringComparer.OrdinalIgnoreCase);
 
             // Only windows whose mapped screen had a non-empty identifier can be closed here. A
@@ -196,14 +198,15 @@ class WindowService
                 }
 
                 // With two window types tracked, this runs once per type. Each pass builds its own
-                // processedScreenIds, so a screen with no window can get one window from each
-                // pass. GetWindowTypeForScreen then picks the type by primary or secondary role.
+                // processedScreenIds, and a screen already holding a window of the paired type is
+                // skipped. GetWindowTypeForScreen then picks the type by primary or secondary role.
                 foreach (var screenInfo in m_cachedScreenInfos)
                 {
                     var screenId = GetScreenIdentifier(screenInfo);
                     if (screenInfo.Screen != null &&
                         !string.IsNullOrEmpty(screenId) &&
-                        !processedScreenIds.Contains(screenId))
+                        !processedScreenIds.Contains(screenId) &&
+                        !IsScreenCoveredByPairedType(type, screenId))
                     {
                         var screenType = GetWindowTypeForScreen(type, screenInfo.Screen.Primary);
                         Logger.Info($"Creating auto-managed window on new screen: {screenId}, Type={screenType.Name}, Primary={screenInfo.Screen.Primary}");
@@ -216,6 +219,16 @@ class WindowService
         {
             Logger.Error($"HandleScreenChangedAsync failed: {ex.Message}");
         }
+    }
+
+    private bool IsScreenCoveredByPairedType(Type type, string screenId)
+    {
+        if (m_primaryWindowType == null || m_secondaryWindowType == null ||
+            (type != m_primaryWindowType && type != m_secondaryWindowType))
+            return false;
+        return m_windowMappings.Values.Any(m => m.IsAutoManaged && m.Type != type &&
+            (m.Type == m_primaryWindowType || m.Type == m_secondaryWindowType) &&
+            GetScreenIdentifier(m.ScreenInfo).Equals(screenId, StringComparison.OrdinalIgnoreCase));
     }
 
     private void SafeCloseWindow(Window window)
