@@ -274,12 +274,12 @@ namespace Byod.ViewModels
 
                     var newPinCode = await ShareService.Instance.GetPinCodeAsync();
                     // A null result keeps the last code, so a failed fetch never blanks the
-                    // display; the tip flags are not recomputed here, so IsPinCodeEmpty can lag
-                    // behind a code that appears while polling.
+                    // display; the tip flags are recomputed whenever a new code arrives.
                     if (newPinCode != null && newPinCode != PinCode)
                     {
                         PinCode = newPinCode;
                         Logger.Info("PinCode updated: " + PinCode);
+                        UpdateTipState();
                     }
                 }
                 catch (TaskCanceledException)
