@@ -114,21 +114,29 @@ namespace Byod.Windows
             // starting a second exit at the same time.
             LoadingOverlay.ShowLoading("");
 
-            if (ByodManagerBase.Instance != null)
+            try
             {
-                await ByodManagerBase.Instance.HandleLeaveByodRequestAsync();
+                if (ByodManagerBase.Instance != null)
+                {
+                    await ByodManagerBase.Instance.HandleLeaveByodRequestAsync();
+                }
+                else
+                {
+                    // With no manager instance there is nothing to leave, so the user sees a message
+                    // for 3000 ms instead.
+                    ToastMessage.ShowToast(
+                        Lang.Get("Lang.Messages.FailedToLeaveByod"), 3000);
+                }
             }
-            else
+            catch (Exception ex)
             {
-                // With no manager instance there is nothing to leave, so the user sees a message
-                // for 3000 ms instead.
-                ToastMessage.ShowToast(
-                    Lang.Get("Lang.Messages.FailedToLeaveByod"), 3000);
+                Logger.Error($"Error leaving byod: {ex.Message}");
             }
-
-            // If the leave request throws, this line is never reached and the overlay stays
-            // visible.
-            LoadingOverlay.HideLoading();
+            finally
+            {
+                // The overlay is hidden even when the leave request throws.
+                LoadingOverlay.HideLoading();
+            }
         }
     }
 }
