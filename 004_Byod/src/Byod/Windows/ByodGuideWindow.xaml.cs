@@ -326,6 +326,12 @@ namespace Byod.Windows
                         // Now start camera in fullscreen mode
                         CameraComponent.StartCameraFullscreen();
                     }
+                    catch
+                    {
+                        CameraComponent.Visibility = Visibility.Hidden;
+                        CameraComponent.StopCamera();
+                        throw;
+                    }
                     finally
                     {
                         // Reset the flag regardless of success/failure
