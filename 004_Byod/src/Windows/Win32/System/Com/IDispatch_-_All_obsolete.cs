@@ -54,7 +54,7 @@ namespace Windows.Win32.System.Com
             fixed (PWSTR* rgszNamesLocal = &rgszNames.GetPinnableReference())
             fixed (Guid* riidLocal = &riid)
             {
-                if (!rgszNames.IsEmpty && !rgDispId.IsEmpty && rgszNames.Length != rgDispId.Length)
+                if (rgszNames.Length != rgDispId.Length)
                 {
                     throw new ArgumentException();
                 }

@@ -534,7 +534,7 @@ namespace Windows.Win32.UI.Accessibility
         /// <para>Type: <c>LCID</c>  The locale context in which to interpret the names.</para>
         /// </param>
         /// <param name="rgDispId">
-        /// <para>Type: <c>DISPID*</c>  Receives the identifiers corresponding to the passed names. When both spans are non-empty they must have the same length.</para>
+        /// <para>Type: <c>DISPID*</c>  Receives the identifiers corresponding to the passed names. Both spans must have the same length.</para>
         /// </param>
         /// <returns>
         /// <para>Type: <c>HRESULT</c>  This method returns S_OK for success, otherwise the error code.</para>
@@ -551,12 +551,12 @@ namespace Windows.Win32.UI.Accessibility
                 )
             fixed (Guid* riid_ptr = &riid)
             {
-                // The length check is skipped when either span is empty. For example, 3 names with
-                // an empty id span pass a count of 3, but a null id pointer.
-                if (!rgszNames.IsEmpty && !rgDispId.IsEmpty && rgszNames.Length != rgDispId.Length)
+                // Any length mismatch is rejected, so names with an empty id span, or ids with an
+                // empty name span, never reach native code.
+                if (rgszNames.Length != rgDispId.Length)
                     throw new ArgumentException();
                 // The count comes from rgDispId when that span is non-empty, otherwise from
-                // rgszNames. Both spans have already been checked to be equal unless one is empty.
+                // rgszNames. Both spans have already been checked to be equal.
                 return GetIDsOfNames(riid_ptr, rgszNames_ptr, (uint)(rgDispId.IsEmpty ? rgszNames.Length : rgDispId.Length), lcid, rgDispId_ptr);
             }
         }
