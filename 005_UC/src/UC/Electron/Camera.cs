@@ -16,6 +16,7 @@ public class Camera
 
     private static readonly ConcurrentDictionary<string, Func<object, Task<object>>> CameraSubscribers;
     private static readonly ConcurrentDictionary<string, Func<object, Task<object>>> CameraInUseSubscribers;
+    private static readonly object InUseDetectionLock = new object();
 
     #endregion
 
@@ -253,14 +254,18 @@ public class Camera
 
             Logger.Info($"[{trace}]Camera.SubscribeCameraInUseStatusChanged, token: {token}");
 
-            bool result = CameraInUseSubscribers.TryAdd(token, callback);
-            // Detection starts only when this add made the set hold exactly one entry. Later
-            // subscribers share the running detection.
-            if (result && CameraInUseSubscribers.Count == 1)
+            bool result;
+            lock (InUseDetectionLock)
             {
-                Logger.Info($"[{trace}]Camera.SubscribeCameraInUseStatusChanged: first subscriber, starting detection");
+                result = CameraInUseSubscribers.TryAdd(token, callback);
+                // Detection starts only when this add made the set hold exactly one entry. Later
+                // subscribers share the running detection.
+                if (result && CameraInUseSubscribers.Count == 1)
+                {
+                    Logger.Info($"[{trace}]Camera.SubscribeCameraInUseStatusChanged: first subscriber, starting detection");
 
-                CameraApi.StartInUseDetection();
+                    CameraApi.StartInUseDetection();
+                }
             }
 
             Logger.Info($"[{trace}]Camera.SubscribeCameraInUseStatusChanged success, token: {token}, result: {result}");
@@ -286,14 +291,18 @@ public class Camera
 
             Logger.Info($"[{trace}]Camera.UnsubscribeCameraInUseStatusChanged, token: {token}");
 
-            bool result = CameraInUseSubscribers.TryRemove(token, out _);
-            // Detection stops only when this removal emptied the set. An unknown token removes
-            // nothing, returns false and leaves detection running for the others.
-            if(result && CameraInUseSubscribers.IsEmpty)
+            bool result;
+            lock (InUseDetectionLock)
             {
-                Logger.Info($"[{trace}]Camera.UnsubscribeCameraInUseStatusChanged: last subscriber removed, stopping detection");
+                result = CameraInUseSubscribers.TryRemove(token, out _);
+                // Detection stops only when this removal emptied the set. An unknown token removes
+                // nothing, returns false and leaves detection running for the others.
+                if(result && CameraInUseSubscribers.IsEmpty)
+                {
+                    Logger.Info($"[{trace}]Camera.UnsubscribeCameraInUseStatusChanged: last subscriber removed, stopping detection");
 
-                CameraApi.StopInUseDetection();
+                    CameraApi.StopInUseDetection();
+                }
             }
 
             Logger.Info($"[{trace}]Camera.UnsubscribeCameraInUseStatusChanged success, token: {token}, result: {result}");
