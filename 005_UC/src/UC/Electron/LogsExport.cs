@@ -204,8 +204,9 @@ public class LogsExport
                                 {
                                     Logger.Warn($"[LogsExport] Exporting device logs error: {e}");
                                     // A failing device is logged and skipped so the rest of its
-                                    // group still exports; its result callback is not invoked in
-                                    // that case.
+                                    // group still exports; its result callback receives an error
+                                    // result in that case.
+                                    _ = resultCallback(LogsExportResult.ErrorResult($"Failed to export device logs: {e.Message}"));
                                     continue;
                                 }
                             }
