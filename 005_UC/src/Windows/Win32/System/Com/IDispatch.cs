@@ -59,15 +59,14 @@ internal partial struct IDispatch : IComIID
             // native call.
             fixed (global::System.Guid* riid2 = &riid)
             {
-                // A length mismatch is rejected only when both spans hold elements; if either is
-                // empty the other alone decides the count.
-                if (!rgszNames.IsEmpty && !rgDispId.IsEmpty && rgszNames.Length != rgDispId.Length)
+                // Any length mismatch is rejected, so both spans always hold the same count.
+                if (rgszNames.Length != rgDispId.Length)
                 {
                     throw new global::System.ArgumentException();
                 }
 
-                // Example: two names with an empty DISPID span gives cNames = 2, while the native
-                // side receives a null output array.
+                // Example: two names with two DISPID slots gives cNames = 2, and the native side
+                // fills both slots.
                 int cNames = rgDispId.IsEmpty ? rgszNames.Length : rgDispId.Length;
                 // A span length is never negative, so the unchecked cast to uint cannot wrap.
                 return GetIDsOfNames(riid2, rgszNames2, unchecked((uint)cNames), lcid, rgDispId2);
