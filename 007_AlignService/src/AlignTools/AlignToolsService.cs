@@ -77,9 +77,8 @@ namespace Align.Service.AlignTools
         /// </summary>
         private async Task MonitoringAlignToolsAsync()
         {
-            // Created on the monitoring thread, so each Start gets its own token source. Stop only
-            // cancels the source that exists when it is called.
-            m_cancellationTokenSource = new CancellationTokenSource();
+            // The token source is created by Start before this task runs, so each Start gets its
+            // own token source that Stop can cancel.
             
             try
             {
@@ -93,7 +92,10 @@ namespace Align.Service.AlignTools
                     {
                         // Errors are caught on each pass so that one failed check does not end the
                         // loop.
-                        MonitorAlignToolsProcess();
+                        lock (m_userNameLock)
+                        {
+                            MonitorAlignToolsProcess();
+                        }
                     }
                     catch (Exception ex)
                     {
@@ -309,6 +311,7 @@ namespace Align.Service.AlignTools
             MainService.SessionChange += OnSessionChange;
             
             // 启动进程监控
+            m_cancellationTokenSource = new CancellationTokenSource();
             m_monitoringTask = Task.Run(MonitoringAlignToolsAsync);
         }
 
@@ -324,9 +327,6 @@ namespace Align.Service.AlignTools
             // 取消订阅会话变化事件
             MainService.SessionChange -= OnSessionChange;
             
-            // 停止当前的Align.Tools进程
-            KillAlignToolsProcess();
-            
             // 停止监控任务
             m_cancellationTokenSource?.Cancel();
             
@@ -340,6 +340,9 @@ namespace Align.Service.AlignTools
             {
                 Logger.Error($"Error stopping {ProcessName} process monitoring: {ex}");
             }
+            
+            // 停止当前的Align.Tools进程
+            KillAlignToolsProcess();
             
             m_cancellationTokenSource?.Dispose();
         }
