@@ -3,6 +3,7 @@ using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using Cvte.IO;
 using Microsoft.Win32;
+using UC.Common;
 using UC.Common.Hotspot;
 using Win.Communication.UDI;
 
@@ -59,7 +60,7 @@ namespace Align.Service.Hotspot
             try
             {
                 // 仅当 Windows 当前用户为 Skype 账户时生效
-                if (!string.Equals(Environment.UserName, "Skype", StringComparison.OrdinalIgnoreCase))
+                if (!string.Equals(SessionHelper.GetCurrentActiveUserName(), "Skype", StringComparison.OrdinalIgnoreCase))
                 {
                     Log.Info("[APTOOL]Current user is not skype account, skip modify ap country code");
                     return;
