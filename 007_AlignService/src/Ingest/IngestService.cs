@@ -232,11 +232,15 @@ public class IngestService : IAlignService
             // disposed.
             using var tokenHandle = new SafeAccessTokenHandle(tokenPtr);
 
-            // RegionInfo.CurrentRegion is read while impersonating the Skype user, so it reflects
-            // that account's region rather than the service account's.
+            // The region is read from the Skype user's own registry hive while impersonating, so it
+            // reflects that account's region rather than the service account's.
             var country = await WindowsIdentity.RunImpersonatedAsync(tokenHandle, async () =>
             {
-                var rr = await Task.FromResult(RegionInfo.CurrentRegion);
+                using var identity = WindowsIdentity.GetCurrent();
+                using var intlKey = Microsoft.Win32.Registry.Users.OpenSubKey(identity.User!.Value + @"\Control Panel\International");
+                using var geoKey = intlKey?.OpenSubKey("Geo");
+                var regionName = (geoKey?.GetValue("Name") ?? intlKey?.GetValue("LocaleName")) as string;
+                var rr = await Task.FromResult(new RegionInfo(regionName!));
                 return rr;
             });
             Logger.Info($"Skype cc: {country.TwoLetterISORegionName}, region: {country.Name}, nv: {country.NativeName}, en: {country.EnglishName}");
