@@ -104,7 +104,17 @@ internal class JabraDeviceService : UcDeviceServiceBase, IVideoDeviceService, IJ
             // The property factory must exist before the DeviceAdded subscription, because the
             // arrival handler reads firmware through it.
             m_propFactory = await new PropertyModule(m_sdk).CreatePropertyFactory();
-            m_sdk.DeviceAdded.Subscribe(async device => await HandleDeviceConneted(device));
+            m_sdk.DeviceAdded.Subscribe(async device =>
+            {
+                try
+                {
+                    await HandleDeviceConneted(device);
+                }
+                catch (Exception ex)
+                {
+                    Logger.Error($"Jabra device added error: {ex}");
+                }
+            });
             m_sdk.DeviceRemoved.Subscribe(HandleDeviceDisconneted);
 
             // Start is awaited only after every handler is attached, so devices found on the first
