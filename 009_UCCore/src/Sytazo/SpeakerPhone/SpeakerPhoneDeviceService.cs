@@ -30,6 +30,8 @@ internal class SpeakerPhoneDeviceService : SytazoAudioDeviceServiceBase
     private readonly string SpHidAqs;
     private DeviceWatcher? m_spHidWatcher;
     private ConcurrentDictionary<string, SpHidDevice> m_spHidDevices = [];
+    private readonly ConcurrentDictionary<string, object> m_pendingSpHids = [];
+    private readonly object m_spHidLock = new();
 
     private SpeakerPhoneDeviceService()
     {
@@ -130,11 +132,14 @@ internal class SpeakerPhoneDeviceService : SytazoAudioDeviceServiceBase
         Logger.Info("Sp removed: " + args.Id);
         
         // A removal is reported only for a device already stored. If a device is removed before
-        // CreateSpHidDeviceAsync finishes, no removal is raised, and the entry is still added
-        // afterwards.
-        if (m_spHidDevices.TryRemove(args.Id, out var spHidDev))
+        // CreateSpHidDeviceAsync finishes, its pending mark is dropped so the entry is never added.
+        lock (m_spHidLock)
         {
-            OnDeviceChanged(spHidDev.DeviceId, spHidDev.DeviceModel, UcChangeType.Removal);
+            m_pendingSpHids.TryRemove(args.Id, out _);
+            if (m_spHidDevices.TryRemove(args.Id, out var spHidDev))
+            {
+                OnDeviceChanged(spHidDev.DeviceId, spHidDev.DeviceModel, UcChangeType.Removal);
+            }
         }
     }
 
@@ -156,6 +161,9 @@ internal class SpeakerPhoneDeviceService : SytazoAudioDeviceServiceBase
 
     private async Task CreateSpHidDeviceAsync(DeviceInformation device, string instanceId, string containerId, ushort vendorId, ushort productId)
     {
+        var pending = new object();
+        m_pendingSpHids[device.Id] = pending;
+
         var deviceModel = UcDeviceModel.Unknown;
         var manufacturer = UcManufacturer.Unknown;
         var deviceName = device.Name;
@@ -193,9 +201,15 @@ internal class SpeakerPhoneDeviceService : SytazoAudioDeviceServiceBase
 
         // An Added event for a path that is already known replaces the entry and raises Arrival
         // again.
-        _ = m_spHidDevices.AddOrUpdate(device.Id, hidDevice, (_, _) => hidDevice);
+        lock (m_spHidLock)
+        {
+            if (!m_pendingSpHids.TryRemove(new KeyValuePair<string, object>(device.Id, pending)))
+                return;
 
-        OnDeviceChanged(hidDevice.DeviceId, hidDevice.DeviceModel, UcChangeType.Arrival);
+            _ = m_spHidDevices.AddOrUpdate(device.Id, hidDevice, (_, _) => hidDevice);
+
+            OnDeviceChanged(hidDevice.DeviceId, hidDevice.DeviceModel, UcChangeType.Arrival);
+        }
     }
 
     private static async Task<string> GetFirmwareVersionAsync(string hidPath)
