@@ -36,6 +36,9 @@ internal class MxxxxBarDeviceService : SytazoCompositeDeviceServiceBase
 
     private ConcurrentDictionary<string, MxxxxDevice> m_devices = new();
 
+    // Instance ids whose arrival handling is still running, each with the token of its latest Added.
+    private readonly Dictionary<string, object> m_pendingAdds = new();
+
     private DeviceWatcher? m_mxxxxHidWatcher;
 
     private MxxxxBarDeviceService()
@@ -145,14 +148,19 @@ internal class MxxxxBarDeviceService : SytazoCompositeDeviceServiceBase
     {
         Logger.Info("Mxxxx removed: " + args.Id);
         // Keys are device instance ids, matching args.Id from Added. Removal of an id never
-        // cached, for example one whose Added handling had not finished, raises no change event.
-        if (m_devices.TryRemove(args.Id, out var device) == false)
+        // cached raises no change event; one whose Added handling has not finished is dropped, so
+        // it is never cached.
+        lock (m_pendingAdds)
         {
-            return;
-        }
+            m_pendingAdds.Remove(args.Id);
+            if (m_devices.TryRemove(args.Id, out var device) == false)
+            {
+                return;
+            }
 
-        // notify device change
-        OnDeviceChanged(device.DeviceId, device.DeviceModel, UcChangeType.Removal);
+            // notify device change
+            OnDeviceChanged(device.DeviceId, device.DeviceModel, UcChangeType.Removal);
+        }
     }
 
     private void MxxxxHidWatcher_Added(DeviceWatcher sender, DeviceInformation args)
@@ -174,6 +182,11 @@ internal class MxxxxBarDeviceService : SytazoCompositeDeviceServiceBase
     private async Task CreateMxxxxDeviceAsync(DeviceInformation device, string containerId, string parent, ushort vendorId, ushort productId)
     {
         var instanceId = device.Id;
+        var pendingToken = new object();
+        lock (m_pendingAdds)
+        {
+            m_pendingAdds[instanceId] = pendingToken;
+        }
         var deviceModel = UcDeviceModel.Unknown;
         var manufacturer = UcManufacturer.Unknown;
         var deviceName = device.Name;
@@ -220,11 +233,20 @@ internal class MxxxxBarDeviceService : SytazoCompositeDeviceServiceBase
             avDevice.OtaKey = await GetValueByHidPathAsync(SytazoAudioHidUtility.GetOtaKeyAsync, avDevice.UacToolHidDevicePath, deviceName, "ota key", 1);
         }
 
-        // cache the avDevice
-        m_devices.AddOrUpdate(instanceId, avDevice, (_, _) => avDevice);
+        lock (m_pendingAdds)
+        {
+            if (!m_pendingAdds.TryGetValue(instanceId, out var currentToken) || currentToken != pendingToken)
+            {
+                return;
+            }
+            m_pendingAdds.Remove(instanceId);
 
-        // notify device change
-        OnDeviceChanged(avDevice.DeviceId, deviceModel, UcChangeType.Arrival);
+            // cache the avDevice
+            m_devices.AddOrUpdate(instanceId, avDevice, (_, _) => avDevice);
+
+            // notify device change
+            OnDeviceChanged(avDevice.DeviceId, deviceModel, UcChangeType.Arrival);
+        }
     }
 
     public override IReadOnlyCollection<UcDeviceInfo> GetDeviceInfos()
