@@ -33,8 +33,8 @@ internal static class PowerPlanHelper
                 .GetClassInstancesAsync(@"root\CIMV2\Power", "Win32_PowerSettingDataIndexInPlan", cancelToken)
                 .Select(x => new
                 {
-                    SettingDataIndexId = x["GroupComponent"].GetReferenceId(),
-                    PlanId = x["PartComponent"].GetReferenceId()
+                    SettingDataIndexId = x["PartComponent"].GetReferenceId(),
+                    PlanId = x["GroupComponent"].GetReferenceId()
                 });
 
             // GroupJoinAwait keeps every plan even when no setting data matches it, giving that
