@@ -273,17 +273,17 @@ namespace Windows.Win32.System.Com
             fixed (int* local_pMemId = pMemId)
             fixed (Windows.Win32.Foundation.PWSTR* local_rgszNames = rgszNames)
             {
-                // The names and ids arrays are paired one to one, so when both are given their
-                // lengths must match. Example: 3 names with 2 id slots throws before any native
+                // The names and ids arrays are paired one to one, so their lengths must match.
+                // Example: 3 names with 2 id slots throws before any native
                 // call is made.
-                if (!rgszNames.IsEmpty && !pMemId.IsEmpty && rgszNames.Length != pMemId.Length)
+                if (rgszNames.Length != pMemId.Length)
                 {
                     throw new global::System.ArgumentException();
                 }
 
                 // The count comes from the ids span unless it is empty, in which case the names
-                // length is used. Example: 4 names with an empty ids span passes cNames = 4 and a
-                // null ids pointer.
+                // length is used. Example: two empty spans pass cNames = 0 and null
+                // pointers.
                 return this.GetIDsOfNames(local_rgszNames, (uint)(pMemId.IsEmpty ? rgszNames.Length : pMemId.Length), local_pMemId);
             }
         }
