@@ -1,7 +1,7 @@
 // Hand-written in the shape the CsWin32 generator gives these types (the generator is not served
 // here): the calls through the vtables of the interfaces in DirectShow.cs, IBaseFilter as far as
-// Uvc.7.cs and Media_DirectShow_IBaseFilter_Extensions.cs use it (with FILTER_INFO), and the
-// DirectShow enums of camera control and video proc amp.
+// Uvc.PowerlineAndFilterAccess.cs and Media_DirectShow_IBaseFilter_Extensions.cs use it (with
+// FILTER_INFO), and the DirectShow enums of camera control and video proc amp.
 using System;
 using System.CodeDom.Compiler;
 using System.Runtime.CompilerServices;

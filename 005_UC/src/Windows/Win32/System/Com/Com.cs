@@ -1,9 +1,9 @@
 // Hand-written in the shape the CsWin32 generator gives these COM types (the generator is not
 // served here). IUnknown, IErrorLog, IMoniker and IEnumMoniker get the calls through their vtables
-// that the device enumeration in Uvc.7.cs makes; the other interfaces are declared as far as the
-// extension classes in Win32Nomicode.cs name them. IDispatch gets the calls that the wrappers of
-// IDispatch.cs make; SAFEARRAYBOUND, TYPEDESC, DISPPARAMS and their enums are the types that
-// SAFEARRAY.cs, ARRAYDESC.cs and IDispatch.cs name.
+// that the device enumeration in Uvc.PowerlineAndFilterAccess.cs makes; the other interfaces are
+// declared as far as the extension classes in Win32Nomicode.cs name them. IDispatch gets the calls
+// that the wrappers of IDispatch.cs make; SAFEARRAYBOUND, TYPEDESC, DISPPARAMS and their enums are
+// the types that SAFEARRAY.cs, ARRAYDESC.cs and IDispatch.cs name.
 using System;
 using System.CodeDom.Compiler;
 using System.IO;
