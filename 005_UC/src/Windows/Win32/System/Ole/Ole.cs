@@ -1,6 +1,6 @@
 // Hand-written in the shape the CsWin32 generator gives this type (the generator is not served
-// here): the other half of IRecordInfo (IRecordInfo.cs and IRecordInfo.2.cs): the calls through
-// its vtable that their wrappers make, PopulateVTable and the interface ID.
+// here): the other half of IRecordInfo (IRecordInfo.cs and IRecordInfo.QueryInterface.cs): the
+// calls through its vtable that their wrappers make, PopulateVTable and the interface ID.
 using System;
 using System.Runtime.CompilerServices;
 using Windows.Win32.Foundation;
