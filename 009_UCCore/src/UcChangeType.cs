@@ -1,17 +1,10 @@
 namespace UC.Core;
 
 /// <summary>
-/// 外设更新类型
+/// Whether a USB device was plugged in (Arrival) or unplugged (Removal).
 /// </summary>
 public enum UcChangeType
 {
-    /// <summary>
-    /// 插入
-    /// </summary>
-    Added,
-
-    /// <summary>
-    /// 拔出
-    /// </summary>
-    Removed
+    Arrival,
+    Removal
 }
