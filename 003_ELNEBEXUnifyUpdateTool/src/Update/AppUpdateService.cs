@@ -83,8 +83,8 @@ namespace ELNEBEXUnifyUpdateTool.Update
                 // The time budget is measured from process start, so time spent downloading and
                 // validating counts against it. For example, if TimeOut were 600000 and 550000 ms
                 // had passed, 50000 ms would remain and is compared with MinUpgradeDuration.
-                var currentTime = Program.StartTime;
-                var elapsedTime = (DateTime.Now - currentTime).TotalMilliseconds;
+                var startTime = Program.StartTime;
+                var elapsedTime = (DateTime.Now - startTime).TotalMilliseconds;
                 var timeToWait = CommonDefine.TimeOut - elapsedTime;
                 // Refuses to start the installer when too little time remains, before any install
                 // begins. The downloaded file is kept for a later run.

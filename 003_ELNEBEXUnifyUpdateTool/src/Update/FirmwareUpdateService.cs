@@ -69,8 +69,8 @@ namespace ELNEBEXUnifyUpdateTool.Update
 
                 // The remaining time is checked only before the transfer starts; the device
                 // upgrade itself is not bounded by it.
-                var currentTime = Program.StartTime;
-                var elapsedTime = (DateTime.Now - currentTime).TotalMilliseconds;
+                var startTime = Program.StartTime;
+                var elapsedTime = (DateTime.Now - startTime).TotalMilliseconds;
                 var timeToWait = CommonDefine.TimeOut - elapsedTime;
                 if (timeToWait < CommonDefine.MinUpgradeDuration)
                 {
@@ -84,13 +84,13 @@ namespace ELNEBEXUnifyUpdateTool.Update
 
                 // Holds the last logged bucket so that each 10% step is logged only once, not on
                 // every progress report.
-                int m_lastProgressInt = -1;
+                int lastProgressInt = -1;
                 var progress = new Progress<double>(p =>
                 {
                     // 计算保留完整数字的进度百分比（无小数）
                     int progressInt = (int)((p * 100) / 10) * 10;
                     // 无锁方式更新（使用Interlocked）
-                    if (System.Threading.Interlocked.CompareExchange(ref m_lastProgressInt, progressInt, m_lastProgressInt) != progressInt)
+                    if (System.Threading.Interlocked.CompareExchange(ref lastProgressInt, progressInt, lastProgressInt) != progressInt)
                     {
                         Logger.Logger.Info($"DeviceId: {m_deviceInfo.DeviceId}, FirmwareType: {m_firmwareInfo.FirmwareType}, Upgrade progress: {progressInt}%");
                     }

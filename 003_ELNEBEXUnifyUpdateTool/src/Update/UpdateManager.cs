@@ -282,16 +282,16 @@ public class UpdateManager
     {
         var services = new List<UpdateBase>();
         // 固件更新
-        var x = await GetUcDeviceAndFirmwareInfosByCustomConfig(config);
+        var deviceAndFirmwareInfos = await GetUcDeviceAndFirmwareInfosByCustomConfig(config);
         // A missing device and a missing firmware list are both logged as errors, but the run
         // continues with the other configs.
-        if (x is null || !x.HasValue)
+        if (deviceAndFirmwareInfos is null || !deviceAndFirmwareInfos.HasValue)
         {
             Log.Error($"Device not found for custom config: {config}");
             return services;
         }
         // 固件更新，包含deviceModel、firmwareType
-        var (deviceInfo, firmwareInfos) = x.Value;
+        var (deviceInfo, firmwareInfos) = deviceAndFirmwareInfos.Value;
 
         if (firmwareInfos.Count == 0)
         {
