@@ -811,7 +811,7 @@ public class AirplayVerifyCodeService : IService, IUdiServerInterface
                 await UdiCommunication.GetInstance()
                     .PostReqeustAsync("/v1/iris/notice/start/service", wrappedJson, 30_000);
             Logger.Info(
-                $"[{Name}] Udi post `{"/v1/iris/notice/start/service"}`, param: {wrappedJson}, resp: {startServicePostResp}");
+                $"[{Name}] Udi post `/v1/iris/notice/start/service`, param: {wrappedJson}, resp: {startServicePostResp}");
 
             Logger.Info($"[{Name}] Verification code popup display/close notification sent");
             await Task.CompletedTask; //为了异步

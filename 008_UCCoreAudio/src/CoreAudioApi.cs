@@ -403,7 +403,7 @@ namespace UC.CoreAudio
 
                 // Narrows to present devices in the same container whose instance id contains the
                 // endpoint id.
-                var allChildren = await DeviceInformation.FindAllAsync($"{"System.Devices.Present"}:={"System.StructuredQueryType.Boolean#True"} AND {"System.Devices.ContainerId"}:=\"{containerId}\" AND {"System.Devices.DeviceInstanceId"}:~=\"{endpointId}\"",
+                var allChildren = await DeviceInformation.FindAllAsync($"{SystemProperties.System.Devices.Present}:=System.StructuredQueryType.Boolean#True AND {SystemProperties.System.Devices.ContainerId}:=\"{containerId}\" AND {SystemProperties.System.Devices.DeviceInstanceId}:~=\"{endpointId}\"",
                     new string[] { "System.Devices.DeviceInstanceId", "System.Devices.ContainerId", "System.Devices.ClassGuid", "System.Devices.Parent" }, DeviceInformationKind.Device);
 
                 if (allChildren == null || allChildren.Count == 0)

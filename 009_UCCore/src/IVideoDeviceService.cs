@@ -45,11 +45,11 @@ public interface IVideoDeviceService
         // device instance. Interface ids embed their class GUID in braced "B" form, which is why
         // the GUID is formatted with ":B" here and matched with "B" below.
         var informationCollection = await DeviceInformation.FindAllAsync(
-            $"{"System.Devices.InterfaceEnabled"}:={"System.StructuredQueryType.Boolean#True"} AND " +
-            $"({"System.Devices.InterfaceClassGuid"}:=\"{DeviceGuids.KSCATEGORY_VIDEO:B}\" OR " +
-            $"{"System.Devices.InterfaceClassGuid"}:=\"{DeviceGuids.KSCATEGORY_CAPTURE:B}\" OR " +
-            $"{"System.Devices.InterfaceClassGuid"}:=\"{DeviceGuids.KSCATEGORY_VIDEO_CAMERA:B}\") AND " +
-            $"{"System.Devices.DeviceInstanceId"}:=\"{information.Id}\"", null, DeviceInformationKind.DeviceInterface);
+            $"{SystemProperties.System.Devices.InterfaceEnabled}:=System.StructuredQueryType.Boolean#True AND " +
+            $"({SystemProperties.System.Devices.InterfaceClassGuid}:=\"{DeviceGuids.KSCATEGORY_VIDEO:B}\" OR " +
+            $"{SystemProperties.System.Devices.InterfaceClassGuid}:=\"{DeviceGuids.KSCATEGORY_CAPTURE:B}\" OR " +
+            $"{SystemProperties.System.Devices.InterfaceClassGuid}:=\"{DeviceGuids.KSCATEGORY_VIDEO_CAMERA:B}\") AND " +
+            $"{SystemProperties.System.Devices.DeviceInstanceId}:=\"{information.Id}\"", null, DeviceInformationKind.DeviceInterface);
         
         // Each interface goes to the first category whose GUID appears in its id. The check order
         // is video, then capture, then camera, so an id holding more than one GUID is only counted

@@ -118,13 +118,13 @@ internal partial class MC33CDeviceService : SytazoDeviceServiceBase
     {
         StringBuilder aqsBuilder = new();
         aqsBuilder.AppendLine(
-            $"{"System.Devices.InterfaceEnabled"}:=System.StructuredQueryType.Boolean#True AND");
+            $"{SystemProperties.System.Devices.InterfaceEnabled}:=System.StructuredQueryType.Boolean#True AND");
         aqsBuilder.AppendLine(
-            $"{"System.Devices.InterfaceClassGuid"}:=\"{DeviceGuids.GUID_DEVINTERFACE_HID:B}\"");
+            $"{SystemProperties.System.Devices.InterfaceClassGuid}:=\"{DeviceGuids.GUID_DEVINTERFACE_HID:B}\"");
         aqsBuilder.AppendLine("AND (");
         foreach (BarHostDevice device in SupportedDevices)
         {
-            aqsBuilder.AppendLine($"\t({"System.Devices.DeviceInstanceId"}:~<\"{device.HidDeviceIdPrefix}\") OR");
+            aqsBuilder.AppendLine($"\t({SystemProperties.System.Devices.DeviceInstanceId}:~<\"{device.HidDeviceIdPrefix}\") OR");
         }
 
         // 去除最后一箇OR

@@ -343,7 +343,7 @@ internal class SpeakerPhoneDeviceService : SytazoAudioDeviceServiceBase
         // with the same VID/PID. That is the audio function paired with the HID interface. It
         // returns null when nothing matches.
         var audioDevices = await DeviceInformation.FindAllAsync(
-                    $"{SystemProperties.System.Devices.Present}:={"System.StructuredQueryType.Boolean#True"} AND {SystemProperties.System.Devices.ClassGuid}:=\"{Windows.Win32.PInvoke.GUID_DEVCLASS_MEDIA:B}\" AND {SystemProperties.System.Devices.ContainerId}:=\"{device.ContainerId}\" AND {SystemProperties.System.Devices.DeviceInstanceId}:~<\"USB\\VID_{device.VendorId:X4}&PID_{device.ProductId:X4}\"",
+                    $"{SystemProperties.System.Devices.Present}:=System.StructuredQueryType.Boolean#True AND {SystemProperties.System.Devices.ClassGuid}:=\"{Windows.Win32.PInvoke.GUID_DEVCLASS_MEDIA:B}\" AND {SystemProperties.System.Devices.ContainerId}:=\"{device.ContainerId}\" AND {SystemProperties.System.Devices.DeviceInstanceId}:~<\"USB\\VID_{device.VendorId:X4}&PID_{device.ProductId:X4}\"",
                     [
                                     SystemProperties.System.Devices.Children
                     ], DeviceInformationKind.Device);

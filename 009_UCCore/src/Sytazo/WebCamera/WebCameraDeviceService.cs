@@ -51,7 +51,7 @@ internal class WebCameraDeviceService : SytazoVideoDeviceServiceBase, IAudioDevi
 
     // 找到 vid_1ff7 且 HID-compliant vendor-defined device，即该设备
     private readonly string WebHidAqs =
-        $"{RestrictedPropertyNames.DeviceInterfaceEnabled}:={RestrictedPropertyNames.Boolean_True} AND {RestrictedPropertyNames.DeviceInterfaceClassGuid}:=\"{UC.Common.DeviceGuids.GUID_DEVINTERFACE_HID:B}\" AND {RestrictedPropertyNames.DeviceInterfaceHidUsagePage}:={(ushort)0xFF00} AND " +
+        $"{RestrictedPropertyNames.DeviceInterfaceEnabled}:={RestrictedPropertyNames.Boolean_True} AND {RestrictedPropertyNames.DeviceInterfaceClassGuid}:=\"{UC.Common.DeviceGuids.GUID_DEVINTERFACE_HID:B}\" AND {RestrictedPropertyNames.DeviceInterfaceHidUsagePage}:={0xFF00} AND " +
         $"({RestrictedPropertyNames.DeviceInstanceId}:~<\"{Sc29aUvcHidDeviceIdPrefix}\" OR {RestrictedPropertyNames.DeviceInstanceId}:~<\"{Sc26aUvcHidDeviceIdPrefix}\" OR {RestrictedPropertyNames.DeviceInstanceId}:~<\"{Sc26bUvcHidDeviceIdPrefix}\"" +
         ")";
 
@@ -292,7 +292,7 @@ internal class WebCameraDeviceService : SytazoVideoDeviceServiceBase, IAudioDevi
             // Web Camera File hid
             var findFileHidDevice = await Windows.Devices.Enumeration.DeviceInformation.FindAllAsync(
                 $"{RestrictedPropertyNames.DeviceInterfaceEnabled}:={RestrictedPropertyNames.Boolean_True} AND {RestrictedPropertyNames.DeviceInterfaceClassGuid}:=\"{UC.Common.DeviceGuids.GUID_DEVINTERFACE_HID:B}\" " +
-                $"AND {RestrictedPropertyNames.ContainerId}:=\"{webHidDevice.ContainerId}\" AND {RestrictedPropertyNames.DeviceInterfaceHidUsagePage}:={(ushort)0xFF01} " +
+                $"AND {RestrictedPropertyNames.ContainerId}:=\"{webHidDevice.ContainerId}\" AND {RestrictedPropertyNames.DeviceInterfaceHidUsagePage}:={0xFF01} " +
                 $"AND {RestrictedPropertyNames.DeviceInstanceId}:~<\"HID\\VID_{webHidDevice.VendorId:X4}&PID_{webHidDevice.ProductId:X4}\"",
                 null, Windows.Devices.Enumeration.DeviceInformationKind.DeviceInterface);
             // The file interface is a sibling on usage page 0xFF01 in the same container, with a

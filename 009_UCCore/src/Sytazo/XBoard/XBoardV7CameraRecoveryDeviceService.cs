@@ -31,12 +31,11 @@ internal class XBoardV7CameraRecoveryDeviceService : SytazoDeviceServiceBase
         var aqs = new StringBuilder();
         aqs.AppendLine("System.Devices.InterfaceEnabled:=System.StructuredQueryType.Boolean#True");
         aqs.AppendLine($"AND System.Devices.InterfaceClassGuid:=\"{DeviceGuids.GUID_DEVINTERFACE_HID:B}\"");
-        // 0xFF00 is cast to ushort so it interpolates as the plain number 65280, which the AQS
-        // comparison expects.
-        aqs.AppendLine($"AND System.DeviceInterface.Hid.UsagePage:={(ushort)0xFF00}");
+        // 0xFF00 interpolates as the plain number 65280, which the AQS comparison expects.
+        aqs.AppendLine($"AND System.DeviceInterface.Hid.UsagePage:={0xFF00}");
         aqs.AppendLine($"AND (");
         foreach (var productId in XBoardV7CameraProductIds)
-            aqs.AppendLine($"\t(System.Devices.DeviceInstanceId:~<\"HID\\VID_{8183:X4}&PID_{productId:X4}&Col\") OR");
+            aqs.AppendLine($"\t(System.Devices.DeviceInstanceId:~<\"HID\\VID_1FF7&PID_{productId:X4}&Col\") OR");
         // Strips the trailing "OR" left by the loop. AppendLine ends each line with the
         // two-character Windows newline, so a last line ending ") OR\r\n" becomes ") \n"; the
         // offsets assume that CRLF.

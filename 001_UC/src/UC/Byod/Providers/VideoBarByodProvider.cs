@@ -500,7 +500,7 @@ internal class VideoBarByodProvider : IByodProvider
     /// </summary>
     public async Task<string> GetCameraPathAsync()
     {
-        var deviceInformations = await DeviceInformation.FindAllAsync($@"{"System.Devices.InterfaceClassGuid"}:=""{DeviceGuids.KSCATEGORY_CAPTURE:B}"" AND {"System.Devices.InterfaceEnabled"}:={"System.StructuredQueryType.Boolean#True"} AND {"System.Devices.DeviceInstanceId"}:~<""{ShareCameraDeviceIdPrefix}""", null, DeviceInformationKind.DeviceInterface);
+        var deviceInformations = await DeviceInformation.FindAllAsync($@"{SystemProperties.System.Devices.InterfaceClassGuid}:=""{DeviceGuids.KSCATEGORY_CAPTURE:B}"" AND {SystemProperties.System.Devices.InterfaceEnabled}:=System.StructuredQueryType.Boolean#True AND {SystemProperties.System.Devices.DeviceInstanceId}:~<""{ShareCameraDeviceIdPrefix}""", null, DeviceInformationKind.DeviceInterface);
         // No match throws FileNotFoundException rather than returning an empty path.
         if (!deviceInformations.Any())
         {
@@ -521,7 +521,7 @@ internal class VideoBarByodProvider : IByodProvider
     {
         // System.Devices.Present excludes devices that are known to the system but currently
         // disconnected.
-        var deviceInformations = await DeviceInformation.FindAllAsync($@"{"System.Devices.Present"}:={"System.StructuredQueryType.Boolean#True"} AND {"System.Devices.ClassGuid"}:=""{PInvoke.GUID_DEVCLASS_USB:B}"" AND {"System.Devices.DeviceInstanceId"}:~<""{Dt12pdDeviceIdPrefix}""", null, DeviceInformationKind.Device);
+        var deviceInformations = await DeviceInformation.FindAllAsync($@"{SystemProperties.System.Devices.Present}:=System.StructuredQueryType.Boolean#True AND {SystemProperties.System.Devices.ClassGuid}:=""{PInvoke.GUID_DEVCLASS_USB:B}"" AND {SystemProperties.System.Devices.DeviceInstanceId}:~<""{Dt12pdDeviceIdPrefix}""", null, DeviceInformationKind.Device);
         return deviceInformations.Any();
     }
 

@@ -501,10 +501,10 @@ internal class XBoardV7ByodProvider : IByodProvider
 
         // Builds an AQS filter: the interface is enabled, of HID class, on usage page 0xFF00, and
         // its instance id starts with HID\VID_xxxx&PID_xxxx.
-        string hidDeviceId = $"{"System.Devices.InterfaceEnabled"}:={"System.StructuredQueryType.Boolean#True"} AND " +
-                             $"{"System.Devices.InterfaceClassGuid"}:=\"{DeviceGuids.GUID_DEVINTERFACE_HID:B}\" AND " +
-                             $"{"System.DeviceInterface.Hid.UsagePage"}:={(ushort)0xFF00} AND " +
-                             $"{"System.Devices.DeviceInstanceId"}:~<\"HID\\VID_{vid:X4}&PID_{pid:X4}\"";
+        string hidDeviceId = $"{SystemProperties.System.Devices.InterfaceEnabled}:=System.StructuredQueryType.Boolean#True AND " +
+                             $"{SystemProperties.System.Devices.InterfaceClassGuid}:=\"{DeviceGuids.GUID_DEVINTERFACE_HID:B}\" AND " +
+                             $"System.DeviceInterface.Hid.UsagePage:={0xFF00} AND " +
+                             $"{SystemProperties.System.Devices.DeviceInstanceId}:~<\"HID\\VID_{vid:X4}&PID_{pid:X4}\"";
 
         var hidDevices = await DeviceInformation.FindAllAsync(hidDeviceId, null, DeviceInformationKind.DeviceInterface);
         // When several interfaces match, the first one returned is used.

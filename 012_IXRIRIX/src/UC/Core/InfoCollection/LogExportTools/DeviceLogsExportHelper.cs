@@ -140,7 +140,7 @@ internal static partial class DeviceLogsExportHelper
                 "System.Devices.InterfaceEnabled:=System.StructuredQueryType.Boolean#True",
                 $"System.Devices.InterfaceClassGuid:=\"{UC.Common.DeviceGuids.GUID_DEVINTERFACE_HID:B}\"",
                 $"System.Devices.ContainerId:=\"{containerIdStr}\"",
-                $"System.DeviceInterface.Hid.UsagePage:={(ushort)65281}",
+                "System.DeviceInterface.Hid.UsagePage:=65281",
                 $"System.Devices.DeviceInstanceId:~<\"HID\\VID_{vid}&PID_{pid}\""
             ]);
             Logger.Info($"File hid AQS: {queryCondition}");
