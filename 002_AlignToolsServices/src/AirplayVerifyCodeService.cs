@@ -483,7 +483,7 @@ public class AirplayVerifyCodeService : IService, IUdiServerInterface
             Logger.Info($"Rv1126 hid aqs: {aqs}");
 
             var devices = await DeviceInformation.FindAllAsync(aqs,
-                new[] { "System.DeviceInterface.Hid.UsageId", "System.DeviceInterface.Hid.UsagePage" },
+                new[] { Constants.System.DeviceInterface.Hid.UsageId, Constants.System.DeviceInterface.Hid.UsagePage },
                 DeviceInformationKind.DeviceInterface);
 
             Logger.Info($"Rv1126 hid devices count: {devices.Count}");
@@ -814,7 +814,6 @@ public class AirplayVerifyCodeService : IService, IUdiServerInterface
                 $"[{Name}] Udi post `/v1/iris/notice/start/service`, param: {wrappedJson}, resp: {startServicePostResp}");
 
             Logger.Info($"[{Name}] Verification code popup display/close notification sent");
-            await Task.CompletedTask; //为了异步
             return true;
         }
         catch (Exception ex)

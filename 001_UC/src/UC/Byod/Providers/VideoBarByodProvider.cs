@@ -302,11 +302,11 @@ internal class VideoBarByodProvider : IByodProvider
     public async Task EnterAsync()
     {
         Logger.Info($"VideoBarByodProvider.Enter, step 1: switch byod");
-        var request0 = new PipeRequest(nameof(Topics.Byod_Enter));
-        var response0 = await PipeClient.SendRequestAsync(request0);
-        if (!response0.Success)
+        var request = new PipeRequest(nameof(Topics.Byod_Enter));
+        var response = await PipeClient.SendRequestAsync(request);
+        if (!response.Success)
         {
-            throw new InvalidOperationException($"{nameof(Topics.Byod_Enter)} failed: {response0.Message}");
+            throw new InvalidOperationException($"{nameof(Topics.Byod_Enter)} failed: {response.Message}");
         }
 
         // 等待 Byod_ByodingChanged 事件，设备处于 enter 状态
@@ -509,8 +509,7 @@ internal class VideoBarByodProvider : IByodProvider
 
         // If several interfaces match, the first one returned is used. The result is the interface
         // id, not the instance id.
-        var deviceInformation = deviceInformations.First();
-        return deviceInformation.Id;
+        return deviceInformations.First().Id;
     }
 
     /// <summary>
