@@ -165,10 +165,10 @@ namespace Byod
                     {
                         // The control window opens only when a console screen is found. Otherwise
                         // nothing is shown.
-                        var consoleWindow = await SystemHelper.GetIfPConsoleScreenAsync();
-                        if (consoleWindow!=null)
+                        var consoleScreen = await SystemHelper.GetIfPConsoleScreenAsync();
+                        if (consoleScreen!=null)
                         { 
-                            WindowService.CreateWindowOnScreen<ByodControlWindow>(consoleWindow);
+                            WindowService.CreateWindowOnScreen<ByodControlWindow>(consoleScreen);
                         }
 
                     }

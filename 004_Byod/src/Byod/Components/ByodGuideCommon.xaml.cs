@@ -117,7 +117,7 @@ namespace Byod.Components
             catch (Exception ex)
             {
                 // Failures are only logged so a tip error never breaks the panel.
-                Logger.Error($"Error updating tip: {ex.Message}", "D:\\jenkins\\workspace\\workspace\\oversea_ELNEBEX_uc_ucedgejs_dev-5.0\\Byod\\Components\\ByodGuideCommon.xaml.cs", "UpdateTip", 95);
+                Logger.Error($"Error updating tip: {ex.Message}");
             }
         }
     }

@@ -112,7 +112,7 @@ namespace Byod.Components
             catch (Exception ex)
             {
                 // Exceptions are logged and swallowed so the tip cannot take down the panel.
-                Logger.Error($"Error updating tip: {ex.Message}", "D:\\jenkins\\workspace\\workspace\\oversea_ELNEBEX_uc_ucedgejs_dev-5.0\\Byod\\Components\\ByodGuideConsole.xaml.cs", "UpdateTip", 95);
+                Logger.Error($"Error updating tip: {ex.Message}");
             }
         }
     }

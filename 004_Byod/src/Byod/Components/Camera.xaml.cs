@@ -395,7 +395,7 @@ namespace Byod.Components
 
                         if (attempt > 1)
                         {
-                            Logger.Info($"Retrying camera device detection... (Attempt {attempt}/{3})");
+                            Logger.Info($"Retrying camera device detection... (Attempt {attempt}/3)");
                             // Waits only before attempts 2 and 3, so at most 6 seconds of waiting
                             // across all attempts.
                             await Task.Delay(3000); // Wait 3 seconds before retry
@@ -406,7 +406,7 @@ namespace Byod.Components
 
                         if (_videoDevices.Count == 0)
                         {
-                            Logger.Warn($"No camera devices detected on attempt {attempt}/{3}");
+                            Logger.Warn($"No camera devices detected on attempt {attempt}/3");
                             if (attempt < 3)
                             {
                                 lastException = new Exception("No camera devices detected, please check if the camera is properly connected");
@@ -414,7 +414,7 @@ namespace Byod.Components
                             }
                             else
                             {
-                                throw new Exception($"No camera devices detected after {3} attempts, please check if the camera is properly connected and restart the application");
+                                throw new Exception($"No camera devices detected after 3 attempts, please check if the camera is properly connected and restart the application");
                             }
                         }
 
@@ -461,15 +461,15 @@ namespace Byod.Components
 
                         if (targetDevice == null)
                         {
-                            Logger.Warn($"Target USB camera device not found ({TARGET_USB_DEVICE}) on attempt {attempt}/{3}");
+                            Logger.Warn($"Target USB camera device not found ({TARGET_USB_DEVICE}) on attempt {attempt}/3");
                             if (attempt < 3)
                             {
-                                lastException = new Exception($"Target USB camera device not found (1ff7:0513), please check if the device is properly connected");
+                                lastException = new Exception($"Target USB camera device not found ({TARGET_USB_DEVICE}), please check if the device is properly connected");
                                 continue;
                             }
                             else
                             {
-                                throw new Exception($"Target USB camera device not found ({TARGET_USB_DEVICE}) after {3} attempts, please check if the device is properly connected and restart the application");
+                                throw new Exception($"Target USB camera device not found ({TARGET_USB_DEVICE}) after 3 attempts, please check if the device is properly connected and restart the application");
                             }
                         }
 
@@ -493,13 +493,13 @@ namespace Byod.Components
                     catch (Exception ex)
                     {
                         lastException = ex;
-                        Logger.Error($"Camera device initialization failed on attempt {attempt}/{3}: {ex.Message}");
+                        Logger.Error($"Camera device initialization failed on attempt {attempt}/3: {ex.Message}");
 
                         // If it is the last attempt, throw an exception
                         if (attempt == 3)
                         {
-                            Logger.Error($"All {3} attempts failed. Exception details: {ex}");
-                            throw new Exception($"Camera device initialization failed after {3} attempts. Last error: {ex.Message}", ex);
+                            Logger.Error($"All 3 attempts failed. Exception details: {ex}");
+                            throw new Exception($"Camera device initialization failed after 3 attempts. Last error: {ex.Message}", ex);
                         }
                     }
                 }

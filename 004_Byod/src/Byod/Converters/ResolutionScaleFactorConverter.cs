@@ -39,16 +39,16 @@ public class ResolutionScaleFactorConverter : IMultiValueConverter
     {
         if (values.Length < 2) return 1.0;
 
-        if (!TryGetDouble(values[0], out double width1) || !TryGetDouble(values[1], out double width2))
+        if (!TryGetDouble(values[0], out double width) || !TryGetDouble(values[1], out double height))
             return 1.0;
 
         // A zero or negative size, for example before layout has run, yields 1.0 instead of a zero
         // or negative scale.
-        if (width1 <= 0 || width2 <= 0)
+        if (width <= 0 || height <= 0)
             return 1.0;
 
-        double scaleX = width1 / DesignWidth;
-        double scaleY = width2 / DesignHeight;
+        double scaleX = width / DesignWidth;
+        double scaleY = height / DesignHeight;
 
         string direction = parameter as string;
         double scaleFactor;

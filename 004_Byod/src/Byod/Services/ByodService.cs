@@ -210,8 +210,7 @@ namespace Byod.Services
                 var api = DeviceManager.GetDeviceService(_deviceId) as IScreenShareSettings;
                 // Awaiting and then materialising the list inside the try keeps failures in this
                 // method's catch.
-                var result = (await api.GetByodSupportedMicrophoneListAsync(_deviceId)).ToArray();
-                return result;
+                return (await api.GetByodSupportedMicrophoneListAsync(_deviceId)).ToArray();
             }
             catch (Exception ex)
             {
@@ -396,13 +395,13 @@ namespace Byod.Services
                     // The speaker id is derived from the default output device in the full list.
                     // GetSpeakerDeviceId below reads the value this call cached.
                     await GetAudioDeviceListAsync(); // 刷新当前所有输出设备
-                    var device = GetSpeakerDeviceId();
+                    var speakerDeviceId = GetSpeakerDeviceId();
 
-                    ByodApi.SetSpeakerDevice(device ?? "");
+                    ByodApi.SetSpeakerDevice(speakerDeviceId ?? "");
 
                     // 触发扬声器设备变化事件
                     SpeakerDeviceChanged?.Invoke(this, new SpeakerDeviceChangedEventArgs(e.AudioDevice, e.IsActived));
-                    Logger.Info($"Speaker device changed: {e.AudioDevice.Name}, IsActived: {e.IsActived}, speakerDeviceId: {device}");
+                    Logger.Info($"Speaker device changed: {e.AudioDevice.Name}, IsActived: {e.IsActived}, speakerDeviceId: {speakerDeviceId}");
                 }
             }
             catch (Exception ex)

@@ -329,9 +329,9 @@ class WindowService
 
         // This closes every mapped window of the type, including ones that are not auto-managed.
         // The snapshot is needed because Window_Closed removes entries during the loop.
-        foreach (var window in m_windowMappings.Values.Where(a => a.Type == type).ToList())
+        foreach (var mapping in m_windowMappings.Values.Where(a => a.Type == type).ToList())
         {
-            window.Window.Close();
+            mapping.Window.Close();
         }
     }
 
@@ -347,12 +347,12 @@ class WindowService
     {
         if (sender is Window window && m_windowMappings.TryGetValue(window, out var mapping))
         {
-            var hwnd = new WindowInteropHelper(window);
+            var interop = new WindowInteropHelper(window);
             // Runs once the HWND exists but before the window is first shown, so it appears at the
             // mapped screen's bounds instead of WPF's default position. Width is screen width + 1;
             // for a 1920x1080 screen the window is 1921x1080.
             PInvoke.SetWindowPos(
-                new HWND(hwnd.Handle),
+                new HWND(interop.Handle),
                 HWND.Null,
                 mapping.Screen.Bounds.Left, mapping.Screen.Bounds.Top,
                 mapping.Screen.Bounds.Width + 1, mapping.Screen.Bounds.Height,

@@ -168,7 +168,7 @@ public static class SystemHelper
             var result = extendedScreens.FirstOrDefault(s => !string.IsNullOrEmpty(s.HardwareId) &&
                                                             s.HardwareId.Contains(IfpSecondaryScreenHardwareId, StringComparison.OrdinalIgnoreCase));
 
-            Logger.Info("GetIfPConsoleScreen: " + (result != null ? "found" : "not found") + ", checking for CVTD12A");
+            Logger.Info("GetIfPConsoleScreen: " + (result != null ? "found" : "not found") + $", checking for {IfpSecondaryScreenHardwareId}");
             return result;
         }
         catch (Exception ex)
@@ -270,9 +270,9 @@ public static class SystemHelper
     {
         try
         {
-            var skypeUtility = SkypeUtility.GetSkypeCountry();
-            Logger.Info("Skype country: " + skypeUtility);
-            return skypeUtility;
+            var skypeCountry = SkypeUtility.GetSkypeCountry();
+            Logger.Info("Skype country: " + skypeCountry);
+            return skypeCountry;
         }
         catch (Exception ex)
         {

@@ -222,7 +222,7 @@ namespace Byod.Windows
                 var isCameraVisible = SystemHelper.IsBarDevice && _screenInfo?.ScreenNumber == 1;
 
                 // if StreamIngested is true and IsAvailable is true, show camera. Otherwise, hide camera
-                // IsAvailable is necessary to avoid showing up camera in the background, must refer to PETPG-8081
+                // IsAvailable is necessary to avoid showing up camera in the background
                 var isHdmiIngested = _byodViewModel.StreamIngested && _byodViewModel.IsAvailable && isCameraVisible;
 
                 // A stop request takes precedence in UpdateCamera over any start.

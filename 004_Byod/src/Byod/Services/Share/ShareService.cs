@@ -72,9 +72,9 @@ public class ShareService
             }
 
             // Get device service instance
-            var cameraService = DeviceManager.GetDeviceService(_deviceId);
+            var deviceService = DeviceManager.GetDeviceService(_deviceId);
             // Cast to interface
-            if (!(cameraService is IScreenShareSettings screenShareSettings))
+            if (!(deviceService is IScreenShareSettings screenShareSettings))
             {
                 Logger.Warn($"Failed to get device service for device ID: {_deviceId}");
                 return null;
@@ -121,9 +121,9 @@ public class ShareService
             }
 
             // Get device service instance
-            var cameraService = DeviceManager.GetDeviceService(_deviceId);
+            var deviceService = DeviceManager.GetDeviceService(_deviceId);
             // Cast to interface
-            if (!(cameraService is IScreenShareSettings screenShareSettings))
+            if (!(deviceService is IScreenShareSettings screenShareSettings))
             {
                 Logger.Warn($"Failed to get device service for device ID: {_deviceId}");
                 return null;
@@ -170,9 +170,9 @@ public class ShareService
             }
 
             // Get device service instance
-            var cameraService = DeviceManager.GetDeviceService(_deviceId);
+            var deviceService = DeviceManager.GetDeviceService(_deviceId);
             // Cast to interface
-            if (!(cameraService is IScreenShareSettings screenShareSettings))
+            if (!(deviceService is IScreenShareSettings screenShareSettings))
             {
                 Logger.Warn($"Failed to get device service for device ID: {_deviceId}");
                 return null;

@@ -236,7 +236,7 @@ namespace Byod.Services.TeamsDetection
             {
                 // The lookup groups controls by parent id. Looking up an unknown id yields an
                 // empty sequence, so a leaf control adds no children to the queue.
-                var layer1Range = controls.ToLookup(c => c.ParentId); // 从根节点向下遍历
+                var childrenByParentId = controls.ToLookup(c => c.ParentId); // 从根节点向下遍历
                 var layersQueue = new Queue<string>();
                 layersQueue.Enqueue(rootControl.CurrentId);
                 var layerInfos = new List<ControlInfo>();
@@ -283,7 +283,7 @@ namespace Byod.Services.TeamsDetection
                     var tmpId = layersQueue.Dequeue();
                     // Each dequeued id is one parent. Its children form one layer for every check
                     // below, and each child is queued so deeper layers are visited next.
-                    var tmpChildren = layer1Range[tmpId];
+                    var tmpChildren = childrenByParentId[tmpId];
 
                     int childCount = 0;
                     int foundButtonControls = 0;
@@ -319,10 +319,9 @@ namespace Byod.Services.TeamsDetection
                         var tmpChildControlId = a.ControlId;
                         var tmpChildName = a.Name;
                         var tmpChildControlType = (UIA_CONTROLTYPE_ID)a.ControlType;
-                        // The flag is true when the child has no automation id, not when its name
-                        // is empty. The menu, edge-session, whiteboard and counting checks below
-                        // only consider children without an id.
-                        bool isNameEmpty = string.IsNullOrWhiteSpace(tmpChildControlId);
+                        // The menu, edge-session, whiteboard and counting checks below only
+                        // consider children without an automation id.
+                        bool isControlIdEmpty = string.IsNullOrWhiteSpace(tmpChildControlId);
                         if (detectTeamsButtonLayer && !foundButtonTeams
                             && tmpChildControlType == UIA_CONTROLTYPE_ID.UIA_ButtonControlTypeId && string.Equals(tmpChildName, "teams", StringComparison.OrdinalIgnoreCase))
                         {
@@ -339,7 +338,7 @@ namespace Byod.Services.TeamsDetection
                             {
                                 foundStopSharingText = true;
                             }
-                            else if (tmpChildControlType == UIA_CONTROLTYPE_ID.UIA_ImageControlTypeId && !isNameEmpty && tmpChildControlId.StartsWith("menur", StringComparison.Ordinal))
+                            else if (tmpChildControlType == UIA_CONTROLTYPE_ID.UIA_ImageControlTypeId && !isControlIdEmpty && tmpChildControlId.StartsWith("menur", StringComparison.Ordinal))
                             {
                                 foundMenuImage = true;
                             }
@@ -350,7 +349,7 @@ namespace Byod.Services.TeamsDetection
                             foundJoinMenuButtonTexts = true;
                         }
 
-                        if (detectWhiteboardSharingLayer && isNameEmpty && tmpChildControlType == UIA_CONTROLTYPE_ID.UIA_ButtonControlTypeId && !string.IsNullOrWhiteSpace(tmpChildName))
+                        if (detectWhiteboardSharingLayer && isControlIdEmpty && tmpChildControlType == UIA_CONTROLTYPE_ID.UIA_ButtonControlTypeId && !string.IsNullOrWhiteSpace(tmpChildName))
                         {
                             if (!foundStartMeetingButton && TeamsConstants.StartMeetingTexts.Contains(tmpChildName))
                             {
@@ -363,7 +362,7 @@ namespace Byod.Services.TeamsDetection
                         }
 
                         // 会议中菜单结构：同名文本与按钮成对出现
-                        if ((detectShareMenuLayer || detectAccessibilityMenuLayer || detectTakeNoteMenuLayer) && isNameEmpty && !string.IsNullOrWhiteSpace(tmpChildName))
+                        if ((detectShareMenuLayer || detectAccessibilityMenuLayer || detectTakeNoteMenuLayer) && isControlIdEmpty && !string.IsNullOrWhiteSpace(tmpChildName))
                         {
                             if (tmpChildControlType == UIA_CONTROLTYPE_ID.UIA_TextControlTypeId)
                             {
@@ -391,7 +390,7 @@ namespace Byod.Services.TeamsDetection
                             }
                         }
 
-                        if (detectTakeNoteMenuLayer && isNameEmpty && string.IsNullOrWhiteSpace(tmpChildName) && tmpChildControlType == UIA_CONTROLTYPE_ID.UIA_ImageControlTypeId)
+                        if (detectTakeNoteMenuLayer && isControlIdEmpty && string.IsNullOrWhiteSpace(tmpChildName) && tmpChildControlType == UIA_CONTROLTYPE_ID.UIA_ImageControlTypeId)
                         {
                             hasEmptyName = true;
                         }
@@ -400,7 +399,7 @@ namespace Byod.Services.TeamsDetection
                             hasSwitchR = true;
                         }
 
-                        if (detectEdgeSessionLayer && isNameEmpty && tmpChildControlType == UIA_CONTROLTYPE_ID.UIA_ButtonControlTypeId && !string.IsNullOrWhiteSpace(tmpChildName))
+                        if (detectEdgeSessionLayer && isControlIdEmpty && tmpChildControlType == UIA_CONTROLTYPE_ID.UIA_ButtonControlTypeId && !string.IsNullOrWhiteSpace(tmpChildName))
                         {
                             if (TeamsConstants.EndSessionTexts.Contains(tmpChildName))
                             {
@@ -419,7 +418,7 @@ namespace Byod.Services.TeamsDetection
                         // These counters only count children without an id. The casting, calling
                         // and dialog shapes are matched on exact counts, so one extra control of a
                         // counted type breaks the match.
-                        if ((detectCastingLayer || detectCallingLayer || detectDialogLayer) && isNameEmpty)
+                        if ((detectCastingLayer || detectCallingLayer || detectDialogLayer) && isControlIdEmpty)
                         {
                             if (tmpChildControlType == UIA_CONTROLTYPE_ID.UIA_ButtonControlTypeId)
                             {

@@ -113,7 +113,7 @@ internal static partial class TeamsScanner
                 // Get property values via cached API
                 string name = GetCachedString(current, UIA_PROPERTY_ID.UIA_NamePropertyId);
                 string automationId = GetCachedString(current, UIA_PROPERTY_ID.UIA_AutomationIdPropertyId);
-                string accessKey = GetCachedString(current, UIA_PROPERTY_ID.UIA_AcceleratorKeyPropertyId);
+                string acceleratorKey = GetCachedString(current, UIA_PROPERTY_ID.UIA_AcceleratorKeyPropertyId);
                 
                 HRESULT hr = current->get_CachedControlType(out UIA_CONTROLTYPE_ID controlType);
                 if (hr.Failed)
@@ -155,7 +155,7 @@ internal static partial class TeamsScanner
 
                 // Add to list
                 controls.Add(new ControlInfo(
-                    level, id, parentId, (int)controlType, automationId, name, valueStr, accessKey
+                    level, id, parentId, (int)controlType, automationId, name, valueStr, acceleratorKey
                 ));
 
                 // Get children (cached) and enumerate by index
