@@ -22,33 +22,33 @@ namespace UC.Electron
                 // through to eAll.
                 string type = input?.type ?? "capture";
                 Logging.Logger.Info($"[{trace}]AudioApi.GetSupportedAudioListAsync, type: {type}");
-                UDataFlow managerType;
+                UDataFlow dataFlow;
                 switch (type?.ToLower())
                 {
                     case "capture":
-                        managerType = UDataFlow.eCapture;
+                        dataFlow = UDataFlow.eCapture;
                         break;
                     case "render":
-                        managerType = UDataFlow.eRender;
+                        dataFlow = UDataFlow.eRender;
                         break;
                     default:
-                        managerType = UDataFlow.eAll;
+                        dataFlow = UDataFlow.eAll;
                         break;
                 }
                 // Mapping happens before the log below, so the logged count equals the number of
                 // items returned.
-                var managerList = (await UC.Audio.AudioApi.GetSupportedAudioListAsync(managerType))
-                    .Select(manager => new
+                var devices = (await UC.Audio.AudioApi.GetSupportedAudioListAsync(dataFlow))
+                    .Select(device => new
                 {
-                    EndpointId = manager.EndpointId,
-                    DeviceId = manager.DeviceId,
-                    Name = manager.Name,
-                    DataFlow = ConvertDataFlowToType(manager.DataFlow),
-                    IsBuiltIn = manager.IsBuiltInAudioDevice,
-                    IsDefault = manager.IsDefaultAudioDevice
+                    EndpointId = device.EndpointId,
+                    DeviceId = device.DeviceId,
+                    Name = device.Name,
+                    DataFlow = ConvertDataFlowToType(device.DataFlow),
+                    IsBuiltIn = device.IsBuiltInAudioDevice,
+                    IsDefault = device.IsDefaultAudioDevice
                 }).ToList();
-                Logging.Logger.Info($"[{trace}]AudioApi.GetSupportedAudioListAsync success, count: {managerList.Count}");
-                return await Task.FromResult(managerList);
+                Logging.Logger.Info($"[{trace}]AudioApi.GetSupportedAudioListAsync success, count: {devices.Count}");
+                return await Task.FromResult(devices);
             }
             catch (Exception ex)
             {

@@ -34,21 +34,21 @@ namespace UC.Electron
                 var device = DeviceManager.GetDeviceService(deviceId) as IAudioDeviceService;
                 if (device == null)
                     throw new Exception($"This device(`{deviceId}`) is not a audio device");
-                var duc = await device.GetAudioDeviceInfoAsync(deviceId);
-                Logger.Info($"[{trace}]AudioDevice.GetAudioDeviceInfoAsync success, name: {duc.DeviceName}, instance: {duc.InstanceId}, capture: {duc.EndpointCaptureId}, render: {duc.EndpointRenderId}");
+                var info = await device.GetAudioDeviceInfoAsync(deviceId);
+                Logger.Info($"[{trace}]AudioDevice.GetAudioDeviceInfoAsync success, name: {info.DeviceName}, instance: {info.InstanceId}, capture: {info.EndpointCaptureId}, render: {info.EndpointRenderId}");
                 // The camelCase property names of this anonymous object are the keys the caller
                 // reads. Renaming any of them changes the shape the app receives.
                 return new
                 {
-                    instanceId = duc.InstanceId,
-                    deviceName = duc.DeviceName,
-                    vendorId = duc.VendorId,
-                    productId = duc.ProductId,
-                    audioDevicePath = duc.AudioDevicePath,
-                    captureDevicePath = duc.CaptureDevicePath,
-                    renderDevicePath = duc.RenderDevicePath,
-                    endpointCaptureId = duc.EndpointCaptureId,
-                    endpointRenderId = duc.EndpointRenderId,
+                    instanceId = info.InstanceId,
+                    deviceName = info.DeviceName,
+                    vendorId = info.VendorId,
+                    productId = info.ProductId,
+                    audioDevicePath = info.AudioDevicePath,
+                    captureDevicePath = info.CaptureDevicePath,
+                    renderDevicePath = info.RenderDevicePath,
+                    endpointCaptureId = info.EndpointCaptureId,
+                    endpointRenderId = info.EndpointRenderId,
                 };
             }
             catch (Exception e)
@@ -301,7 +301,7 @@ namespace UC.Electron
             }
             catch (Exception e)
             {
-                Logger.Error($"[{trace}]XBoardV7Device.SetAudioEqualizationModeAsync error: {e}");
+                Logger.Error($"[{trace}]AudioDevice.SetAudioEqualizationModeAsync error: {e}");
                 throw;
             }
         }

@@ -68,13 +68,12 @@ namespace UC.Electron
             // A null node or a missing key reads as false, e.g. {"Audio":true} gives audio true,
             // video false, console false; a non-object node or a non-boolean value throws.
             var jobj = jsonNode?.AsObject();
-            object? result = new
+            return new
             {
                 audio = jobj?["Audio"]?.GetValue<bool>() ?? false,
                 video = jobj?["Video"]?.GetValue<bool>() ?? false,
                 console = jobj?["Console"]?.GetValue<bool>() ?? false
             };
-            return result;
         }
         /// <summary>
         /// 接收多设备投屏通道占用变化事件

@@ -35,8 +35,8 @@ public class CoreAudio
 
         Logger.Info($"CoreAudio static constructor: registering event handlers");
         // 订阅 CoreAudioApi 事件，在静态构造函数中注册，确保事件处理程序在进程生命周期内始终有效
-        CoreAudioApi.VolumeChanged += AudioDeviceHelper_VolumeChanged;
-        CoreAudioApi.DevicesChanged += AudioDeviceHelper_DevicesChanged;
+        CoreAudioApi.VolumeChanged += CoreAudioApi_VolumeChanged;
+        CoreAudioApi.DevicesChanged += CoreAudioApi_DevicesChanged;
     }
 
     /// <summary>
@@ -53,10 +53,10 @@ public class CoreAudio
         };
     }
 
-    private static void AudioDeviceHelper_DevicesChanged(Object sender, AudioDevicesChangedEventArgs e)
+    private static void CoreAudioApi_DevicesChanged(Object sender, AudioDevicesChangedEventArgs e)
     {
         Logger.Info(
-            $"CoreAudio.AudioDeviceHelper_DevicesChanged, " +
+            $"CoreAudio.CoreAudioApi_DevicesChanged, " +
             $"id: {e.AudioDevice.EndpointId}, " +
             $"name: {e.AudioDevice.Name}, " +
             $"type: {e.AudioDevice.DataFlow}, " +
@@ -71,7 +71,7 @@ public class CoreAudio
             {
                 try
                 {
-                    Logger.Debug($"CoreAudio.AudioDeviceHelper_DevicesChanged notify device changed to subscriber: " + subscriber.Key);
+                    Logger.Debug($"CoreAudio.CoreAudioApi_DevicesChanged notify device changed to subscriber: " + subscriber.Key);
                     // The returned Task is discarded, so a failure inside the callback's
                     // asynchronous work is not caught here; only exceptions thrown synchronously
                     // by Invoke reach the catch below.
@@ -86,16 +86,16 @@ public class CoreAudio
                 }
                 catch (Exception ex)
                 {
-                    Logger.Error($"CoreAudio.AudioDeviceHelper_DevicesChanged notify error, token: {subscriber.Key}, {ex}");
+                    Logger.Error($"CoreAudio.CoreAudioApi_DevicesChanged notify error, token: {subscriber.Key}, {ex}");
                 }
             });
         }
     }
 
-    private static void AudioDeviceHelper_VolumeChanged(Object sender, VolumeChangedEventArgs e)
+    private static void CoreAudioApi_VolumeChanged(Object sender, VolumeChangedEventArgs e)
     {
         Logger.Info(
-            $"CoreAudio.AudioDeviceHelper_VolumeChanged, " +
+            $"CoreAudio.CoreAudioApi_VolumeChanged, " +
             $"id: {e.EndpointId}, " +
             $"vol: {e.VolumeScalar}, " +
             $"type: {e.DataFlow}, " +
@@ -111,7 +111,7 @@ public class CoreAudio
             {
                 try
                 {
-                    Logger.Debug($"CoreAudio.AudioDeviceHelper_VolumeChanged notify volume changed to subscriber: " + subscriber.Key);
+                    Logger.Debug($"CoreAudio.CoreAudioApi_VolumeChanged notify volume changed to subscriber: " + subscriber.Key);
                     subscriber.Value.Invoke(new
                     {
                         id = e.EndpointId,
@@ -122,7 +122,7 @@ public class CoreAudio
                 }
                 catch (Exception ex)
                 {
-                    Logger.Error($"CoreAudio.AudioDeviceHelper_VolumeChanged notify error, token: {subscriber.Key}, {ex}");
+                    Logger.Error($"CoreAudio.CoreAudioApi_VolumeChanged notify error, token: {subscriber.Key}, {ex}");
                 }
             });
         }
@@ -340,7 +340,7 @@ public class CoreAudio
             Logger.Info($"[{trace}]CoreAudio.UnsubscribeDevicesChanged, token: {token}");
             var result = DevicesSubscribers.TryRemove(token, out var _);
 
-            Logger.Info($"[{trace}]AudioDevice.UnsubscribeDevicesChanged, token: {token}, result: {result}");
+            Logger.Info($"[{trace}]CoreAudio.UnsubscribeDevicesChanged, token: {token}, result: {result}");
             return await Task.FromResult(result);
         }
         catch (Exception ex)

@@ -212,7 +212,6 @@ public partial class Uvc
 
             if (VideoProcAmps.TryGetValue(devicePath, out var videoProcAmp))
             {
-                // Sharpness can only be read in this class; no setter for it is shown here.
                 var values = NativeMethods.GetVideoProcAmpValues(videoProcAmp, VideoProcAmpProperty.VideoProcAmp_Sharpness, UvcPropertyType.VideoProcAmpSharpness);
                 Logger.Info($"[{trace}]Uvc.GetSharpnessValues success, values: {values}");
                 return await Task.FromResult<object>(ConvertToPropertyResponse(values));

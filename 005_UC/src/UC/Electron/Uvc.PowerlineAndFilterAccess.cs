@@ -222,14 +222,12 @@ namespace UC.Electron
 
             public static unsafe IAMCameraControl* GetCameraControl(string devicePath)
             {
-                var pCameraControl = (IAMCameraControl*)GetFilterObject(devicePath, typeof(IAMCameraControl).GUID);
-                return pCameraControl;
+                return (IAMCameraControl*)GetFilterObject(devicePath, typeof(IAMCameraControl).GUID);
             }
 
             public static unsafe IAMVideoProcAmp* GetVideoProcAmp(string devicePath)
             {
-                var pVideoProcAmp = (IAMVideoProcAmp*)GetFilterObject(devicePath, typeof(IAMVideoProcAmp).GUID);
-                return pVideoProcAmp;
+                return (IAMVideoProcAmp*)GetFilterObject(devicePath, typeof(IAMVideoProcAmp).GUID);
             }
 
             /// <summary>

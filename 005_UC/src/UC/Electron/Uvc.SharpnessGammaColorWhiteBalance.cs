@@ -188,7 +188,7 @@ namespace UC.Electron
         }
 
         /// <summary>
-        /// Reads white balance values only. This class shows no setter for white balance.
+        /// Reads the white balance values.
         /// </summary>
         public async Task<object> GetWhiteBalanceValues(object input)
         {

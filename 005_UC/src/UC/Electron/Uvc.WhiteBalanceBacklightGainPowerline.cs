@@ -20,18 +20,18 @@ public partial class Uvc
         var trace = TraceToken.Newest;
         try
         {
-            string deviceId = input.devicePath;
+            string devicePath = input.devicePath;
             // The dynamic conversion to int throws when value is absent or not numeric; the catch
             // below logs that failure and rethrows it like any native failure.
             int value = input.value;
             // A missing or null isAuto becomes false, so a caller that sends only a value gets a
             // manual setting.
             bool isAuto = IsAuto(input);
-            Logger.Info($"[{trace}]Uvc.SetWhiteBalanceValue, devicePath: {deviceId}, value: {value}, isAuto: {isAuto}");
+            Logger.Info($"[{trace}]Uvc.SetWhiteBalanceValue, devicePath: {devicePath}, value: {value}, isAuto: {isAuto}");
             // VideoProcAmps holds only the devices opened by Start, so an unknown devicePath,
             // including one never started, ends in the InvalidOperationException below rather than
             // a native call.
-            if (VideoProcAmps.TryGetValue(deviceId, out var vpa))
+            if (VideoProcAmps.TryGetValue(devicePath, out var vpa))
             {
                 NativeMethods.SetVideoProcAmpValue(vpa, VideoProcAmpProperty.VideoProcAmp_WhiteBalance, value, isAuto);
                 Logger.Info($"[{trace}]Uvc.SetWhiteBalanceValue success");
@@ -64,9 +64,9 @@ public partial class Uvc
         var trace = TraceToken.Newest;
         try
         {
-            string deviceId = input.devicePath;
-            Logger.Info($"[{trace}]Uvc.GetBacklightCompensationValues, devicePath: {deviceId}");
-            if (VideoProcAmps.TryGetValue(deviceId, out var vpa))
+            string devicePath = input.devicePath;
+            Logger.Info($"[{trace}]Uvc.GetBacklightCompensationValues, devicePath: {devicePath}");
+            if (VideoProcAmps.TryGetValue(devicePath, out var vpa))
             {
                 // The raw values are logged before conversion, and only the
                 // ConvertToPropertyResponse result goes back to the caller.
@@ -96,12 +96,12 @@ public partial class Uvc
         var trace = TraceToken.Newest;
         try
         {
-            string deviceId = input.devicePath;
+            string devicePath = input.devicePath;
             int value = input.value;
             // As in the white balance setter, a missing isAuto means manual mode.
             bool isAuto = IsAuto(input);
-            Logger.Info($"[{trace}]Uvc.SetBacklightCompensationValue, devicePath: {deviceId}, value: {value}, isAuto: {isAuto}");
-            if (VideoProcAmps.TryGetValue(deviceId, out var vpa))
+            Logger.Info($"[{trace}]Uvc.SetBacklightCompensationValue, devicePath: {devicePath}, value: {value}, isAuto: {isAuto}");
+            if (VideoProcAmps.TryGetValue(devicePath, out var vpa))
             {
                 NativeMethods.SetVideoProcAmpValue(vpa, VideoProcAmpProperty.VideoProcAmp_BacklightCompensation, value, isAuto);
                 Logger.Info($"[{trace}]Uvc.SetBacklightCompensationValue success");
@@ -127,9 +127,9 @@ public partial class Uvc
         var trace = TraceToken.Newest;
         try
         {
-            string deviceId = input.devicePath;
-            Logger.Info($"[{trace}]Uvc.GetGainValues, devicePath: {deviceId}");
-            if (VideoProcAmps.TryGetValue(deviceId, out var vpa))
+            string devicePath = input.devicePath;
+            Logger.Info($"[{trace}]Uvc.GetGainValues, devicePath: {devicePath}");
+            if (VideoProcAmps.TryGetValue(devicePath, out var vpa))
             {
                 var values = NativeMethods.GetVideoProcAmpValues(vpa, VideoProcAmpProperty.VideoProcAmp_Gain, UvcPropertyType.VideoProcAmpGain);
                 Logger.Info($"[{trace}]Uvc.GetGainValues success, values: {values}");
@@ -155,12 +155,12 @@ public partial class Uvc
         var trace = TraceToken.Newest;
         try
         {
-            string deviceId = input.devicePath;
+            string devicePath = input.devicePath;
             int value = input.value;
             // As in the other setters, a missing isAuto means manual mode.
             bool isAuto = IsAuto(input);
-            Logger.Info($"[{trace}]Uvc.SetGainValue, devicePath: {deviceId}, value: {value}, isAuto: {isAuto}");
-            if (VideoProcAmps.TryGetValue(deviceId, out var vpa))
+            Logger.Info($"[{trace}]Uvc.SetGainValue, devicePath: {devicePath}, value: {value}, isAuto: {isAuto}");
+            if (VideoProcAmps.TryGetValue(devicePath, out var vpa))
             {
                 NativeMethods.SetVideoProcAmpValue(vpa, VideoProcAmpProperty.VideoProcAmp_Gain, value, isAuto);
                 Logger.Info($"[{trace}]Uvc.SetGainValue success");
@@ -186,9 +186,9 @@ public partial class Uvc
         var trace = TraceToken.Newest;
         try
         {
-            string deviceId = input.devicePath;
-            Logger.Info($"[{trace}]Uvc.GetPowerlineFrequencyValues, devicePath: {deviceId}");
-            if (VideoProcAmps.TryGetValue(deviceId, out var vpa))
+            string devicePath = input.devicePath;
+            Logger.Info($"[{trace}]Uvc.GetPowerlineFrequencyValues, devicePath: {devicePath}");
+            if (VideoProcAmps.TryGetValue(devicePath, out var vpa))
             {
                 // The raw value 13 is cast because the VideoProcAmpProperty enum shown here has no
                 // named member for powerline frequency; the value is passed through unchanged to

@@ -11,8 +11,7 @@ namespace UC.Electron
     public partial class VideoDevice
     {
         /// <summary>
-        /// Reads the aperture range and current and default values for one device; despite the
-        /// name, it calls the aperture query, not a gain query.
+        /// Reads the aperture range and current and default values for one device.
         /// </summary>
         public async Task<object> GetManualExposureApertureAsync(dynamic input)
         {

@@ -25,10 +25,10 @@ namespace UC.Electron
                 var deviceId = (string)input.deviceId;
                 Logger.Info($"[{trace}]VideoDevice.SetVideoFenceFakeHeadPositionsAsync, device: {deviceId}");
 
-                var mode = DeviceManager.GetDeviceService(deviceId) as IVideoDeviceService;
+                var service = DeviceManager.GetDeviceService(deviceId) as IVideoDeviceService;
                 // Null covers both an unknown id and a service that is not a video device, so both
                 // surface as the same message.
-                if (mode is null)
+                if (service is null)
                 {
                     throw new Exception($"This device(`{deviceId}`) is not a video device");
                 }
@@ -47,7 +47,7 @@ namespace UC.Electron
                 Logger.Debug($"VideoDevice.SetVideoFenceFakeHeadPositionsAsync: Setting {points.Count} fake head positions");
                 // The list is fully materialized first, so a bad point fails before anything is
                 // sent to the device.
-                await mode.SetVideoFenceFakeHeadPostionsAsync(deviceId, points);
+                await service.SetVideoFenceFakeHeadPostionsAsync(deviceId, points);
                 Logger.Info($"[{trace}]VideoDevice.SetVideoFenceFakeHeadPositionsAsync success");
                 return true;
             }

@@ -14,13 +14,13 @@ public partial class VideoDevice
         var traceId = TraceToken.Newest;
         try
         {
-            string deviceId = ((dynamic)input).deviceId;
-            int mirrorType = ((dynamic)input).mirrorType;
+            string deviceId = input.deviceId;
+            int mirrorType = input.mirrorType;
             
             Logger.Info($"[{traceId}]VideoDevice.SetCameraMirrorTypeAsync, device: {deviceId}, mirrorType: {mirrorType}");
             
             // 获取设备服务
-            var device = DeviceManager.GetDeviceService(deviceId as string) as IVideoDeviceService;
+            var device = DeviceManager.GetDeviceService(deviceId) as IVideoDeviceService;
             if (device == null)
             {
                 throw new Exception($"This device(`{deviceId}`) is not a video device");
@@ -45,13 +45,13 @@ public partial class VideoDevice
         var traceId = TraceToken.Newest;
         try
         {
-            string deviceId = ((dynamic)input).deviceId;
-            bool enable = ((dynamic)input).enable;
+            string deviceId = input.deviceId;
+            bool enable = input.enable;
             
             Logger.Info($"[{traceId}]VideoDevice.EnableAiSuperResolutionAsync, device: {deviceId}, enable: {enable}");
             
             // 获取设备服务
-            var device = DeviceManager.GetDeviceService(deviceId as string) as IVideoDeviceService;
+            var device = DeviceManager.GetDeviceService(deviceId) as IVideoDeviceService;
             if (device == null)
             {
                 throw new Exception($"This device(`{deviceId}`) is not a video device");
@@ -76,12 +76,12 @@ public partial class VideoDevice
         var traceId = TraceToken.Newest;
         try
         {
-            string deviceId = ((dynamic)input).deviceId;
+            string deviceId = input.deviceId;
             
             Logger.Info($"[{traceId}]VideoDevice.IsAiSuperResolutionEnabledAsync, device: {deviceId}");
             
             // 获取设备服务
-            var device = DeviceManager.GetDeviceService(deviceId as string) as IVideoDeviceService;
+            var device = DeviceManager.GetDeviceService(deviceId) as IVideoDeviceService;
             if (device == null)
             {
                 throw new Exception($"This device(`{deviceId}`) is not a video device");
@@ -105,13 +105,13 @@ public partial class VideoDevice
         var traceId = TraceToken.Newest;
         try
         {
-            string deviceId = ((dynamic)input).deviceId;
-            bool enable = ((dynamic)input).enable;
+            string deviceId = input.deviceId;
+            bool enable = input.enable;
             
             Logger.Info($"[{traceId}]VideoDevice.EnablePtzAsync, device: {deviceId}, enable: {enable}");
             
             // 获取设备服务
-            var device = DeviceManager.GetDeviceService(deviceId as string) as IVideoDeviceService;
+            var device = DeviceManager.GetDeviceService(deviceId) as IVideoDeviceService;
             if (device == null)
             {
                 throw new Exception($"This device(`{deviceId}`) is not a video device");
@@ -136,12 +136,12 @@ public partial class VideoDevice
         var traceId = TraceToken.Newest;
         try
         {
-            string deviceId = ((dynamic)input).deviceId;
+            string deviceId = input.deviceId;
             
             Logger.Info($"[{traceId}]VideoDevice.IsPtzEnabledAsync, device: {deviceId}");
             
             // 获取设备服务
-            var device = DeviceManager.GetDeviceService(deviceId as string) as IVideoDeviceService;
+            var device = DeviceManager.GetDeviceService(deviceId) as IVideoDeviceService;
             if (device == null)
             {
                 throw new Exception($"This device(`{deviceId}`) is not a video device");
@@ -165,12 +165,12 @@ public partial class VideoDevice
         var traceId = TraceToken.Newest;
         try
         {
-            string deviceId = ((dynamic)input).deviceId;
+            string deviceId = input.deviceId;
             
             Logger.Info($"[{traceId}]VideoDevice.IsPtzSupportedAsync, device: {deviceId}");
             
             // 获取设备服务
-            var device = DeviceManager.GetDeviceService(deviceId as string) as IVideoDeviceService;
+            var device = DeviceManager.GetDeviceService(deviceId) as IVideoDeviceService;
             if (device == null)
             {
                 throw new Exception($"This device(`{deviceId}`) is not a video device");
@@ -194,13 +194,13 @@ public partial class VideoDevice
         var traceId = TraceToken.Newest;
         try
         {
-            string deviceId = ((dynamic)input).deviceId;
-            bool enable = ((dynamic)input).enable;
+            string deviceId = input.deviceId;
+            bool enable = input.enable;
             
             Logger.Info($"[{traceId}]VideoDevice.EnableUacAsync, device: {deviceId}, enable: {enable}");
             
             // 获取设备服务
-            var device = DeviceManager.GetDeviceService(deviceId as string) as IVideoDeviceService;
+            var device = DeviceManager.GetDeviceService(deviceId) as IVideoDeviceService;
             if (device == null)
             {
                 throw new Exception($"This device(`{deviceId}`) is not a video device");

@@ -64,11 +64,11 @@ namespace UC.Electron
                 }
                 
                     
-                bool enable = await service.IsCameraStreamingAsync(deviceId);
+                bool isStreaming = await service.IsCameraStreamingAsync(deviceId);
                 
 
-                Logger.Info($"[{trace}]VideoDevice.IsCameraStreamingAsync success, isStreaming: {enable}");
-                return enable;
+                Logger.Info($"[{trace}]VideoDevice.IsCameraStreamingAsync success, isStreaming: {isStreaming}");
+                return isStreaming;
             }
             catch (Exception ex)
             {

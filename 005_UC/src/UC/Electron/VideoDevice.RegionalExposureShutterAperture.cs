@@ -232,8 +232,6 @@ namespace UC.Electron
 
                 Logger.Info($"[{trace}]{nameof(VideoDevice)}.{nameof(SetManualExposureApertureAsync)}, device: {deviceId}, value: {value}");
 
-                // There is no aperture getter in this class, so only the set path checks the
-                // device type for aperture.
                 var deviceService = DeviceManager.GetDeviceService(deviceId) as IVideoDeviceService;
                 if (deviceService == null)
                 {

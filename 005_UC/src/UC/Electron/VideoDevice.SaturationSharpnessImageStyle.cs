@@ -174,11 +174,11 @@ namespace UC.Electron
                 Logger.Info($"[{trace}]VideoDevice.GetImageStyleAsync, device: {deviceId}");
                 if (DeviceManager.GetDeviceService(deviceId) is IVideoDeviceService service)
                 {
-                    var selectValue = await service.GetImageStyleAsync(deviceId);
+                    var style = await service.GetImageStyleAsync(deviceId);
                     // The cast to SytazoImageStyle only affects the log text; the raw value is
                     // returned to the caller unchanged.
-                    Logger.Info($"[{trace}]VideoDevice.GetImageStyleAsync success, style: {(SytazoImageStyle)selectValue}");
-                    return selectValue;
+                    Logger.Info($"[{trace}]VideoDevice.GetImageStyleAsync success, style: {(SytazoImageStyle)style}");
+                    return style;
                 }
 
                 throw new Exception("This device(`" + deviceId + "`) is not a video device");
@@ -201,10 +201,10 @@ namespace UC.Electron
                 string deviceId = (string)input.deviceId;
                 // The style is passed to the device as a plain integer; the enum cast on the next
                 // line is used only for the log text.
-                int popValue = (int)input.style;
-                Logger.Info($"[{trace}]VideoDevice.SetImageStyleAsync, device: {deviceId}, style: {(SytazoImageStyle)popValue}");
+                int style = (int)input.style;
+                Logger.Info($"[{trace}]VideoDevice.SetImageStyleAsync, device: {deviceId}, style: {(SytazoImageStyle)style}");
                 if (DeviceManager.GetDeviceService(deviceId) is IVideoDeviceService service)
-                    await service.SetImageStyleAsync(deviceId, popValue);
+                    await service.SetImageStyleAsync(deviceId, style);
                 else throw new Exception("This device(`" + deviceId + "`) is not a video device");
 
                 Logger.Info($"[{trace}]VideoDevice.SetImageStyleAsync success");

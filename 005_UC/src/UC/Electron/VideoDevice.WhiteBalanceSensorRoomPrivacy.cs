@@ -36,8 +36,7 @@ namespace UC.Electron
                     Logger.Info($"[{trace}]VideoDevice.GetAutoWhiteBalanceValuesAsync success, values: ({vs})");
                     // An anonymous object with camel-case names is returned so the caller receives
                     // plain fields rather than the service's value type.
-                    var result = new { maxValue = vs.MaxValue, minValue = vs.MinValue, step = vs.Step, currentValue = vs.CurrentValue, defaultValue = vs.DefaultValue };
-                    return result;
+                    return new { maxValue = vs.MaxValue, minValue = vs.MinValue, step = vs.Step, currentValue = vs.CurrentValue, defaultValue = vs.DefaultValue };
                 }
                 else
                 {

@@ -569,7 +569,7 @@ public class XBoardV7Device {
             // across subscribers is therefore not guaranteed.
             _ = Task.Run(() => {
                 try {
-                    Logger.Debug($"XBoardV7Device.XBoardV7_DisplayParameterChanged notify byoding to subscriber: {token}");
+                    Logger.Debug($"XBoardV7Device.XBoardV7_DisplayParameterChanged notify display parameter to subscriber: {token}");
                     // The payload shape { tag, value } is what script-side callbacks receive; tag
                     // is the parameter's ToString() form, so renaming that enum member changes the
                     // string subscribers see. The returned Task is not awaited, so only exceptions
