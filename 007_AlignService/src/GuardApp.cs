@@ -21,7 +21,7 @@ namespace Align.Service
 
         private GuardApp()
         {
-            DataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "SOLLEVO", "AlignSvc");
+            DataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Constant.Publisher, Constant.ProductName);
             LogDir = Path.Combine(DataDir, "Logs");
             TempDir = Path.Combine(DataDir, "Temp");
             // Logs go under the shared data folder, at the top of Logs rather than the Main

@@ -38,7 +38,7 @@ namespace Align.Service
         /// </summary>
         private MainApp()
         {
-            DataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "SOLLEVO", "AlignSvc");
+            DataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Constant.Publisher, Constant.ProductName);
             LogDir = Path.Combine(DataDir, "Logs", "Main");
             TempDir = Path.Combine(DataDir, "Temp");
             Log.Init(new LogInitInfo { LogFolder = LogDir, IsUseConsoleLog = true });

@@ -50,14 +50,14 @@ namespace Align.Service
 
                 m_stopRequested = false;
                 m_started = false;
-                m_startTask = Task.Run(StartMainAppAsync);
+                m_startTask = Task.Run(StartMainApp);
             }
         }
 
         /// <summary>
-        /// Runs synchronously on the thread pool despite its name.
+        /// Runs synchronously on the thread pool.
         /// </summary>
-        private void StartMainAppAsync()
+        private void StartMainApp()
         {
             var stopwatch = Stopwatch.StartNew();
             try

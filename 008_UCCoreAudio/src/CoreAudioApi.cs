@@ -81,12 +81,12 @@ namespace UC.CoreAudio
         public static string GetDefaultAudioDeviceId(EDataFlow dataFlow)
         {
             // Only the multimedia role is queried; the default for other roles can differ.
-            var @interface = Instance.m_enumerator.GetDefaultAudioEndpoint(dataFlow, ERole.eMultimedia);
-            if (@interface == null)
+            var endpoint = Instance.m_enumerator.GetDefaultAudioEndpoint(dataFlow, ERole.eMultimedia);
+            if (endpoint == null)
             {
                 throw new FileNotFoundException("Default audio capture not found");
             }
-            return @interface.GetId().ToString();
+            return endpoint.GetId().ToString();
         }
 
         /// <summary>
@@ -219,11 +219,11 @@ namespace UC.CoreAudio
         /// </summary>
         private class AudioNotification : IMMNotificationClient
         {
-            private readonly CoreAudioApi m_deviceHelper;
+            private readonly CoreAudioApi m_coreAudioApi;
 
-            public AudioNotification(CoreAudioApi deviceHelper)
+            public AudioNotification(CoreAudioApi coreAudioApi)
             {
-                m_deviceHelper = deviceHelper;
+                m_coreAudioApi = coreAudioApi;
             }
 
             /// <summary>
@@ -238,11 +238,11 @@ namespace UC.CoreAudio
                     Logger.Info($"Audio endpoint `{pwstrDeviceId}` state changed: {dwNewState}");
                     if (dwNewState == DEVICE_STATE.DEVICE_STATE_ACTIVE)
                     {
-                        m_deviceHelper.DeviceAdd(pwstrDeviceId);
+                        m_coreAudioApi.DeviceAdd(pwstrDeviceId);
                     }
                     else
                     {
-                        m_deviceHelper.DeviceRemove(pwstrDeviceId);
+                        m_coreAudioApi.DeviceRemove(pwstrDeviceId);
                     }
                 });
                 return HRESULT.S_OK;
@@ -303,10 +303,10 @@ namespace UC.CoreAudio
             {
                 // The notification data is valid only during this call, so it is read here, before
                 // the event is queued.
-                var tnotifyData = Marshal.PtrToStructure<AUDIO_VOLUME_NOTIFICATION_DATA>(pNotify);
+                var notifyData = Marshal.PtrToStructure<AUDIO_VOLUME_NOTIFICATION_DATA>(pNotify);
                 _ = Task.Run(() =>
                 {
-                    RaiseVolumeChanged(EndpointId, DataFlow, tnotifyData.fMasterVolume, tnotifyData.bMuted);
+                    RaiseVolumeChanged(EndpointId, DataFlow, notifyData.fMasterVolume, notifyData.bMuted);
                 });
                 return HRESULT.S_OK;
             }

@@ -55,18 +55,18 @@ namespace Align.Service.Byod
                 return;
             }
 
-            var currentBlockedCamera = ScreenShareSettingHelper.GetByodSelectedCamera();
+            var currentByodCamera = ScreenShareSettingHelper.GetByodSelectedCamera();
             // The comparison is ordinal and case-sensitive, so names differing only in case still
             // go on to a write.
-            if (currentBlockedCamera == configCameraName)
+            if (currentByodCamera == configCameraName)
             {
                 Logger.Info($"BYOD camera config is already restored");
                 return;
             }
             
             // 检查摄像头是否存在于系统中
-            var deviceId = CameraApi.GetCameraDeviceList().FirstOrDefault(a => a.Name == configCameraName);
-            if (deviceId == null)
+            var camera = CameraApi.GetCameraDeviceList().FirstOrDefault(a => a.Name == configCameraName);
+            if (camera == null)
             {
                 Logger.Error($"BYOD camera not found: {configCameraName}, skip restore");
                 return;
@@ -80,7 +80,7 @@ namespace Align.Service.Byod
                 return;
             }
 
-            Logger.Info($"Successfully restored BYOD camera config from {currentBlockedCamera} to {configCameraName}");
+            Logger.Info($"Successfully restored BYOD camera config from {currentByodCamera} to {configCameraName}");
         }
     }
 }

@@ -108,7 +108,7 @@ public class ByodService : IAlignService
         Logger.Info("Init ByodSdk");
 
         // log folder
-        string folder = System.IO.Path.Combine(GetFolderPath(SpecialFolder.CommonApplicationData), "SOLLEVO", "AlignSvc", "Logs", "Taurus");
+        string folder = System.IO.Path.Combine(GetFolderPath(SpecialFolder.CommonApplicationData), Constant.Publisher, Constant.ProductName, "Logs", "Taurus");
 
         // setup callback
         SetCallback(
@@ -662,8 +662,7 @@ public class ByodService : IAlignService
 
         // A channel never reported by the SDK counts as not ingested; GetOrAdd also stores that
         // false so later reads agree until a callback changes it.
-        bool ret = m_channelStatusDic.GetOrAdd((ChannelType)channelType, false);
-        response.Data = ret;
+        response.Data = m_channelStatusDic.GetOrAdd((ChannelType)channelType, false);
     }
 
     private void HandleGetCameraMode(PipeResponse response, string ispAddr)
@@ -692,9 +691,9 @@ public class ByodService : IAlignService
         byte step = message.Data?["Step"]?.GetValue<byte>()
             ?? throw new ArgumentNullException("ZoomStep");
 
-        CheckError(Zoom(ispAddr, (ZoomMode)zoom, step, out var success));
+        CheckError(Zoom(ispAddr, (ZoomMode)zoom, step, out var isBoundary));
 
-        response.Data = success;
+        response.Data = isBoundary;
     }
 
     private void HandleMove(PipeRequest message, PipeResponse response, string ispAddr)
@@ -707,9 +706,9 @@ public class ByodService : IAlignService
         byte step = message.Data?["Step"]?.GetValue<byte>()
             ?? throw new ArgumentNullException("MoveStep");
 
-        CheckError(Move(ispAddr, (MoveMode)mode, step, out var success));
+        CheckError(Move(ispAddr, (MoveMode)mode, step, out var isBoundary));
 
-        response.Data = success;
+        response.Data = isBoundary;
     }
 
     private void HandleStorePreset(PipeRequest message, PipeResponse response, string ispAddr)

@@ -103,7 +103,7 @@ public class IngestService : IAlignService
             }
 
             var current = devices[0];
-            var currentType = (IngestType)cfg.Value;
+            var currentType = cfg.Value;
             Logger.Info($"Current ingest type: {currentType}, current device type: {current.DeviceType}, device it: {current.IngestType}, remark: {current.Remark}");
             // A newly arrived ingest device whose type differs from the stored setting is
             // disabled, so only the selected input stays enabled.
@@ -276,7 +276,7 @@ public class IngestService : IAlignService
             var cfg = GetIngestTypeFromRegistry();
             if (cfg.HasValue)
             {
-                var current = (IngestType)cfg.Value;
+                var current = cfg.Value;
                 Logger.Info($"Init ingest type: {current}");
                 // A stored value outside the three known types falls through to the region and
                 // model default instead of being applied.
@@ -302,12 +302,12 @@ public class IngestService : IAlignService
                 return;
             }
 
-            var cmMgt = SystemInformation.Current;
-            if (cmMgt.IsElnebexIfp7)
+            var systemInfo = SystemInformation.Current;
+            if (systemInfo.IsElnebexIfp7)
             {
                 // On this model, US and CA default to HDMI; any other country, e.g. "GB", defaults
                 // to USB-C.
-                if (cmMgt.IsElnebexIfp7 && DefaultHdmiIngestCountries.Contains(m_country, StringComparer.OrdinalIgnoreCase))
+                if (systemInfo.IsElnebexIfp7 && DefaultHdmiIngestCountries.Contains(m_country, StringComparer.OrdinalIgnoreCase))
                 {
                     Logger.Info("Init ingest type by [US,CA]: HDMI, model: v7");
                     await IngestHelper.SaveSwitchIngestTypeAsync(IngestType.Hdmi);
@@ -320,7 +320,7 @@ public class IngestService : IAlignService
 
                 m_initial = true;
             }
-            else if (cmMgt.IsElnebexBox5 || cmMgt.IsElnebexBar75) 
+            else if (systemInfo.IsElnebexBox5 || systemInfo.IsElnebexBar75) 
             {
                 Logger.Info("Init ingest type by others: Console, model: i5 or ms75a");
                 await IngestHelper.SaveSwitchIngestTypeAsync(IngestType.Console);
@@ -329,7 +329,7 @@ public class IngestService : IAlignService
             else
             {
                 // m_initial stays false, so every later logon repeats this check.
-                Logger.Info($"Unknown model: {cmMgt.SystemSKU}, no action will be taken");
+                Logger.Info($"Unknown model: {systemInfo.SystemSKU}, no action will be taken");
             }
         }
         catch (Exception ex)

@@ -37,10 +37,10 @@ public class Lt6911Service : IAlignService
         // The calling assembly is read here, which is why NoInlining is set: inlining could change
         // which assembly is seen as the caller. Location is empty for assemblies loaded from
         // memory.
-        string? exeDirectoryName = Assembly.GetCallingAssembly()?.Location;
+        string? assemblyPath = Assembly.GetCallingAssembly()?.Location;
 
-        if (!string.IsNullOrWhiteSpace(exeDirectoryName))
-            exeFolder = Path.GetDirectoryName(exeDirectoryName);
+        if (!string.IsNullOrWhiteSpace(assemblyPath))
+            exeFolder = Path.GetDirectoryName(assemblyPath);
 
         // This fallback also covers a path for which GetDirectoryName returns null, such as a root
         // path.
