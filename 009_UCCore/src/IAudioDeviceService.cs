@@ -22,13 +22,13 @@ public interface IAudioDeviceService
             ?? throw new KeyNotFoundException(
                 $"The device associated with `{deviceId}` does not have audio device");
 
-        var role = new UcAudioDeviceInfo
+        var info = new UcAudioDeviceInfo
         {
             InstanceId = device.Id,
             DeviceName = device.Name
         };
 
-        (role.VendorId, role.ProductId) = DevUtility.ResolveVidAndPid(device.Id);
+        (info.VendorId, info.ProductId) = DevUtility.ResolveVidAndPid(device.Id);
 
         // A device without a child list yields no endpoint ids rather than failing.
         foreach (var id in device.Properties["System.Devices.Children"] as string[]
@@ -39,11 +39,11 @@ public interface IAudioDeviceService
             var child = id.Replace("SWD\\MMDEVAPI\\", "");
             if (child.StartsWith("{0.0.1.00000000}", StringComparison.OrdinalIgnoreCase))
             {
-                role.EndpointCaptureId = child;
+                info.EndpointCaptureId = child;
             }
             else if (child.StartsWith("{0.0.0.00000000}", StringComparison.OrdinalIgnoreCase))
             {
-                role.EndpointRenderId = child;
+                info.EndpointRenderId = child;
             }
         }
 
@@ -54,13 +54,13 @@ public interface IAudioDeviceService
         var kscategoryRender = DeviceGuids.KSCATEGORY_RENDER.ToString("B");
         // Restricts the query to enabled audio, capture or render interfaces belonging to this one
         // device instance.
-        var sql = $"System.Devices.InterfaceEnabled:=System.StructuredQueryType.Boolean#True AND " +
+        var aqs = $"System.Devices.InterfaceEnabled:=System.StructuredQueryType.Boolean#True AND " +
             $"(System.Devices.InterfaceClassGuid:=\"{kscategoryAudio}\" OR " +
             $"System.Devices.InterfaceClassGuid:=\"{kscategoryCapture}\" OR " +
             $"System.Devices.InterfaceClassGuid:=\"{kscategoryRender}\") AND " +
             $"System.Devices.DeviceInstanceId:=\"{device.Id}\"";
 
-        var devices = await DeviceInformation.FindAllAsync(sql, null, DeviceInformationKind.DeviceInterface);
+        var devices = await DeviceInformation.FindAllAsync(aqs, null, DeviceInformationKind.DeviceInterface);
         foreach (var temp in devices)
         {
             // An interface path can carry one category GUID only once here; the check order means
@@ -68,19 +68,19 @@ public interface IAudioDeviceService
             // overwrite earlier ones.
             if (temp.Id.Contains(kscategoryAudio, StringComparison.OrdinalIgnoreCase))
             {
-                role.AudioDevicePath = temp.Id;
+                info.AudioDevicePath = temp.Id;
             }
             else if (temp.Id.Contains(kscategoryCapture, StringComparison.OrdinalIgnoreCase))
             {
-                role.CaptureDevicePath = temp.Id;
+                info.CaptureDevicePath = temp.Id;
             }
             else if (temp.Id.Contains(kscategoryRender, StringComparison.OrdinalIgnoreCase))
             {
-                role.RenderDevicePath = temp.Id;
+                info.RenderDevicePath = temp.Id;
             }
         }
 
-        return role;
+        return info;
     }
 
     Task<DeviceInformation?> GetAudioDeviceInformationAsync(string deviceId);

@@ -510,8 +510,7 @@ internal abstract class SytazoVideoDeviceServiceBase : SytazoDeviceServiceBase, 
     public virtual async Task<UvcValues> GetZoomValuesAsync(string deviceId, UvcValueFlags flags)
     {
         var devicePath = (await GetUvcHidDevicePathsAsync(deviceId)).Item1;
-        var uvcValues = await UC.Common.Sytazo.SytazoCameraHidUtility.GetZoomValuesAsync(devicePath, flags);
-        return uvcValues;
+        return await UC.Common.Sytazo.SytazoCameraHidUtility.GetZoomValuesAsync(devicePath, flags);
     }
 
     /// <summary>
@@ -521,36 +520,31 @@ internal abstract class SytazoVideoDeviceServiceBase : SytazoDeviceServiceBase, 
     {
         var devicePath = (await GetUvcHidDevicePathsAsync(deviceId)).Item1;
         // The bool result comes from the utility and is returned as is.
-        var result = await UC.Common.Sytazo.SytazoCameraHidUtility.SetZoomValueAsync(devicePath, value);
-        return result;
+        return await UC.Common.Sytazo.SytazoCameraHidUtility.SetZoomValueAsync(devicePath, value);
     }
 
     public virtual async Task<UvcValues> GetPanValuesAsync(string deviceId, UvcValueFlags flags)
     {
         var devicePath = (await GetUvcHidDevicePathsAsync(deviceId)).Item1;
-        var uvcValues = await UC.Common.Sytazo.SytazoCameraHidUtility.GetPanValuesAsync(devicePath, flags);
-        return uvcValues;
+        return await UC.Common.Sytazo.SytazoCameraHidUtility.GetPanValuesAsync(devicePath, flags);
     }
 
     public virtual async Task<bool> SetPanValueAsync(string deviceId, int value)
     {
         var devicePath = (await GetUvcHidDevicePathsAsync(deviceId)).Item1;
-        var result = await UC.Common.Sytazo.SytazoCameraHidUtility.SetPanValueAsync(devicePath, value);
-        return result;
+        return await UC.Common.Sytazo.SytazoCameraHidUtility.SetPanValueAsync(devicePath, value);
     }
 
     public virtual async Task<UvcValues> GetTiltValuesAsync(string deviceId, UvcValueFlags flags)
     {
         var devicePath = (await GetUvcHidDevicePathsAsync(deviceId)).Item1;
-        var uvcValues = await UC.Common.Sytazo.SytazoCameraHidUtility.GetTiltValuesAsync(devicePath, flags);
-        return uvcValues;
+        return await UC.Common.Sytazo.SytazoCameraHidUtility.GetTiltValuesAsync(devicePath, flags);
     }
 
     public virtual async Task<bool> SetTiltValueAsync(string deviceId, int value)
     {
         var devicePath = (await GetUvcHidDevicePathsAsync(deviceId)).Item1;
-        var result = await UC.Common.Sytazo.SytazoCameraHidUtility.SetTiltValueAsync(devicePath, value);
-        return result;
+        return await UC.Common.Sytazo.SytazoCameraHidUtility.SetTiltValueAsync(devicePath, value);
     }
 
     public virtual async Task EnableOsdMirrorAsync(string deviceId, bool enable)
@@ -562,8 +556,7 @@ internal abstract class SytazoVideoDeviceServiceBase : SytazoDeviceServiceBase, 
     public virtual async Task<bool> IsCameraStreamingAsync(string deviceId)
     {
         var devicePath = (await GetUvcHidDevicePathsAsync(deviceId)).Item1;
-        var result = await UC.Common.Sytazo.SytazoCameraHidUtility.IsCameraStreamingAsync(devicePath);
-        return result;
+        return await UC.Common.Sytazo.SytazoCameraHidUtility.IsCameraStreamingAsync(devicePath);
     }
 
     /// <summary>

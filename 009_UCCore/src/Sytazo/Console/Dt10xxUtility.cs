@@ -174,7 +174,7 @@ namespace UC.Core.Sytazo.Console
                 // Reads four registers 4 bytes apart (84, 88, 92, 96) and keeps only the low byte
                 // of each as two hex digits.
                 int verVal = 0x00;
-                var stringBuilder = new StringWriter();
+                var versionWriter = new StringWriter();
                 for (byte i = 0; i < 4; i++)
                 {
                     if (!AccessRegData(device,
@@ -186,28 +186,28 @@ namespace UC.Core.Sytazo.Console
                         // that could not be opened or an exception.
                         return "";
                     }
-                    stringBuilder.Write((verVal & 0xFF).ToString("X2"));
+                    versionWriter.Write((verVal & 0xFF).ToString("X2"));
                     if (i < 3)
                     {
-                        stringBuilder.Write(".");
+                        versionWriter.Write(".");
                     }
                 }
 
                 // 2.Read Customer IOT ID
                 byte[] customerId = new byte[6];
-                var tempMainSerialNo = 0x4F0000;
+                var customerIdFlashAddress = 0x4F0000;
                 // The six-byte ID is appended only when the flash read succeeds, as "_" followed
                 // by 12 hex digits. Otherwise the string holds only the version part.
                 if (AccessFlashData(device,
                         UVC_AP_CASE.AP_FLASH_READ,
                         ACCESS_CASE_FLASH,
-                        tempMainSerialNo,
+                        customerIdFlashAddress,
                         6, ref customerId))
                 {
-                    stringBuilder.Write("_");
-                    for (int emCal = 0; emCal < 6; emCal++)
+                    versionWriter.Write("_");
+                    for (int i = 0; i < 6; i++)
                     {
-                        stringBuilder.Write(customerId[emCal].ToString("X2"));
+                        versionWriter.Write(customerId[i].ToString("X2"));
                     }
                 }
 
@@ -216,7 +216,7 @@ namespace UC.Core.Sytazo.Console
                 Marshal.FreeHGlobal(device.RwBuffer);
                 Marshal.FreeHGlobal(device.InputReportBuffer);
                 Marshal.FreeHGlobal(device.OutputReportBuffer);
-                return stringBuilder.ToString();
+                return versionWriter.ToString();
             }
             catch (System.Exception ex)
             {
@@ -322,13 +322,13 @@ namespace UC.Core.Sytazo.Console
                         Logger.Info($"Updated firmware has finished, please replug-in device!");
 
                         // Update firmware complete (reset device)
-                        int calOffset = 0x03FF0000;
-                        int calVal = 0x40000001;
+                        int resetRegister = 0x03FF0000;
+                        int resetValue = 0x40000001;
                         AccessRegData(
                             statData,
                             UVC_AP_CASE.AP_REG_WRITE,
-                            calOffset,
-                            ref calVal);
+                            resetRegister,
+                            ref resetValue);
 
                         progress.Report(1.0);
 
@@ -582,20 +582,20 @@ namespace UC.Core.Sytazo.Console
                 return "Unknown";
             }
 
-            var stringBuilder = new StringWriter();
+            var versionWriter = new StringWriter();
             for (byte i = 0; i < 4; i++)
             {
                 var index = startAddr + 3 - i;
                 if (index < 0 || index >= buffer.Length)
                     continue;
-                stringBuilder.Write(buffer[index].ToString("X2"));
+                versionWriter.Write(buffer[index].ToString("X2"));
                 if (i < 3)
                 {
-                    stringBuilder.Write(".");
+                    versionWriter.Write(".");
                 }
             }
 
-            return stringBuilder.ToString();
+            return versionWriter.ToString();
         }
         private static HID_DEVICE? OpenDevice(string devicePath)
         {
@@ -890,7 +890,7 @@ namespace UC.Core.Sytazo.Console
             {
                 // Each chunk is the smaller of the bytes left and one report's payload: the flash
                 // buffer minus its 4-byte header when writing, InputFlashBufferSize when reading.
-                ucCurSize = (remain > (int)ulMaxBurst) ? (int)ulMaxBurst : (int)remain;
+                ucCurSize = (remain > (int)ulMaxBurst) ? (int)ulMaxBurst : remain;
 
                 ZeroMemory(hidDevice.FlashBuffer, (int)hidDevice.FlashBufferSize);
 
@@ -1271,7 +1271,7 @@ namespace UC.Core.Sytazo.Console
                     {
                         if (readBuffer[0] == REPORTID_TEST_IN)
                         {
-                            if (readBuffer[1] == 0x04)
+                            if (readBuffer[1] == MCU_GET_NEXT_PACKET)
                             {
                                 // The bootloader echoes the packet index little-endian in bytes 2
                                 // and 3 and it must equal the index just sent. For example, bytes
@@ -1287,7 +1287,7 @@ namespace UC.Core.Sytazo.Console
                                     step = McuUsbStep.McuUsbStepFailure;
                                 }
                             }
-                            else if (readBuffer[1] == 0x05)
+                            else if (readBuffer[1] == MCU_FINISH)
                             {
                                 Logger.Info("Final firmware packet completed");
                                 step = McuUsbStep.McuUsbStepSuccess;

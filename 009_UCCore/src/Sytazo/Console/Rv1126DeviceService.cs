@@ -761,15 +761,15 @@ namespace UC.Core.Sytazo.Console
                 hidPath, 0x95, 0x11, 0x95, 0x12,
                 data => data.Length > 0 && data.Span[0] == 1);
 
-            var data = await SytazoCameraHidUtility.HidControlRequestAsync( // 0x95 0x01 0x95 0x02
+            var ssidData = await SytazoCameraHidUtility.HidControlRequestAsync( // 0x95 0x01 0x95 0x02
                     hidPath, 0x95, 0x01, 0x95, 0x02,
                     data => Encoding.ASCII.GetString(data.Span));
-            var ssid = data.Trim('\0');
+            var ssid = ssidData.Trim('\0');
 
-            var data2 = await SytazoCameraHidUtility.HidControlRequestAsync( // 0x95 0x03 0x95 0x04
+            var passwordData = await SytazoCameraHidUtility.HidControlRequestAsync( // 0x95 0x03 0x95 0x04
                 hidPath, 0x95, 0x03, 0x95, 0x04,
                 data => Encoding.ASCII.GetString(data.Span));
-            var password = data2.Trim('\0');
+            var password = passwordData.Trim('\0');
 
             return new HotspotInfo
             {
@@ -834,11 +834,10 @@ namespace UC.Core.Sytazo.Console
                 throw new ArgumentOutOfRangeException(nameof(connectverify), "ConnectVerify must be between 0 and 2");
             }
 
-            // Verification commands go to the control interface even though the variable name says
-            // Airplay.
-            var airplayHidPath = await GetRv1126HidDevicePathAsync(deviceId);
+            // Verification commands go to the control interface.
+            var hidPath = await GetRv1126HidDevicePathAsync(deviceId);
 
-            if (string.IsNullOrWhiteSpace(airplayHidPath))
+            if (string.IsNullOrWhiteSpace(hidPath))
             {
                 throw new KeyNotFoundException($"The rv1126 hid device associated with `{deviceId}` does not exist");
             }
@@ -850,12 +849,12 @@ namespace UC.Core.Sytazo.Console
                 if (connectverify == 1)
                 {
                     await SytazoCameraHidUtility.HidControlRequestAsync(
-                        airplayHidPath, 0x95, 0x1E, 0x95, 0x26);
+                        hidPath, 0x95, 0x1E, 0x95, 0x26);
                 }
                 else if (connectverify == 0)
                 {
                     await SytazoCameraHidUtility.HidControlRequestAsync(
-                        airplayHidPath, 0x95, 0x1F, 0x95, 0x27);
+                        hidPath, 0x95, 0x1F, 0x95, 0x27);
                 }
             }
             catch (Exception ex)
@@ -867,9 +866,9 @@ namespace UC.Core.Sytazo.Console
 
         async Task IScreenShareSettings.EnableDongleAccelerateAsync(string deviceId, bool enable)
         {
-            var airplayHidPath = await GetRv1126HidDevicePathAsync(deviceId);
+            var hidPath = await GetRv1126HidDevicePathAsync(deviceId);
 
-            if (string.IsNullOrWhiteSpace(airplayHidPath))
+            if (string.IsNullOrWhiteSpace(hidPath))
             {
                 throw new KeyNotFoundException($"The rv1126 hid device associated with `{deviceId}` does not exist");
             }
@@ -878,7 +877,7 @@ namespace UC.Core.Sytazo.Console
             // DongleAccelerateStatus.
             var data = new byte[] { (byte)(enable ? 0x00 : 0x01) };
             await SytazoCameraHidUtility.HidControlRequestAsync(
-                airplayHidPath, 0x95, 0x1A, data, 0x95, 0x1B);
+                hidPath, 0x95, 0x1A, data, 0x95, 0x1B);
         }
 
         /// <summary>

@@ -148,7 +148,7 @@ internal partial class MC33CDeviceService : SytazoDeviceServiceBase
         Logger.Info("BarHost aqs: " + BarHidAqs);
 
         // 防止start失败，我们最重试3次
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < Constant.MaxAttempts; i++)
         {
             DeviceWatcher? watcher = null;
             try

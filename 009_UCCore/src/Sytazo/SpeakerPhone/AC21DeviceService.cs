@@ -104,7 +104,7 @@ internal class AC21DeviceService : SytazoAudioDeviceServiceBase
         Logger.Info($"Ac21 aqs: {Ac21Aqs}");
         // Up to three attempts, two seconds apart; after the third failure m_ac21Watcher stays
         // null and no further retry is made.
-        for (Int32 i = 0; i < 3; ++i)
+        for (Int32 i = 0; i < Constant.MaxAttempts; ++i)
         {
             DeviceWatcher? watcher = null;
 
@@ -162,12 +162,12 @@ internal class AC21DeviceService : SytazoAudioDeviceServiceBase
         // members are always set.
         String containerId = (args.Properties[Windows.Properties.System_Devices_ContainerId] as Guid?)?.ToString("B") ?? "";
         String instanceId = (String?)args.Properties[Windows.Properties.System_Devices_DeviceInstanceId] ?? "";
-        (UInt16 vendorId, UInt16 prodictId) deviceInfo = DevUtility.ResolveVidAndPid(instanceId);
-        Logger.Info($"Ac21 added: {args.Name}({args.Id}), vid: 0x{deviceInfo.vendorId:X4}, pid: 0x{deviceInfo.prodictId:X4}, container: {containerId}");
+        (UInt16 vendorId, UInt16 productId) deviceInfo = DevUtility.ResolveVidAndPid(instanceId);
+        Logger.Info($"Ac21 added: {args.Name}({args.Id}), vid: 0x{deviceInfo.vendorId:X4}, pid: 0x{deviceInfo.productId:X4}, container: {containerId}");
         // Fire-and-forget: the watcher callback returns at once while the device record is built
         // asynchronously. A removal that arrives before that build finishes finds nothing to
         // remove, and the later add then stays in the table.
-        CreateAc21DeviceAsync(args, instanceId, containerId, deviceInfo.vendorId, deviceInfo.prodictId).NoWarning();
+        CreateAc21DeviceAsync(args, instanceId, containerId, deviceInfo.vendorId, deviceInfo.productId).NoWarning();
     }
 
     private void Ac21Watcher_Updated(DeviceWatcher sender, DeviceInformationUpdate args)

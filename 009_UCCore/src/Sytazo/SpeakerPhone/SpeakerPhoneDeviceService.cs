@@ -66,7 +66,7 @@ internal class SpeakerPhoneDeviceService : SytazoAudioDeviceServiceBase
 
         // Makes up to three attempts, 2 seconds apart. The break skips the delay, so a successful
         // start stores the watcher and returns at once.
-        for (var i = 0; i < 3; i++)
+        for (var i = 0; i < Constant.MaxAttempts; i++)
         {
             DeviceWatcher? watcher = null;
             try

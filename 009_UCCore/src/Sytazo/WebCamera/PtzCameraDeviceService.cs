@@ -71,7 +71,7 @@ internal class PtzCameraDeviceService : SytazoVideoDeviceServiceBase
         // Makes up to three start attempts, two seconds apart. The first success stores the
         // watcher and returns. If all three fail, no watcher is kept and no devices are ever
         // listed.
-        for (var i = 0; i < 3; i++)
+        for (var i = 0; i < Constant.MaxAttempts; i++)
         {
             DeviceWatcher watcher = null;
             try

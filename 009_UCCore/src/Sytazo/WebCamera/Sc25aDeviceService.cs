@@ -79,7 +79,7 @@ internal class Sc25aDeviceService : UcDeviceServiceBase, IVideoDeviceService, IA
         // before giving up with no watcher.
         await Task.Delay(1000);
         Logger.Info($"Sc25a aqs: {Sc25aAqs}");
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < Constant.MaxAttempts; i++)
         {
             DeviceWatcher? watcher = null;
             try

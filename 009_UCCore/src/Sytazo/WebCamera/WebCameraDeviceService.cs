@@ -82,7 +82,7 @@ internal class WebCameraDeviceService : SytazoVideoDeviceServiceBase, IAudioDevi
         Logger.Info($"Web aqs: {WebHidAqs}");
         // Up to three attempts, two seconds apart. The method returns after the first success. If
         // all three fail, m_webHidWatcher stays null and no arrivals or removals are reported.
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < Constant.MaxAttempts; i++)
         {
             Windows.Devices.Enumeration.DeviceWatcher? deviceWatcher = null;
             try
@@ -334,8 +334,7 @@ internal class WebCameraDeviceService : SytazoVideoDeviceServiceBase, IAudioDevi
             $"AND {RestrictedPropertyNames.ContainerId}:=\"{webHidDevice.ContainerId}\" AND {RestrictedPropertyNames.DeviceInstanceId}:~<\"USB\\VID_{webHidDevice.VendorId:X4}&PID_{webHidDevice.ProductId:X4}\"",
             [RestrictedPropertyNames.DeviceChildren], Windows.Devices.Enumeration.DeviceInformationKind.Device);
 
-        Windows.Devices.Enumeration.DeviceInformation? result = devices.FirstOrDefault();
-        return result;
+        return devices.FirstOrDefault();
     }
 
     public override async Task<IReadOnlyCollection<UcFirmwareInfo>> GetFirmwareInfosAsync(string deviceId)
@@ -387,10 +386,10 @@ internal class WebCameraDeviceService : SytazoVideoDeviceServiceBase, IAudioDevi
         }
 
         // Requesting the file path makes this throw when the file interface is absent. Past this
-        // point hidPath is non-empty.
-        var (usbPath, hidPath) = await GetUvcHidDevicePathsAsync(deviceId, true);
+        // point fileHidPath is non-empty.
+        var (ctrlHidPath, fileHidPath) = await GetUvcHidDevicePathsAsync(deviceId, true);
 
-        await Common.Sytazo.SytazoCameraHidUtility.UpgradeFirmwareAsync(usbPath, hidPath!, firmwareFilePath, progress);
+        await Common.Sytazo.SytazoCameraHidUtility.UpgradeFirmwareAsync(ctrlHidPath, fileHidPath!, firmwareFilePath, progress);
     }
 
     /// <summary>
@@ -402,8 +401,8 @@ internal class WebCameraDeviceService : SytazoVideoDeviceServiceBase, IAudioDevi
         string sn = string.Empty;
         try
         {
-            var (usbPath, _) = await GetUvcHidDevicePathsAsync(deviceId);
-            sn = await UC.Common.Sytazo.SytazoCameraHidUtility.GetSerialNumberAsync(usbPath);
+            var (ctrlHidPath, _) = await GetUvcHidDevicePathsAsync(deviceId);
+            sn = await UC.Common.Sytazo.SytazoCameraHidUtility.GetSerialNumberAsync(ctrlHidPath);
         }
         catch (Exception ex)
         {

@@ -107,8 +107,7 @@ internal class XBoardV7CameraRecoveryDeviceService : SytazoDeviceServiceBase
         // arrived, so it is looked up again before upgrading.
         if (string.IsNullOrWhiteSpace(avDevice.UvcFileHidDevicePath))
         {
-            var uvcFileHidDevicePath = await GetUvcHidDevicePathInternalAsync(avDevice.ContainerId, avDevice.VendorId, avDevice.ProductId, 0xFF01);
-            avDevice.UvcFileHidDevicePath = uvcFileHidDevicePath;
+            avDevice.UvcFileHidDevicePath = await GetUvcHidDevicePathInternalAsync(avDevice.ContainerId, avDevice.VendorId, avDevice.ProductId, 0xFF01);
         }
 
         // Both the control and file HID paths are needed. Without either one, the upgrade is
@@ -116,10 +115,7 @@ internal class XBoardV7CameraRecoveryDeviceService : SytazoDeviceServiceBase
         if (string.IsNullOrWhiteSpace(avDevice.UvcCtrlHidDevicePath) || string.IsNullOrWhiteSpace(avDevice.UvcFileHidDevicePath))
             throw new KeyNotFoundException($"The device associated with `{deviceId}` does not has hid devices");
 
-        string hidPath1 = avDevice.UvcCtrlHidDevicePath;
-        string hidPath2 = avDevice.UvcFileHidDevicePath;
-
-        await SytazoCameraHidUtility.UpgradeFirmwareAsync(hidPath1, hidPath2, firmwareFilePath, progress);
+        await SytazoCameraHidUtility.UpgradeFirmwareAsync(avDevice.UvcCtrlHidDevicePath, avDevice.UvcFileHidDevicePath, firmwareFilePath, progress);
     }
 
     private async Task StartMonitorAsync()
@@ -128,7 +124,7 @@ internal class XBoardV7CameraRecoveryDeviceService : SytazoDeviceServiceBase
         // attempts.
         await Task.Delay(1000);
         Logger.Info("V7Recovery aqs: " + UsbAqs);
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < Constant.MaxAttempts; i++)
         {
             DeviceWatcher? watcher = null;
             try
@@ -216,8 +212,7 @@ internal class XBoardV7CameraRecoveryDeviceService : SytazoDeviceServiceBase
         };
         // The lookup uses the same container and VID/PID, so the file interface is found on the
         // same physical device.
-        var uvcFileHidDevicePath = await GetUvcHidDevicePathInternalAsync(containerId, vendorId, productId, 0xFF01);
-        avDevice.UvcFileHidDevicePath = uvcFileHidDevicePath;
+        avDevice.UvcFileHidDevicePath = await GetUvcHidDevicePathInternalAsync(containerId, vendorId, productId, 0xFF01);
 
         // A repeated Added for the same path replaces the earlier entry instead of failing.
         m_devices.AddOrUpdate(devicePath, avDevice, (_, _) => avDevice);
