@@ -90,7 +90,7 @@ namespace UC.Audio
         {
             // Throws KeyNotFoundException for an endpoint not in the table, before any policy
             // change is attempted.
-            var _ = GetAudioDeviceInfo(endpointId);
+            _ = GetAudioDeviceInfo(endpointId);
             PolicyConfig.SetDefaultEndpoint(endpointId, role);
         }
 
@@ -141,7 +141,7 @@ namespace UC.Audio
         {
             // Throws when the enumerator is missing. That exception is not inside the try below,
             // so it reaches the constructor or the caller's catch.
-            CheckEEnumerator();
+            CheckEnumerator();
             IMMDeviceCollection* endpoints = null;
             IMMDevice* device = null;
             try
@@ -220,7 +220,7 @@ namespace UC.Audio
             IMMDevice* device = null;
             try
             {
-                CheckEEnumerator();
+                CheckEnumerator();
                 var enumerator = (IMMDeviceEnumerator*)m_enumerator;
 
                 HRESULT hresult = enumerator->GetDevice(deviceId, &device);
@@ -271,7 +271,7 @@ namespace UC.Audio
                 }
 
                 string endpointId = deviceId.ToString();
-                hresult = pDevice->OpenPropertyStore(STGM.STGM_DIRECT, (IPropertyStore**)&propertyStore);
+                hresult = pDevice->OpenPropertyStore(STGM.STGM_DIRECT, &propertyStore);
                 if (hresult.Failed)
                 {
                     Logger.Error($"Failed to open property store: {hresult}");
@@ -297,10 +297,10 @@ namespace UC.Audio
 
                 // The fields for DeviceId and built-in status start as empty and false. DeviceId
                 // is resolved later through GetDeviceIdByContainerId.
-                var temp = new AudioDeviceInfo(endpointId, string.Empty, containerId, name, dataFlow, false, endpointId == defaultDeviceId);
-                if (m_audioDevices.TryAdd(endpointId, temp))
+                var device = new AudioDeviceInfo(endpointId, string.Empty, containerId, name, dataFlow, false, endpointId == defaultDeviceId);
+                if (m_audioDevices.TryAdd(endpointId, device))
                 {
-                    audioId = temp.EndpointId;
+                    audioId = device.EndpointId;
                 }
                 return audioId;
             }
@@ -497,7 +497,7 @@ namespace UC.Audio
             }
         }
 
-        private static void CheckEEnumerator()
+        private static void CheckEnumerator()
         {
             if (m_enumerator == IntPtr.Zero)
                 throw new Exception("Enumerator is null");

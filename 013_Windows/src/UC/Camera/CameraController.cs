@@ -187,8 +187,8 @@ public partial class CameraController : IDisposable
     {
         Logger.Info($"Getting camera device path...");
         // Takes the first VID_xxxx&PID_xxxx pair from the device ID, letter case ignored.
-        var symbolicLinkRegex = new Regex(@"VID_([0-9A-F]{4})&PID_([0-9A-F]{4})", RegexOptions.IgnoreCase | RegexOptions.Compiled);
-        var match = symbolicLinkRegex.Match(m_deviceId);
+        var vidPidRegex = new Regex(@"VID_([0-9A-F]{4})&PID_([0-9A-F]{4})", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+        var match = vidPidRegex.Match(m_deviceId);
         if (!match.Success)
         {
             throw new ArgumentException("Invalid device ID", nameof(m_deviceId));
