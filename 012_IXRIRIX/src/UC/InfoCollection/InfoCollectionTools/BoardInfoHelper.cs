@@ -16,7 +16,6 @@ internal static class BoardInfoHelper
     {
         try
         {
-            var udiCommunication = UdiCommunication.GetInstance();
             var firmwareInfo = await GetFirmwareInfo();
             var activationStatus = await GetMachineActivationStatus();
             var boardInfo = new BoardInfo

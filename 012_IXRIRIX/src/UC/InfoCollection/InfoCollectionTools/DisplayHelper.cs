@@ -69,8 +69,8 @@ internal static class DisplayHelper
                     Width = basicParam.MaxHorizontalImageSize,
                     Height = basicParam.MaxVerticalImageSize,
                     Edid = GetEdid(basicParam.InstanceName),
-                    InterfaceName = connectionParams.TryGetValue(basicParam.InstanceName, out var representation)
-                        ? GetConnectionTypeName(representation)
+                    InterfaceName = connectionParams.TryGetValue(basicParam.InstanceName, out var connectionType)
+                        ? GetConnectionTypeName(connectionType)
                         : null,
                 })
             .ToListAsync(cancelToken);

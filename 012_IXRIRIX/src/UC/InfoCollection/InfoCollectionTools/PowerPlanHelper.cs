@@ -214,7 +214,7 @@ internal static class PowerPlanHelper
             .GetClassInstancesAsync(@"root\CIMV2\Power", "Win32_PowerSettingElementSettingDataIndex", cancelToken)
             .Where(
                 (x) =>
-                    (int?)x["IsCurrent"].TryGetUInt16() == 1
+                    x["IsCurrent"].TryGetUInt16() == 1
             )
             .Select(x =>
                 {

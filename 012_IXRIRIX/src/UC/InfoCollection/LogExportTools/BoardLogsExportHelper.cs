@@ -48,14 +48,14 @@ internal static class BoardLogsExportHelper
     {
         // The UDI service is tried first; the HTTP download runs only when the UDI path returned
         // false, never after a cancellation, which propagates.
-        if (await AddXbugToUdi(zipWriter, cancelToken))
+        if (await AddXbugFromUdi(zipWriter, cancelToken))
         {
             return true;
         }
         return await AddXbugFromHttp(zipWriter, cancelToken);
     }
 
-    static async Task<bool> AddXbugToUdi(IAsyncZipWriter zipWriter, CancellationToken cancelToken)
+    static async Task<bool> AddXbugFromUdi(IAsyncZipWriter zipWriter, CancellationToken cancelToken)
     {
         // A millisecond timestamp keeps repeated exports from reusing one temp path; the device
         // service writes the archive to this path.

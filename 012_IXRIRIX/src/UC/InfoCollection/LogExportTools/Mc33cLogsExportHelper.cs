@@ -66,14 +66,14 @@ internal static partial class Mc33cLogsExportHelper
             // the log is read from.
             case var _ when hidPath.StartsWith(BarHostDevicePrefix):
                 {
-                    string[] hidPathPrefix = hidPath.Split(BarHostDevicePathSeparator); // pas number 3 format example: barhost-::HID\\VID_1FF7&PID_0479&MI_00\\7&2d2ea4d2&0&0000::\\\\?\\hid#vid....
-                    if (hidPathPrefix.Length != 3)
+                    string[] hidPathParts = hidPath.Split(BarHostDevicePathSeparator); // format: barhost-::HID\\VID_1FF7&PID_0479&MI_00\\7&2d2ea4d2&0&0000::\\\\?\\hid#vid....
+                    if (hidPathParts.Length != 3)
                     {
                         throw new ArgumentException("Invalid device hid path: " + hidPath);
                     }
 
-                    string mc33cHidPath = hidPathPrefix[1];
-                    string uacToolHidDevicePath = hidPathPrefix[2];
+                    string mc33cHidPath = hidPathParts[1];
+                    string uacToolHidDevicePath = hidPathParts[2];
                     await SytazoAudioHidUtility.DumpExtensionLogsAsync(mc33cHidPath);
                     // A fixed 10-second wait separates the dump command from the export;
                     // cancelling the token during this wait throws and stops the export.
@@ -119,7 +119,7 @@ internal static partial class Mc33cLogsExportHelper
                 // The call's result is ignored; it only checks that the device answers, and a
                 // throw skips the device while the rest are still listed.
                 await TaurusClient.Instance.GetDeviceExtensionInfoAsync(device.Address);
-                result.Add(new LogDeviceInfo("DM30", TaurusDevicePrefix + device.Address, "Audio"));
+                result.Add(new LogDeviceInfo(Constant.Mc33cProductName, TaurusDevicePrefix + device.Address, Constant.AudioDeviceType));
             }
             catch (Exception e)
             {
@@ -151,7 +151,7 @@ internal static partial class Mc33cLogsExportHelper
                 // The reply is counted for valid MC33C records; zero hides the device, and more
                 // than one adds the count to the name, for example "DM30(2 Devices)".
                 int size = await GetMC33CBarHostDeviceSizeAsync(hidPath);
-                string name = "DM30";
+                string name = Constant.Mc33cProductName;
                 if (size <= 0)
                 {
                     continue;
@@ -165,7 +165,7 @@ internal static partial class Mc33cLogsExportHelper
                 // result still produces a path, which later fails the export or is rejected.
                 var devicePath = await GetUacToolHidDevicePathInternalAsync(containerId, vendorId, productId);
                 var transferDeviceHidPath = $"{BarHostDevicePrefix}{BarHostDevicePathSeparator}{hidPath}{BarHostDevicePathSeparator}{devicePath}";
-                result.Add(new LogDeviceInfo(name, transferDeviceHidPath, "Audio"));
+                result.Add(new LogDeviceInfo(name, transferDeviceHidPath, Constant.AudioDeviceType));
             }
         }
         catch (Exception e)
@@ -185,8 +185,8 @@ internal static partial class Mc33cLogsExportHelper
             $"System.Devices.DeviceInstanceId:~<\"HID\\VID_{vendorId:X4}&PID_{productId:X4}&MI_01\"";
         // Up to 3 attempts with a 1-second pause between them and none after the last, so at most
         // about 2 seconds of waiting.
-        int interval = 3;
-        for (int i = 0; i < interval; i++)
+        int attempts = 3;
+        for (int i = 0; i < attempts; i++)
         {
             try
             {
@@ -202,7 +202,7 @@ internal static partial class Mc33cLogsExportHelper
                 Logger.Error($"Get hid device path failed, aqs: {aqs}, ex: {ex}");
             }
 
-            if (i < interval - 1)
+            if (i < attempts - 1)
             {
                 await Task.Delay(1000);
             }
@@ -226,23 +226,23 @@ internal static partial class Mc33cLogsExportHelper
                 if (m.Success && m.Groups.Count > 1)
                 {
                     string value = m.Groups[1].Value;
-                    var radio = value.Split(',');
+                    var fields = value.Split(',');
                     // A record needs at least four fields: an integer index, a device name, a
                     // third field that is not read, and a serial number.
-                    if (radio.Length < 4)
+                    if (fields.Length < 4)
                     {
                         Logger.Error("Invalid extend device format: " + value);
                         continue;
                     }
 
-                    if (!int.TryParse(radio.ElementAtOrDefault(0), out _))
+                    if (!int.TryParse(fields.ElementAtOrDefault(0), out _))
                     {
-                        Logger.Error("Invalid extend device index: " + radio.ElementAtOrDefault(0));
+                        Logger.Error("Invalid extend device index: " + fields.ElementAtOrDefault(0));
                         continue;
                     }
 
-                    string deviceName = radio.ElementAtOrDefault(1) ?? string.Empty;
-                    string sn = radio.ElementAtOrDefault(3) ?? string.Empty;
+                    string deviceName = fields.ElementAtOrDefault(1) ?? string.Empty;
+                    string sn = fields.ElementAtOrDefault(3) ?? string.Empty;
                     // Only records whose name is exactly MC33C and whose serial number is not
                     // blank are counted.
                     if (string.IsNullOrWhiteSpace(sn) || deviceName != Mc33cDeviceName)

@@ -39,9 +39,9 @@ internal static partial class DeviceLogsExportHelper
     {
         switch (type)
         {
-            case "Audio":
+            case UC.InfoCollection.Constant.AudioDeviceType:
                 return await TryExportDspLogs(zipWriter, name, hidPath, progress, token);
-            case "Video":
+            case UC.InfoCollection.Constant.VideoDeviceType:
                 return await TryExportIspLogs(zipWriter, name, hidPath, progress, token);
             default:
                 Logger.Warn($"Unsupported type: {type}");
@@ -59,7 +59,7 @@ internal static partial class DeviceLogsExportHelper
         {
             // Devices whose names start with DM30 go through the MC33C exporter instead of the HID
             // audio utility.
-            if (name.StartsWith("DM30"))
+            if (name.StartsWith(UC.InfoCollection.Constant.Mc33cProductName))
             {
                 return await TryExportMc33cLogs(zipWriter, name, hidPath, progress, token);
             }
@@ -74,7 +74,7 @@ internal static partial class DeviceLogsExportHelper
                 File.Delete(tempFile);
 
                 // 声音 Xsp 芯片导出
-                await SytazoAudioHidUtility.ExportLogAsync($"{hidPath}", tempFile, progress, 5);
+                await SytazoAudioHidUtility.ExportLogAsync(hidPath, tempFile, progress, 5);
                 await zipWriter.AddFileAsync(new(tempFile), $"{FilterPathChar(name)}_Audio.log", token);
             }
             finally

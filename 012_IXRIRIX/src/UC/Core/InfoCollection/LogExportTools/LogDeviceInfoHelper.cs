@@ -146,7 +146,7 @@ internal static partial class LogDeviceInfoHelper
                 var device = await DeviceInformation.CreateFromIdAsync(item);
                 name = device.Name;
             }
-            list.Add(new LogDeviceInfo(name, item, "Audio"));
+            list.Add(new LogDeviceInfo(name, item, UC.InfoCollection.Constant.AudioDeviceType));
         }
         return list;
     }
@@ -226,15 +226,15 @@ internal static partial class LogDeviceInfoHelper
                         var devices = await global::Windows.Devices.Enumeration.DeviceInformation.FindAllAsync(aqsQuery);
                         // The first match is used. An empty result skips the device rather than
                         // keeping the unusable path.
-                        var vcdpath = devices?.FirstOrDefault()?.Id;
-                        if (string.IsNullOrEmpty(vcdpath))
+                        var uvcHidPath = devices?.FirstOrDefault()?.Id;
+                        if (string.IsNullOrEmpty(uvcHidPath))
                         {
                             Logger.Warn($"Failed to find {name} UVC HID path for {hidPath}");
                             continue;
                         }
                         // From here on the sibling interface path replaces the listed path, and it
                         // is the one stored in the result.
-                        hidPath = vcdpath;
+                        hidPath = uvcHidPath;
                     }
                     catch (Exception e)
                     {
@@ -248,7 +248,7 @@ internal static partial class LogDeviceInfoHelper
                     continue;
                 }
             }
-            ispHidPaths.Add(new LogDeviceInfo(name, hidPath, "Video"));
+            ispHidPaths.Add(new LogDeviceInfo(name, hidPath, UC.InfoCollection.Constant.VideoDeviceType));
         }
         return ispHidPaths;
     }

@@ -70,7 +70,7 @@ public class LogExportHandler
     public async Task<LogsExportResult> ExportDeviceLogsAsync(IAsyncZipWriter zipWriter,
                                                               string          name,
                                                               string          hidPath,
-                                                              string          type, // vid_pid | rcid
+                                                              string          type, // Audio | Video
                                                               IProgress<double>? progress,
                                                               CancellationToken  token = default)
     {
