@@ -30,8 +30,8 @@ internal class SpeakerPhoneDeviceService : SytazoAudioDeviceServiceBase
     private readonly string SpHidAqs;
     private DeviceWatcher? m_spHidWatcher;
     private ConcurrentDictionary<string, SpHidDevice> m_spHidDevices = [];
-    private readonly ConcurrentDictionary<string, object> m_pendingSpHids = [];
-    private readonly object m_spHidLock = new();
+    // Paths whose arrival handling is still running, each with the token of its latest Added.
+    private readonly Dictionary<string, object> m_pendingSpHids = [];
 
     private SpeakerPhoneDeviceService()
     {
@@ -133,9 +133,9 @@ internal class SpeakerPhoneDeviceService : SytazoAudioDeviceServiceBase
         
         // A removal is reported only for a device already stored. If a device is removed before
         // CreateSpHidDeviceAsync finishes, its pending mark is dropped so the entry is never added.
-        lock (m_spHidLock)
+        lock (m_pendingSpHids)
         {
-            m_pendingSpHids.TryRemove(args.Id, out _);
+            m_pendingSpHids.Remove(args.Id);
             if (m_spHidDevices.TryRemove(args.Id, out var spHidDev))
             {
                 OnDeviceChanged(spHidDev.DeviceId, spHidDev.DeviceModel, UcChangeType.Removal);
@@ -162,7 +162,10 @@ internal class SpeakerPhoneDeviceService : SytazoAudioDeviceServiceBase
     private async Task CreateSpHidDeviceAsync(DeviceInformation device, string instanceId, string containerId, ushort vendorId, ushort productId)
     {
         var pending = new object();
-        m_pendingSpHids[device.Id] = pending;
+        lock (m_pendingSpHids)
+        {
+            m_pendingSpHids[device.Id] = pending;
+        }
 
         var deviceModel = UcDeviceModel.Unknown;
         var manufacturer = UcManufacturer.Unknown;
@@ -201,10 +204,11 @@ internal class SpeakerPhoneDeviceService : SytazoAudioDeviceServiceBase
 
         // An Added event for a path that is already known replaces the entry and raises Arrival
         // again.
-        lock (m_spHidLock)
+        lock (m_pendingSpHids)
         {
-            if (!m_pendingSpHids.TryRemove(new KeyValuePair<string, object>(device.Id, pending)))
+            if (!m_pendingSpHids.TryGetValue(device.Id, out var current) || current != pending)
                 return;
+            m_pendingSpHids.Remove(device.Id);
 
             _ = m_spHidDevices.AddOrUpdate(device.Id, hidDevice, (_, _) => hidDevice);
 
