@@ -628,10 +628,14 @@ namespace Byod.Services
                     return;
                 }
 
-                // A failed startup read is retried here; once it succeeds it runs this check again.
+                // A startup read that failed is retried here once InitializeAsync has finished (not
+                // while the startup read is still running); a successful read runs this check again.
                 if (!_cacheInitialized)
                 {
-                    await InitializeStatusCacheAsync();
+                    if (_isInitialized)
+                    {
+                        await InitializeStatusCacheAsync();
+                    }
                     return;
                 }
 
