@@ -436,10 +436,18 @@ internal class Sc25aDeviceService : UcDeviceServiceBase, IVideoDeviceService, IA
             // Builds a device path such as \\?\E: from a drive root like "E:\" so the volume
             // itself can be opened, not its root folder.
             var mountPointDevicePath = $@"\\?\{mountPoint.TrimEnd('\\')}";
-            // No try around the open, so one drive that cannot be opened stops the whole search
-            // with an exception.
-            using var hDevice = File.OpenHandle(mountPointDevicePath, FileMode.Open, FileAccess.Read, FileShare.Read, FileOptions.None, 0);
-            var mountedPhysicalDevicePath = hDevice.GetMountedDevicePath(out _);
+            string mountedPhysicalDevicePath;
+            try
+            {
+                using var hDevice = File.OpenHandle(mountPointDevicePath, FileMode.Open, FileAccess.Read, FileShare.Read, FileOptions.None, 0);
+                mountedPhysicalDevicePath = hDevice.GetMountedDevicePath(out _);
+            }
+            catch (Exception ex) when (ex is IOException or UnauthorizedAccessException or System.ComponentModel.Win32Exception)
+            {
+                // An empty card reader or optical drive, or an unreachable drive, is not the
+                // camera's volume, so the search goes on with the next drive.
+                continue;
+            }
             // The volume is matched by comparing the end of its mounted device path with the Id of
             // the HarddiskVolume device that shares the camera's container.
             if (mountedPhysicalDevicePath.EndsWith(physicalDevicePath, StringComparison.OrdinalIgnoreCase))
