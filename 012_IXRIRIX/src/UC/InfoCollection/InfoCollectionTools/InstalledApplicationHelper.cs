@@ -63,21 +63,28 @@ internal static class InstalledApplicationHelper
         foreach (var (hive, view) in registryHives)
         {
             using var baseKey = RegistryKey.OpenBaseKey(hive, view);
-            using var key = baseKey.OpenSubKey(
-                @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall");
+            // HKEY_USERS holds one subkey per loaded profile (its SID), each with its own Uninstall key.
+            IEnumerable<string> uninstallPaths = hive == RegistryHive.Users
+                ? baseKey.GetSubKeyNames().Select(sid => $@"{sid}\SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall")
+                : [@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall"];
 
-            // A hive without an Uninstall key is skipped, not treated as an error.
-            if (key == null) continue;
-
-            foreach (var subkeyName in key.GetSubKeyNames())
+            foreach (var uninstallPath in uninstallPaths)
             {
-                using var subkey = key.OpenSubKey(subkeyName);
-                if (subkey == null) continue;
+                using var key = baseKey.OpenSubKey(uninstallPath);
 
-                // Entries without a DisplayName come back null and are dropped.
-                var insApp = Get(subkey);
-                if (insApp != null)
-                    yield return insApp;
+                // A hive or profile without an Uninstall key is skipped, not treated as an error.
+                if (key == null) continue;
+
+                foreach (var subkeyName in key.GetSubKeyNames())
+                {
+                    using var subkey = key.OpenSubKey(subkeyName);
+                    if (subkey == null) continue;
+
+                    // Entries without a DisplayName come back null and are dropped.
+                    var insApp = Get(subkey);
+                    if (insApp != null)
+                        yield return insApp;
+                }
             }
         }
     }
