@@ -63,10 +63,17 @@ namespace UC.CoreAudio
                 var r = result.Item(i, out var endpoint);
                 if (r.Succeeded && endpoint != null)
                 {
-                    // The returned task is not awaited, so the constructor can finish before the
-                    // initial devices are in the dictionary and early GetAudioDeviceList calls may
-                    // return fewer devices.
-                    BuildAndAddAudioVolume(endpoint);
+                    try
+                    {
+                        // Waited for on the thread pool, so the initial devices are in the
+                        // dictionary before the first call returns, and no continuation needs the
+                        // caller's thread.
+                        Task.Run(() => BuildAndAddAudioVolume(endpoint)).GetAwaiter().GetResult();
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.Error($"EnumAudioEndpoints.BuildAndAddAudioVolume error: {ex}");
+                    }
                     continue;
                 }
 
