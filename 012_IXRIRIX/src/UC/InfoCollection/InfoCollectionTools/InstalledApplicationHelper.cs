@@ -63,10 +63,11 @@ internal static class InstalledApplicationHelper
         foreach (var (hive, view) in registryHives)
         {
             using var baseKey = RegistryKey.OpenBaseKey(hive, view);
+            const string uninstallKeyPath = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall";
             // HKEY_USERS holds one subkey per loaded profile (its SID), each with its own Uninstall key.
             IEnumerable<string> uninstallPaths = hive == RegistryHive.Users
-                ? baseKey.GetSubKeyNames().Select(sid => $@"{sid}\SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall")
-                : [@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall"];
+                ? baseKey.GetSubKeyNames().Select(sid => $@"{sid}\{uninstallKeyPath}")
+                : [uninstallKeyPath];
 
             foreach (var uninstallPath in uninstallPaths)
             {
